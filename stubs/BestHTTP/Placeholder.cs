@@ -1,0 +1,1 @@
+// replacement placeholder
