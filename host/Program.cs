@@ -1,2 +1,170 @@
 // The start: boots the game, holds the scene table, runs the player loop and reads typed commands.
-Console.WriteLine("host: not yet joined");
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+GameStart.Boot();
+GameStart.RegisterScenes();
+GameStart.LoadFirstScene();
+Loop.Run();
+
+/// <summary>What the game's missing launcher did, and the scene table that stands in for the scene files.</summary>
+public static class GameStart
+{
+    /// <summary>The first scene (nothing in the game loads it by name: it is the build's first scene).</summary>
+    public const string FirstScene = "LoginScene";
+
+    /// <summary>The managers that exist before the first scene: the language table (Login.Awake switches language).</summary>
+    public static void Boot() => new ConfigManger().OnInit();
+
+    public static void LoadFirstScene()
+    {
+        SceneManager.LoadScene(FirstScene);
+        EngineLoop.Step();
+    }
+
+    /// <summary>Scene name -> the root components it holds. The engine stand-in fills their serialized fields;
+    /// only the slots (arrays the code indexes) and the components a prefab must carry are set here.</summary>
+    public static void RegisterScenes()
+    {
+        Scene(FirstScene, () =>
+        {
+            // Kept across scenes; each registers itself in GlobalConfig in Awake.
+            Add<CmpMsgShow>();
+            Add<AudioBgPlayer>();
+            Add<AudioPlayer>(name: "SkillAudioPlayer");                    // Index 0 -> GlobalConfig.SkillAudioPlayer
+            Add<AudioPlayer>(p => p.Index = 1, "AllGiftAudioPlayer");     // other  -> GlobalConfig.AllGiftAudioPlayer
+            Add<CmpVideoAutoPlayer>();
+            Add<Login>();
+        });
+        Scene("SelectScene", () => { Add<Select>(); SettingAndRank(); });
+        Scene("ParpareScene", () =>
+        {
+            Add<Parpare>(p =>
+            {
+                Hidden<Setting>(p.SettingGO);                 // the settings panel OnClickSetting shows
+                p.CmpPreview.TimeModeBtnList = TimeModes(p.CmpPreview);
+                p.CmpThemePreviewVertival.TimeModeBtnList = TimeModes(p.CmpThemePreviewVertival);
+            });
+            SettingAndRank();
+        });
+        Scene("ParpareScenePK", () => Add<CmpPKParpare>(p =>
+        {
+            p.LoopRoom.cellPrefab = Prefab<CmpPkRoomInfo>(new GameObject("RoomCell")).gameObject;  // one cell per room
+            p.CmpPreview.TimeModeBtnList = TimeModes(p.CmpPreview);
+            p.CmpThemePreviewVertival.TimeModeBtnList = TimeModes(p.CmpThemePreviewVertival);
+        }));
+        Scene("BattleScene", () => Add<Battle>(b =>
+        {
+            Avatars(Prefab<BattleItem>(b.BattleItemPrefab).AvararPrefab);
+            b.NumProgressList = Objs(b, "NumProgress", 5);
+            BattleParts(b.joinItem, b.GiftTipsMgrCmp, b.BattleRankPrefab);
+        }));
+        Scene("BattleSceneVertival", () => Add<BattleVertival>(b =>
+        {
+            Avatars(Prefab<BattleItemVertival>(b.BattleItemHorizontalPrefab).AvararPrefab);
+            b.NumProgressList = Objs(b, "NumProgress", 5);
+            BattleParts(b.joinItem, b.GiftTipsMgrCmp, b.BattleRankPrefab);
+        }));
+        Scene("BattleScenePK", () => Add<BattlePK>(b =>
+        {
+            Avatars(Prefab<BattleItemPK>(b.BattleItemPrefab).AvararPrefab);
+            b.NumProgressList = Objs(b, "NumProgress", 5);
+            BattleParts(b.joinItem, b.GiftTipsMgrCmp, b.BattleRankPrefab);
+        }));
+        Scene("BattleSceneVertivalPK", () => Add<BattleBase>(b =>
+        {
+            Avatars(Prefab<BattleBaseItem>(b.BattleItemH).AvararPrefab);
+            Avatars(Prefab<BattleBaseItemVertival>(b.BattleItemV).AvararPrefab);
+            b.NumProgressListH = Objs(b, "NumProgressH", 5);
+            b.NumProgressListV = Objs(b, "NumProgressV", 5);
+            BattleParts(b.joinItem, b.GiftTipsMgrCmp, b.BattleRankPrefab);
+        }));
+    }
+
+    // ---- the few scene parts the table sets ----
+
+    /// <summary>Top-right settings and week rank: the settings prefab carries Setting (nothing else adds it);
+    /// the rank prefab carries CmpRankWeek with its three top slots and its row prefab.</summary>
+    static void SettingAndRank() => Add<CmpSettingAndRank>(c =>
+    {
+        Prefab<Setting>(c.SettingPrefab);
+        var week = Prefab<CmpRankWeek>(c.WeekRankPrefab);
+        week.Top3GO = Top3(week);
+        var row = Prefab<CmpRankWeekItem>(week.RankItemPrefab);
+        row.RankImgList = Sprites("RankImg", 3);                    // ranks 1-3
+        row.RankBgList = Sprites("RankBg", 4);                      // ranks 1-3, then [3] for the rest
+    });
+
+    /// <summary>Parts every battle screen shares: three join slots (FightModel.isJoinList), one animation per
+    /// gift id 101..107 in the gift tips prefab, and the settlement panel with its top three and row prefab.</summary>
+    static void BattleParts(joinItem join, GiftTipsMgr gifts, GameObject rankPrefab)
+    {
+        join.join_Tran = Slots<Transform>(join, "join_Tran", 3);
+        join.HeadSpr = join.join_Tran.Select(t => t.Find("HeadSpr").GetComponent<Image>()).ToArray();
+        join.PlayName = join.join_Tran.Select(t => t.Find("PlayName").GetComponent<Text>()).ToArray();
+        var tips = Prefab<GiftTips>(gifts.GiftEnterPrefab);
+        tips.Aminas = Objs(tips, "Amina", 7);
+        var rank = Prefab<CmpRankBattle>(rankPrefab);
+        rank.Top3GO = Top3(rank);
+        var row = Prefab<CmpRankBattleItem>(rank.RankItemPrefab);
+        row.RankImgList = Sprites("RankImg", 3);
+        row.RankBgList = Sprites("RankBg", 4);
+        row.BeiBgList = Sprites("BeiBg", 3);
+    }
+
+    /// <summary>A camp's avatar prefab: UserAvatar.OnGift picks GiftImages[(gift - 101) % Length], one per gift id.</summary>
+    static void Avatars(GameObject avatarPrefab) => Prefab<UserAvatar>(avatarPrefab).GiftImages = Sprites("GiftImage", 7);
+
+    /// <summary>Three top slots, each a CmpTop3 whose Init picks bgList[index].</summary>
+    static GameObject[] Top3(Component panel) =>
+        Slots<CmpTop3>(panel, "Top3GO", 3).Select(t => { t.bgList = Sprites("Top3Bg", 3); return t.gameObject; }).ToArray();
+
+    /// <summary>One button per round length (OnSelectTimeMode indexes both lists).</summary>
+    static GameObject[] TimeModes(Component preview) => Objs(preview, "TimeModeBtn", GlobalConfig.TimeModeSeconds.Length);
+
+    // ---- helpers ----
+
+    static GameObject prefabs;
+
+    static void Scene(string name, Action build) => EngineLoop.RegisterScene(name, () => { prefabs = null; build(); });
+
+    /// <summary>A root object carrying T. It is built inactive so that `setup` completes the scene's serialized
+    /// state before Awake runs, as a loaded scene is complete before any Awake.</summary>
+    static T Add<T>(Action<T> setup = null, string name = null) where T : Component
+    {
+        var go = new GameObject(name ?? typeof(T).Name);
+        go.SetActive(false);
+        var c = go.AddComponent<T>();
+        setup?.Invoke(c);
+        go.SetActive(true);
+        return c;
+    }
+
+    /// <summary>Turns a placeholder into a prefab carrying T: moved under the scene's inactive "Prefabs" holder, so
+    /// it does not live in the scene (as a prefab asset does not) while its instances do.</summary>
+    static T Prefab<T>(GameObject template) where T : Component
+    {
+        if (prefabs == null) { prefabs = new GameObject("Prefabs"); prefabs.SetActive(false); }
+        template.transform.SetParent(prefabs.transform, false);
+        return template.AddComponent<T>();
+    }
+
+    /// <summary>A scene panel carrying T that starts hidden until the code shows it.</summary>
+    static T Hidden<T>(GameObject panel) where T : Component
+    {
+        panel.SetActive(false);
+        return panel.AddComponent<T>();
+    }
+
+    /// <summary>n child slots named name0..name{n-1} under the owner, each carrying T.</summary>
+    static T[] Slots<T>(Component owner, string name, int n) where T : Component =>
+        Enumerable.Range(0, n).Select(i => owner.transform.Find(name + i).GetComponent<T>()).ToArray();
+
+    static GameObject[] Objs(Component owner, string name, int n) =>
+        Slots<Transform>(owner, name, n).Select(t => t.gameObject).ToArray();
+
+    /// <summary>n blank sprites named name1..name{n} (the art is not here).</summary>
+    static Sprite[] Sprites(string name, int n) =>
+        Enumerable.Range(1, n).Select(i => Resources.Load<Sprite>(name + i)).ToArray();
+}

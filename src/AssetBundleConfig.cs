@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AOT;
 /// <summary>
 /// Static table of downloadable package file names plus lists that group them for the loader. Every
 /// name is the constant's identifier with ".qqby" appended, so a package can be found from its

@@ -269,7 +269,7 @@ public class Battle : MonoBehaviour
                 GameObject obj = Instantiate(BattleRankPrefab);
                 obj.transform.SetParent(transform);
                 obj.transform.ResetAll();
-                obj.GetComponent<CmpRankBattle>().Init(rankList, this);
+                obj.GetComponent<CmpRankBattle>().Init(rankList, this, null);
                 AfterSettle(Id, rankList);
                 return;
             },
@@ -475,7 +475,7 @@ public class Battle : MonoBehaviour
         {
             return;
         }
-        this.daLaoPlayerCmp.OnUserJoin(userInfo);
+        this.daLaoPlayerCmp.OnUserJoin(userInfo, false);
         this.UserJoinMap.Add(userInfo.userId, new UserInfoGame
         {
             userInfo = userInfo,

@@ -15,7 +15,6 @@ using UnityEngine.Events;
 using UnityEngine.Serialization;
 using UnityEngine.UI;
 using static MyDebug;
-using static JoinItemMgr;
 using static Localization.Lang;
 using Sequence = DG.Tweening.Sequence;
 using Random = UnityEngine.Random;

@@ -78,7 +78,7 @@ public class BattleItemVertivalPK : MonoBehaviour
     //射击操作
     private Dictionary<BattleItemVertivalPK, int> RemainDaoDan = new Dictionary<BattleItemVertivalPK, int>();
     private ShootPool DaoDanPool;
-    private BattleVertivalPK BattleVertivalPK;
+    private BattleBase BattleVertivalPK;
 
     public TweenMgr TweenMgr;
     public Sequence ShakeTween;
@@ -122,7 +122,7 @@ public class BattleItemVertivalPK : MonoBehaviour
 
     }
 
-    public void Init(int index, string Name, TweenMgr tweenMgr, BattleVertivalPK battleVertivalPK)
+    public void Init(int index, string Name, TweenMgr tweenMgr, BattleBase battleVertivalPK)
     {
         this.Index = index;
         this.ItemName = Name;

@@ -1,8 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using RaldeNix.Config;
-using Config;
-using RaldeNix.Debugger;
 
 // 无UI逻辑的战斗数据
 public class BattleData

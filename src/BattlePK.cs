@@ -559,7 +559,7 @@ public class BattlePK : MonoBehaviour
 
              var cmp = go.GetComponent<CmpRankBattle>();
              cmp.HideReBtn();
-             cmp.Init(scorerankData);
+             cmp.Init(scorerankData, null, null);
          });
     }
 

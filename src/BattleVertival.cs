@@ -8,7 +8,6 @@ using DG.Tweening;
 using GameEvent;
 using LitJson;
 using Localization;
-using MyLog;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,3 @@
-using RaldeNix.Singleton;
-using Git;
 using UnityEngine;
 using UnityEngine.UI;
 

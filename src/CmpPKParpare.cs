@@ -1,6 +1,5 @@
 using RaldeNix.Extensions;
 using GameEvent;
-using GameEvent.KuaiShou;
 using LitJson;
 using System;
 using System.IO;

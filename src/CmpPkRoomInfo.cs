@@ -1,4 +1,3 @@
-using GameEvent.KuaiShou;
 using LitJson;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using RaldeNix;
 using RaldeNix.Extensions;
-using RaldeNix.Singleton;
 using LitJson;
 /// <summary>
 /// 右上角，恢复、周榜、设置

@@ -1,5 +1,4 @@
 using RaldeNix.Extensions;
-using GameEvent.KuaiShou;
 using LitJson;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,7 @@ public class GameSkillMgr
 {
 
     // 定义一个方法来获取技能扣减值
-    public int GetSkillDeduct(SkillEnum skillEnum, bool sub)
+    public int GetSkillDeduct(SkillEnum skillEnum, bool sub = true)
     {
         // 尝试从技能扣减字典中获取指定技能的扣减值
         int num = 0;
@@ -80,7 +80,7 @@ public class GameSkillMgr
     /// <param name="frameId">帧ID。</param>
     /// <param name="isReduceFrame">是否减少帧。</param>
     /// <returns>速度加成。</returns>
-    public float GetSuDuAdd(int frameId, bool isReduceFrame)
+    public float GetSuDuAdd(int frameId, bool isReduceFrame = true)
     {
         // 计算技能1的速度加成
         float skill1 = calSkillAdd(ref SkillMap1, SkillEnum.Skill_1, isReduceFrame, frameId);
@@ -167,7 +167,7 @@ public class GameSkillMgr
     /// <param name="isPk">是否PK。</param>
     /// <param name="remainFrame">剩余帧数。</param>
     /// <param name="skill5CutCount">技能5减少的数量。</param>
-    public void AddSkill(SkillEnum skillEnum, string userId, int frameId, int num, bool isPk, int remainFrame = 0, int skill5CutCount = 0)
+    public void AddSkill(SkillEnum skillEnum, string userId, int frameId, int num, bool isPk = false, int remainFrame = 0, int skill5CutCount = 0)
     {
         // 获取技能配置信息
         GiftCfgInfo skillCfg = GlobalConfig.SkillCfgMap[skillEnum];

@@ -1,4 +1,3 @@
-using RaldeNix.Core;
 using RaldeNix.Extensions;
 using DG.Tweening;
 using System.Collections.Generic;

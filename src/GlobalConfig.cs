@@ -43,7 +43,7 @@ public static class GlobalConfig
     /// <summary>
     /// 当前盛典模式战场缓存
     /// </summary>
-    public static BattleVertivalPK BattleVertivalPKPanel;
+    public static BattleBase BattleVertivalPKPanel;
     /// <summary>
     /// 退出房间的时间戳 拒绝该时间戳的请求
     /// </summary>

@@ -1,13 +1,11 @@
 using RaldeNix.Extensions;
 using DG.Tweening;
-using DanmuEvent;
 using GameEvent;
 using LitJson;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using RaldeNix;
-using IXLANIA.Flatbuffer;
 using System.IO;
 
 public class Parpare : MonoBehaviour
@@ -51,7 +49,7 @@ public class Parpare : MonoBehaviour
             int y = 400 - 400 * (i / 3);
             go.transform.localPosition = new Vector3(x, y, 0);
 
-            go.GetComponent<ThemeItem>().Init(i, cfg, CmpPreview, CmpThemePreviewVertival);
+            go.GetComponent<ThemeItem>().Init(i, cfg, CmpPreview, CmpThemePreviewVertival, null, null);
         }
     }
 

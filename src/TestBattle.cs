@@ -37,7 +37,7 @@ public class TestBattle : MonoBehaviour
                     nickname = user.nickname,
                     avatarUrl = user.avatarUrl,
                 },
-                giftId = (int)SkillEnum.Skill_PaoErJi,
+                giftId = (int)SkillEnum.Skill_2,
                 giftNum = 10,
                 camp = Random.Range(0, GlobalConfig.ChoiceThemeCfg.OptList.Count)
             });
@@ -76,7 +76,7 @@ public class TestBattle : MonoBehaviour
                     nickname = firstUser.nickname,
                     avatarUrl = firstUser.avatarUrl
                 },
-                giftId = (int)SkillEnum.Skill_Rose,
+                giftId = (int)SkillEnum.Skill_1,
                 giftNum = giftNum,
                 camp = Random.Range(0, GlobalConfig.ChoiceThemeCfg.OptList.Count)
             });
@@ -92,7 +92,7 @@ public class TestBattle : MonoBehaviour
                     nickname = user.nickname,
                     avatarUrl = user.avatarUrl
                 },
-                giftId = (int)SkillEnum.Skill_PaoErJi,
+                giftId = (int)SkillEnum.Skill_2,
                 giftNum = giftNum,
                 camp = Random.Range(0, GlobalConfig.ChoiceThemeCfg.OptList.Count)
             });
@@ -108,7 +108,7 @@ public class TestBattle : MonoBehaviour
                     nickname = user.nickname,
                     avatarUrl = user.avatarUrl
                 },
-                giftId = (int)SkillEnum.Skill_Arz,
+                giftId = (int)SkillEnum.Skill_3,
                 giftNum = giftNum,
                 camp = Random.Range(0, GlobalConfig.ChoiceThemeCfg.OptList.Count)
             });
@@ -124,7 +124,7 @@ public class TestBattle : MonoBehaviour
                     nickname = user.nickname,
                     avatarUrl = user.avatarUrl
                 },
-                giftId = (int)SkillEnum.Skill_Fist,
+                giftId = (int)SkillEnum.Skill_4,
                 giftNum = giftNum,
                 camp = Random.Range(0, GlobalConfig.ChoiceThemeCfg.OptList.Count)
             });
@@ -140,7 +140,7 @@ public class TestBattle : MonoBehaviour
                     nickname = user.nickname,
                     avatarUrl = user.avatarUrl
                 },
-                giftId = (int)SkillEnum.Skill_Bazhang,
+                giftId = (int)SkillEnum.Skill_5,
                 giftNum = giftNum,
                 camp = Random.Range(0, GlobalConfig.ChoiceThemeCfg.OptList.Count)
             });
@@ -156,7 +156,7 @@ public class TestBattle : MonoBehaviour
                     nickname = user.nickname,
                     avatarUrl = user.avatarUrl
                 },
-                giftId = (int)SkillEnum.Skill_TouXiang,
+                giftId = (int)SkillEnum.Skill_6,
                 giftNum = giftNum,
             });
         }

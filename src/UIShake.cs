@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Lexicon.DesignPatterns;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 using UnityEngine;

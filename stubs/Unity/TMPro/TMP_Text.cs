@@ -1,0 +1,153 @@
+// Stand-in for TextMesh Pro's TMPro.TMP_Text (text and its settings as state; bounds are rough estimates, nothing is drawn).
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace TMPro
+{
+    /// <summary>Concrete here (abstract in the library) so a serialized TMP_Text field can be filled.</summary>
+    public class TMP_Text : MaskableGraphic
+    {
+        private string m_Text = "";
+        private float m_FontSize = 36f;
+        private FontStyles m_FontStyle = FontStyles.Normal;
+        private TextAlignmentOptions m_Alignment = TextAlignmentOptions.TopLeft;
+        private bool m_RichText = true;
+        private bool m_AutoSize;
+        private float m_LineSpacing;
+        private float m_CharacterSpacing;
+        private bool m_WordWrapping = true;
+        private Vector4 m_Margin;
+        private Bounds m_TextBounds;
+        private bool m_Dirty = true;
+
+        /// <summary>The string shown; null is stored as "".</summary>
+        public virtual string text
+        {
+            get => m_Text;
+            set
+            {
+                string v = value ?? "";
+                if (m_Text == v) return;
+                m_Text = v;
+                m_Dirty = true;
+                SetVerticesDirty();
+            }
+        }
+
+        public void SetText(string sourceText)
+        {
+            text = sourceText;
+        }
+
+        public void SetText(string sourceText, bool syncTextInputBox)
+        {
+            text = sourceText;
+        }
+
+        public float fontSize
+        {
+            get => m_FontSize;
+            set { m_FontSize = value; m_Dirty = true; }
+        }
+
+        public FontStyles fontStyle
+        {
+            get => m_FontStyle;
+            set => m_FontStyle = value;
+        }
+
+        public TextAlignmentOptions alignment
+        {
+            get => m_Alignment;
+            set => m_Alignment = value;
+        }
+
+        public bool richText
+        {
+            get => m_RichText;
+            set { m_RichText = value; m_Dirty = true; }
+        }
+
+        public bool enableAutoSizing
+        {
+            get => m_AutoSize;
+            set => m_AutoSize = value;
+        }
+
+        public float lineSpacing
+        {
+            get => m_LineSpacing;
+            set { m_LineSpacing = value; m_Dirty = true; }
+        }
+
+        public float characterSpacing
+        {
+            get => m_CharacterSpacing;
+            set => m_CharacterSpacing = value;
+        }
+
+        public bool enableWordWrapping
+        {
+            get => m_WordWrapping;
+            set => m_WordWrapping = value;
+        }
+
+        public Vector4 margin
+        {
+            get => m_Margin;
+            set => m_Margin = value;
+        }
+
+        /// <summary>Size of the text as laid out (rich-text tags not counted), centred on the pivot; brought up to
+        /// date by ForceMeshUpdate or by reading it.</summary>
+        public Bounds textBounds
+        {
+            get
+            {
+                if (m_Dirty) ForceMeshUpdate();
+                return m_TextBounds;
+            }
+        }
+
+        public Bounds bounds => textBounds;
+
+        public float preferredWidth => Measure().x;
+        public float preferredHeight => Measure().y;
+        public float renderedWidth => textBounds.size.x;
+        public float renderedHeight => textBounds.size.y;
+
+        public Vector2 GetPreferredValues()
+        {
+            return Measure();
+        }
+
+        public Vector2 GetPreferredValues(string text)
+        {
+            return TextMeasure.Measure(text, m_FontSize, m_RichText, LineFactor());
+        }
+
+        private float LineFactor()
+        {
+            return 1f + m_LineSpacing / 100f;
+        }
+
+        private Vector2 Measure()
+        {
+            return TextMeasure.Measure(m_Text, m_FontSize, m_RichText, LineFactor());
+        }
+
+        /// <summary>Recomputes textBounds from the current text.</summary>
+        public virtual void ForceMeshUpdate(bool ignoreActiveState = false, bool forceTextReparsing = false)
+        {
+            Vector2 size = Measure();
+            m_TextBounds = new Bounds(Vector3.zero, new Vector3(size.x, size.y, 0f));
+            m_Dirty = false;
+        }
+
+        /// <summary>The text without rich-text tags.</summary>
+        public string GetParsedText()
+        {
+            return m_RichText ? TextMeasure.StripTags(m_Text) : m_Text;
+        }
+    }
+}

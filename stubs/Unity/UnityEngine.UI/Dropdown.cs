@@ -1,0 +1,223 @@
+// Stand-in for Unity's UnityEngine.UI.Dropdown (options list and selected index; onValueChanged on change; no drop-down list is drawn).
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Dropdown : Selectable, IPointerClickHandler, ISubmitHandler, ICancelHandler
+    {
+        [Serializable]
+        public class OptionData
+        {
+            private string m_Text;
+            private Sprite m_Image;
+
+            public string text
+            {
+                get => m_Text;
+                set => m_Text = value;
+            }
+
+            public Sprite image
+            {
+                get => m_Image;
+                set => m_Image = value;
+            }
+
+            public OptionData() { }
+
+            public OptionData(string text)
+            {
+                this.text = text;
+            }
+
+            public OptionData(Sprite image)
+            {
+                this.image = image;
+            }
+
+            public OptionData(string text, Sprite image)
+            {
+                this.text = text;
+                this.image = image;
+            }
+        }
+
+        [Serializable]
+        public class OptionDataList
+        {
+            private List<OptionData> m_Options = new List<OptionData>();
+
+            public List<OptionData> options
+            {
+                get => m_Options;
+                set => m_Options = value;
+            }
+        }
+
+        [Serializable]
+        public class DropdownEvent : UnityEvent<int> { }
+
+        private RectTransform m_Template;
+        private Text m_CaptionText;
+        private Image m_CaptionImage;
+        private Text m_ItemText;
+        private Image m_ItemImage;
+        private int m_Value;
+        private OptionDataList m_Options = new OptionDataList();
+        private DropdownEvent m_OnValueChanged = new DropdownEvent();
+        private float m_AlphaFadeSpeed = 0.15f;
+        private bool m_Shown;
+
+        public RectTransform template
+        {
+            get => m_Template;
+            set { m_Template = value; RefreshShownValue(); }
+        }
+
+        /// <summary>The Text that shows the selected option, if one was set.</summary>
+        public Text captionText
+        {
+            get => m_CaptionText;
+            set { m_CaptionText = value; RefreshShownValue(); }
+        }
+
+        public Image captionImage
+        {
+            get => m_CaptionImage;
+            set { m_CaptionImage = value; RefreshShownValue(); }
+        }
+
+        public Text itemText
+        {
+            get => m_ItemText;
+            set { m_ItemText = value; RefreshShownValue(); }
+        }
+
+        public Image itemImage
+        {
+            get => m_ItemImage;
+            set { m_ItemImage = value; RefreshShownValue(); }
+        }
+
+        public List<OptionData> options
+        {
+            get => m_Options.options;
+            set { m_Options.options = value; RefreshShownValue(); }
+        }
+
+        public DropdownEvent onValueChanged
+        {
+            get => m_OnValueChanged;
+            set => m_OnValueChanged = value;
+        }
+
+        public float alphaFadeSpeed
+        {
+            get => m_AlphaFadeSpeed;
+            set => m_AlphaFadeSpeed = value;
+        }
+
+        /// <summary>The selected index. Setting another index (clamped to the options) raises onValueChanged;
+        /// with no options nothing changes.</summary>
+        public int value
+        {
+            get => m_Value;
+            set => Set(value);
+        }
+
+        public void SetValueWithoutNotify(int input)
+        {
+            Set(input, false);
+        }
+
+        private void Set(int v, bool sendCallback = true)
+        {
+            if (v == m_Value || options.Count == 0) return;
+            m_Value = Mathf.Clamp(v, 0, options.Count - 1);
+            RefreshShownValue();
+            if (sendCallback) m_OnValueChanged.Invoke(m_Value);
+        }
+
+        /// <summary>Shows the selected option in captionText/captionImage.</summary>
+        public void RefreshShownValue()
+        {
+            OptionData data = null;
+            if (options.Count > 0) data = options[Mathf.Clamp(m_Value, 0, options.Count - 1)];
+            if (m_CaptionText != null) m_CaptionText.text = data != null && data.text != null ? data.text : "";
+            if (m_CaptionImage != null)
+            {
+                m_CaptionImage.sprite = data != null ? data.image : null;
+                m_CaptionImage.enabled = m_CaptionImage.sprite != null;
+            }
+        }
+
+        public void AddOptions(List<OptionData> options)
+        {
+            this.options.AddRange(options);
+            RefreshShownValue();
+        }
+
+        public void AddOptions(List<string> options)
+        {
+            foreach (var s in options) this.options.Add(new OptionData(s));
+            RefreshShownValue();
+        }
+
+        public void AddOptions(List<Sprite> options)
+        {
+            foreach (var s in options) this.options.Add(new OptionData(s));
+            RefreshShownValue();
+        }
+
+        public void ClearOptions()
+        {
+            options.Clear();
+            m_Value = 0;
+            RefreshShownValue();
+        }
+
+        /// <summary>Whether the list is open (a click opens it; choosing is done by setting value).</summary>
+        public bool IsExpanded => m_Shown;
+
+        public void Show()
+        {
+            if (!IsActive() || !IsInteractable()) return;
+            m_Shown = true;
+        }
+
+        public void Hide()
+        {
+            m_Shown = false;
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            Show();
+        }
+
+        public virtual void OnSubmit(BaseEventData eventData)
+        {
+            Show();
+        }
+
+        public virtual void OnCancel(BaseEventData eventData)
+        {
+            Hide();
+        }
+
+        protected override void Start()
+        {
+            base.Start();
+            RefreshShownValue();
+        }
+
+        protected override void OnDisable()
+        {
+            m_Shown = false;
+            base.OnDisable();
+        }
+    }
+}

@@ -1,0 +1,383 @@
+// Stand-in for Unity's UnityEngine.UI.InputField (text state and its events; typed characters pass through onValidateInput; nothing is drawn).
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class InputField : Selectable, IPointerClickHandler, ISubmitHandler, IUpdateSelectedHandler
+    {
+        public enum ContentType
+        {
+            Standard,
+            Autocorrected,
+            IntegerNumber,
+            DecimalNumber,
+            Alphanumeric,
+            Name,
+            EmailAddress,
+            Password,
+            Pin,
+            Custom
+        }
+
+        public enum InputType
+        {
+            Standard,
+            AutoCorrect,
+            Password
+        }
+
+        public enum CharacterValidation
+        {
+            None,
+            Integer,
+            Decimal,
+            Alphanumeric,
+            Name,
+            EmailAddress
+        }
+
+        public enum LineType
+        {
+            SingleLine,
+            MultiLineSubmit,
+            MultiLineNewline
+        }
+
+        public delegate char OnValidateInput(string text, int charIndex, char addedChar);
+
+        [Serializable]
+        public class SubmitEvent : UnityEvent<string> { }
+
+        [Serializable]
+        public class EndEditEvent : UnityEvent<string> { }
+
+        [Serializable]
+        public class OnChangeEvent : UnityEvent<string> { }
+
+        private string m_Text = "";
+        private Text m_TextComponent;
+        private Graphic m_Placeholder;
+        private ContentType m_ContentType = ContentType.Standard;
+        private InputType m_InputType = InputType.Standard;
+        private char m_AsteriskChar = '*';
+        private CharacterValidation m_CharacterValidation = CharacterValidation.None;
+        private LineType m_LineType = LineType.SingleLine;
+        private int m_CharacterLimit;
+        private bool m_ReadOnly;
+        private bool m_HideMobileInput;
+        private float m_CaretBlinkRate = 0.85f;
+        private int m_CaretWidth = 1;
+        private bool m_AllowInput;
+        private SubmitEvent m_OnSubmit = new SubmitEvent();
+        private SubmitEvent m_OnEndEdit = new SubmitEvent();
+        private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
+        private OnValidateInput m_OnValidateInput;
+
+        /// <summary>The text. Setting a different value (cut to characterLimit) raises onValueChanged.
+        /// Characters set here are not validated, only typed ones are (see Type).</summary>
+        public string text
+        {
+            get => m_Text;
+            set => SetText(value, true);
+        }
+
+        public void SetTextWithoutNotify(string input)
+        {
+            SetText(input, false);
+        }
+
+        private void SetText(string value, bool sendCallback)
+        {
+            string v = value ?? "";
+            if (m_LineType == LineType.SingleLine) v = v.Replace("\n", "").Replace("\r", "");
+            if (m_CharacterLimit > 0 && v.Length > m_CharacterLimit) v = v.Substring(0, m_CharacterLimit);
+            if (m_Text == v) return;
+            m_Text = v;
+            UpdateLabel();
+            if (sendCallback) SendOnValueChanged();
+        }
+
+        public bool isFocused => m_AllowInput;
+
+        public Text textComponent
+        {
+            get => m_TextComponent;
+            set { m_TextComponent = value; UpdateLabel(); }
+        }
+
+        public Graphic placeholder
+        {
+            get => m_Placeholder;
+            set { m_Placeholder = value; UpdateLabel(); }
+        }
+
+        public ContentType contentType
+        {
+            get => m_ContentType;
+            set
+            {
+                m_ContentType = value;
+                switch (value)
+                {
+                    case ContentType.Standard:
+                    case ContentType.Autocorrected:
+                        m_InputType = value == ContentType.Autocorrected ? InputType.AutoCorrect : InputType.Standard;
+                        m_CharacterValidation = CharacterValidation.None;
+                        break;
+                    case ContentType.IntegerNumber:
+                    case ContentType.Pin:
+                        m_LineType = LineType.SingleLine;
+                        m_InputType = value == ContentType.Pin ? InputType.Password : InputType.Standard;
+                        m_CharacterValidation = CharacterValidation.Integer;
+                        break;
+                    case ContentType.DecimalNumber:
+                        m_LineType = LineType.SingleLine;
+                        m_InputType = InputType.Standard;
+                        m_CharacterValidation = CharacterValidation.Decimal;
+                        break;
+                    case ContentType.Alphanumeric:
+                        m_LineType = LineType.SingleLine;
+                        m_InputType = InputType.Standard;
+                        m_CharacterValidation = CharacterValidation.Alphanumeric;
+                        break;
+                    case ContentType.Name:
+                        m_LineType = LineType.SingleLine;
+                        m_InputType = InputType.Standard;
+                        m_CharacterValidation = CharacterValidation.Name;
+                        break;
+                    case ContentType.EmailAddress:
+                        m_LineType = LineType.SingleLine;
+                        m_InputType = InputType.Standard;
+                        m_CharacterValidation = CharacterValidation.EmailAddress;
+                        break;
+                    case ContentType.Password:
+                        m_LineType = LineType.SingleLine;
+                        m_InputType = InputType.Password;
+                        m_CharacterValidation = CharacterValidation.None;
+                        break;
+                }
+                UpdateLabel();
+            }
+        }
+
+        public InputType inputType
+        {
+            get => m_InputType;
+            set { m_InputType = value; m_ContentType = ContentType.Custom; UpdateLabel(); }
+        }
+
+        public CharacterValidation characterValidation
+        {
+            get => m_CharacterValidation;
+            set { m_CharacterValidation = value; m_ContentType = ContentType.Custom; }
+        }
+
+        public LineType lineType
+        {
+            get => m_LineType;
+            set { m_LineType = value; m_ContentType = ContentType.Custom; }
+        }
+
+        public bool multiLine => m_LineType == LineType.MultiLineNewline || m_LineType == LineType.MultiLineSubmit;
+
+        public char asteriskChar
+        {
+            get => m_AsteriskChar;
+            set { m_AsteriskChar = value; UpdateLabel(); }
+        }
+
+        /// <summary>Maximum number of characters; 0 means no limit.</summary>
+        public int characterLimit
+        {
+            get => m_CharacterLimit;
+            set
+            {
+                m_CharacterLimit = Math.Max(0, value);
+                if (m_CharacterLimit > 0 && m_Text.Length > m_CharacterLimit) SetText(m_Text, true);
+            }
+        }
+
+        public bool readOnly
+        {
+            get => m_ReadOnly;
+            set => m_ReadOnly = value;
+        }
+
+        public bool shouldHideMobileInput
+        {
+            get => m_HideMobileInput;
+            set => m_HideMobileInput = value;
+        }
+
+        public float caretBlinkRate
+        {
+            get => m_CaretBlinkRate;
+            set => m_CaretBlinkRate = value;
+        }
+
+        public int caretWidth
+        {
+            get => m_CaretWidth;
+            set => m_CaretWidth = value;
+        }
+
+        public int caretPosition { get; set; }
+        public int selectionAnchorPosition { get; set; }
+        public int selectionFocusPosition { get; set; }
+
+        public SubmitEvent onEndEdit
+        {
+            get => m_OnEndEdit;
+            set => m_OnEndEdit = value;
+        }
+
+        public SubmitEvent onSubmit
+        {
+            get => m_OnSubmit;
+            set => m_OnSubmit = value;
+        }
+
+        public OnChangeEvent onValueChanged
+        {
+            get => m_OnValueChanged;
+            set => m_OnValueChanged = value;
+        }
+
+        /// <summary>Called for each typed character with the current text, the insert position and the
+        /// character; the returned character is inserted, '\0' drops it.</summary>
+        public OnValidateInput onValidateInput
+        {
+            get => m_OnValidateInput;
+            set => m_OnValidateInput = value;
+        }
+
+        /// <summary>Stand-in only: types the characters at the end of the text, as a keyboard would. For each
+        /// character (while under characterLimit): onValidateInput if set, else the content type's validation,
+        /// decides the character to add; '\0' drops it; each added character raises onValueChanged. A
+        /// submit/newline character in a single-line field ends the edit instead (onSubmit, onEndEdit).
+        /// Does nothing on a read-only or inactive field.</summary>
+        public void Type(string chars)
+        {
+            if (string.IsNullOrEmpty(chars) || m_ReadOnly || !IsActive() || !IsInteractable()) return;
+            ActivateInputField();
+            foreach (char ch in chars)
+            {
+                if ((ch == '\n' || ch == '\r') && !(m_LineType == LineType.MultiLineNewline))
+                {
+                    Submit();
+                    return;
+                }
+                if (m_CharacterLimit > 0 && m_Text.Length >= m_CharacterLimit) break;
+                char c = m_OnValidateInput != null
+                    ? m_OnValidateInput(m_Text, m_Text.Length, ch)
+                    : Validate(m_Text, m_Text.Length, ch);
+                if (c == '\0') continue;
+                m_Text += c;
+                caretPosition = m_Text.Length;
+                UpdateLabel();
+                SendOnValueChanged();
+            }
+        }
+
+        /// <summary>Stand-in only: presses Enter/Return: raises onSubmit and onEndEdit with the text and ends the edit.</summary>
+        public void Submit()
+        {
+            m_OnSubmit.Invoke(m_Text);
+            DeactivateInputField();
+        }
+
+        /// <summary>The content type's own check of one typed character.</summary>
+        protected char Validate(string text, int pos, char ch)
+        {
+            switch (m_CharacterValidation)
+            {
+                case CharacterValidation.None:
+                    return ch;
+                case CharacterValidation.Integer:
+                    if (ch >= '0' && ch <= '9') return ch;
+                    if (ch == '-' && pos == 0 && !text.Contains("-")) return ch;
+                    return '\0';
+                case CharacterValidation.Decimal:
+                    if (ch >= '0' && ch <= '9') return ch;
+                    if (ch == '-' && pos == 0 && !text.Contains("-")) return ch;
+                    if ((ch == '.' || ch == ',') && !text.Contains(".") && !text.Contains(",")) return ch;
+                    return '\0';
+                case CharacterValidation.Alphanumeric:
+                    return (ch >= 'A' && ch <= 'Z') || (ch >= 'a' && ch <= 'z') || (ch >= '0' && ch <= '9') ? ch : '\0';
+                case CharacterValidation.Name:
+                    if (char.IsLetter(ch)) return ch;
+                    if ((ch == ' ' || ch == '\'') && pos > 0 && text[pos - 1] != ' ' && text[pos - 1] != '\'') return ch;
+                    return '\0';
+                case CharacterValidation.EmailAddress:
+                    if (char.IsLetterOrDigit(ch) && ch < 128) return ch;
+                    if (ch == '@' && !text.Contains("@")) return ch;
+                    if ("!#$%&'*+-/=?^_`{|}~.".IndexOf(ch) >= 0) return ch;
+                    return '\0';
+            }
+            return ch;
+        }
+
+        public void ActivateInputField()
+        {
+            if (m_ReadOnly || !IsActive() || !IsInteractable()) return;
+            m_AllowInput = true;
+        }
+
+        /// <summary>Ends editing: raises onEndEdit with the text if the field was being edited.</summary>
+        public void DeactivateInputField()
+        {
+            if (!m_AllowInput) return;
+            m_AllowInput = false;
+            m_OnEndEdit.Invoke(m_Text);
+        }
+
+        public void ForceLabelUpdate()
+        {
+            UpdateLabel();
+        }
+
+        private void SendOnValueChanged()
+        {
+            m_OnValueChanged.Invoke(m_Text);
+        }
+
+        /// <summary>Keeps the assigned text component and placeholder in step with the text.</summary>
+        protected void UpdateLabel()
+        {
+            if (m_TextComponent != null)
+            {
+                m_TextComponent.text = m_InputType == InputType.Password ? new string(m_AsteriskChar, m_Text.Length) : m_Text;
+            }
+            if (m_Placeholder != null) m_Placeholder.enabled = string.IsNullOrEmpty(m_Text);
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left) return;
+            ActivateInputField();
+        }
+
+        public virtual void OnSubmit(BaseEventData eventData)
+        {
+            if (!IsActive() || !IsInteractable()) return;
+            if (!m_AllowInput) ActivateInputField();
+            else Submit();
+        }
+
+        public virtual void OnUpdateSelected(BaseEventData eventData) { }
+
+        public override void OnDeselect(BaseEventData eventData)
+        {
+            DeactivateInputField();
+            base.OnDeselect(eventData);
+        }
+
+        protected override void OnDisable()
+        {
+            m_AllowInput = false;
+            base.OnDisable();
+        }
+    }
+}

@@ -1,0 +1,131 @@
+// Stand-in for Unity's UnityEngine.UI.Slider (value clamped to min..max, rounded when wholeNumbers; onValueChanged on change).
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Slider : Selectable, IDragHandler, IInitializePotentialDragHandler
+    {
+        public enum Direction
+        {
+            LeftToRight,
+            RightToLeft,
+            BottomToTop,
+            TopToBottom
+        }
+
+        [Serializable]
+        public class SliderEvent : UnityEvent<float> { }
+
+        private Direction m_Direction = Direction.LeftToRight;
+        private float m_MinValue;
+        private float m_MaxValue = 1f;
+        private bool m_WholeNumbers;
+        protected float m_Value;
+        private SliderEvent m_OnValueChanged = new SliderEvent();
+
+        public Direction direction
+        {
+            get => m_Direction;
+            set => m_Direction = value;
+        }
+
+        public float minValue
+        {
+            get => m_MinValue;
+            set
+            {
+                if (m_MinValue == value) return;
+                m_MinValue = value;
+                Set(m_Value);
+            }
+        }
+
+        public float maxValue
+        {
+            get => m_MaxValue;
+            set
+            {
+                if (m_MaxValue == value) return;
+                m_MaxValue = value;
+                Set(m_Value);
+            }
+        }
+
+        public bool wholeNumbers
+        {
+            get => m_WholeNumbers;
+            set
+            {
+                if (m_WholeNumbers == value) return;
+                m_WholeNumbers = value;
+                Set(m_Value);
+            }
+        }
+
+        public virtual float value
+        {
+            get => wholeNumbers ? Mathf.Round(m_Value) : m_Value;
+            set => Set(value);
+        }
+
+        public float normalizedValue
+        {
+            get
+            {
+                if (Mathf.Approximately(minValue, maxValue)) return 0f;
+                return Mathf.InverseLerp(minValue, maxValue, value);
+            }
+            set => this.value = Mathf.Lerp(minValue, maxValue, value);
+        }
+
+        public SliderEvent onValueChanged
+        {
+            get => m_OnValueChanged;
+            set => m_OnValueChanged = value;
+        }
+
+        public virtual void SetValueWithoutNotify(float input)
+        {
+            Set(input, false);
+        }
+
+        private float ClampValue(float input)
+        {
+            float newValue = Mathf.Clamp(input, minValue, maxValue);
+            if (wholeNumbers) newValue = Mathf.Round(newValue);
+            return newValue;
+        }
+
+        protected virtual void Set(float input, bool sendCallback = true)
+        {
+            float newValue = ClampValue(input);
+            if (m_Value == newValue) return;
+            m_Value = newValue;
+            if (sendCallback) m_OnValueChanged.Invoke(newValue);
+        }
+
+        /// <summary>A drag sets the value from the pointer's position across the slider's rect.</summary>
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            if (!IsActive() || !IsInteractable() || eventData.button != PointerEventData.InputButton.Left) return;
+            var rt = transform as RectTransform;
+            if (rt == null) return;
+            Rect r = rt.rect;
+            bool horizontal = m_Direction == Direction.LeftToRight || m_Direction == Direction.RightToLeft;
+            float size = horizontal ? r.width : r.height;
+            if (size <= 0f) return;
+            Vector3 local = rt.InverseTransformPoint(new Vector3(eventData.position.x, eventData.position.y, 0f));
+            float t = horizontal ? (local.x - r.xMin) / size : (local.y - r.yMin) / size;
+            t = Mathf.Clamp01(t);
+            if (m_Direction == Direction.RightToLeft || m_Direction == Direction.TopToBottom) t = 1f - t;
+            normalizedValue = t;
+        }
+
+        public virtual void OnInitializePotentialDrag(PointerEventData eventData)
+        {
+            eventData.useDragThreshold = false;
+        }
+    }
+}

@@ -1,0 +1,277 @@
+// Stand-in for Unity's UnityEngine.GameObject (engine not available here).
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> m_Components = new List<Component>();
+        internal RectTransform m_Transform;
+        internal bool m_ActiveSelf = true;
+        internal int m_SceneHandle;
+        /// <summary>A loaded template (Resources.Load) : never active in a scene, not a root of any scene.</summary>
+        internal bool m_IsAsset;
+        private string m_Tag = "Untagged";
+        private int m_Layer;
+
+        public GameObject() : this("New Game Object") { }
+
+        public GameObject(string name)
+        {
+            m_Name = name ?? "";
+            Lifecycle.InitGameObject(this);
+        }
+
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            if (components == null) return;
+            foreach (var t in components) AddComponentInternal(t, true, true);
+        }
+
+        public Transform transform
+        {
+            get { Lifecycle.CheckAlive(this); return m_Transform; }
+        }
+
+        public GameObject gameObject => this;
+
+        public bool activeSelf => m_ActiveSelf;
+
+        public bool activeInHierarchy => IsActiveInHierarchy;
+
+        internal bool IsActiveInHierarchy
+        {
+            get
+            {
+                GameObject g = this;
+                while (true)
+                {
+                    if (g.m_Destroyed || !g.m_ActiveSelf) return false;
+                    var p = g.m_Transform.m_Parent;
+                    if (ReferenceEquals(p, null)) return !g.m_IsAsset;
+                    g = p.m_GameObject;
+                }
+            }
+        }
+
+        [Obsolete("Use activeSelf / activeInHierarchy")]
+        public bool active { get => IsActiveInHierarchy; set => SetActive(value); }
+
+        public void SetActive(bool value)
+        {
+            Lifecycle.CheckAlive(this);
+            Lifecycle.SetActive(this, value);
+        }
+
+        public bool isStatic { get; set; }
+
+        public string tag
+        {
+            get => m_Tag;
+            set => m_Tag = string.IsNullOrEmpty(value) ? "Untagged" : value;
+        }
+
+        public bool CompareTag(string tag) => m_Tag == tag;
+
+        public int layer
+        {
+            get => m_Layer;
+            set => m_Layer = value;
+        }
+
+        public Scene scene => new Scene(Lifecycle.RootOf(this).m_SceneHandle);
+
+        // ---- components ----
+
+        public T AddComponent<T>() where T : Component
+        {
+            Lifecycle.CheckAlive(this);
+            return (T)AddComponentInternal(typeof(T), true, true);
+        }
+
+        public Component AddComponent(Type componentType)
+        {
+            Lifecycle.CheckAlive(this);
+            return AddComponentInternal(componentType, true, true);
+        }
+
+        internal Component AddComponentInternal(Type type, bool fill, bool lifecycle) => Lifecycle.AddComponent(this, type, fill, lifecycle);
+
+        /// <summary>First live component assignable to <paramref name="type"/>, or null (no auto-add).</summary>
+        internal Component FindComponent(Type type)
+        {
+            for (int i = 0; i < m_Components.Count; i++)
+            {
+                var c = m_Components[i];
+                if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// As Unity, plus the scene-content rule: when called from outside the stand-in assembly and no
+        /// component of a concrete, addable T exists, one is added (a prefab would carry it).
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public T GetComponent<T>()
+        {
+            Lifecycle.CheckAlive(this);
+            var c = FindComponent(typeof(T));
+            if (c == null && SceneFill.CanAutoAdd(typeof(T)) && SceneFill.IsOutside(Assembly.GetCallingAssembly()))
+                c = AddComponentInternal(typeof(T), true, true);
+            return c is T t ? t : default;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Component GetComponent(Type type)
+        {
+            Lifecycle.CheckAlive(this);
+            var c = FindComponent(type);
+            if (c == null && SceneFill.CanAutoAdd(type) && SceneFill.IsOutside(Assembly.GetCallingAssembly()))
+                c = AddComponentInternal(type, true, true);
+            return c;
+        }
+
+        public Component GetComponent(string type)
+        {
+            Lifecycle.CheckAlive(this);
+            foreach (var c in m_Components)
+                if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
+            return null;
+        }
+
+        public bool TryGetComponent<T>(out T component)
+        {
+            var c = FindComponent(typeof(T));
+            component = c is T t ? t : default;
+            return c != null;
+        }
+
+        public bool TryGetComponent(Type type, out Component component)
+        {
+            component = FindComponent(type);
+            return component != null;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            var list = new List<T>();
+            GetComponents(list);
+            return list.ToArray();
+        }
+
+        public void GetComponents<T>(List<T> results)
+        {
+            results.Clear();
+            foreach (var c in m_Components)
+                if (!c.m_Destroyed && c is T t) results.Add(t);
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            var list = new List<Component>();
+            foreach (var c in m_Components)
+                if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add(c);
+            return list.ToArray();
+        }
+
+        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            var c = Lifecycle.FindInChildren(this, typeof(T), includeInactive);
+            return c is T t ? t : default;
+        }
+        public Component GetComponentInChildren(Type type) => Lifecycle.FindInChildren(this, type, false);
+        public Component GetComponentInChildren(Type type, bool includeInactive) => Lifecycle.FindInChildren(this, type, includeInactive);
+
+        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            var list = new List<T>();
+            GetComponentsInChildren(includeInactive, list);
+            return list.ToArray();
+        }
+        public void GetComponentsInChildren<T>(List<T> results) => GetComponentsInChildren(false, results);
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
+        {
+            results.Clear();
+            foreach (var c in Lifecycle.AllInChildren(this, typeof(T), includeInactive)) results.Add((T)(object)c);
+        }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+            => new List<Component>(Lifecycle.AllInChildren(this, type, includeInactive)).ToArray();
+
+        public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
+        public T GetComponentInParent<T>(bool includeInactive)
+        {
+            var c = Lifecycle.FindInParent(this, typeof(T), includeInactive);
+            return c is T t ? t : default;
+        }
+        public Component GetComponentInParent(Type type) => Lifecycle.FindInParent(this, type, false);
+
+        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
+        public T[] GetComponentsInParent<T>(bool includeInactive)
+        {
+            var list = new List<T>();
+            for (Transform tr = m_Transform; tr != null; tr = tr.m_Parent)
+            {
+                var g = tr.m_GameObject;
+                if (!includeInactive && !g.IsActiveInHierarchy) continue;
+                foreach (var c in g.m_Components) if (!c.m_Destroyed && c is T t) list.Add(t);
+            }
+            return list.ToArray();
+        }
+
+        // ---- messages ----
+
+        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            if (!Lifecycle.SendMessageTo(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
+        public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
+        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+        {
+            bool any = false;
+            foreach (var g in Lifecycle.Hierarchy(this)) any |= Lifecycle.SendMessageTo(g, methodName, parameter);
+            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+        }
+        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            bool any = false;
+            for (Transform tr = m_Transform; tr != null; tr = tr.m_Parent) any |= Lifecycle.SendMessageTo(tr.m_GameObject, methodName, value);
+            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
+        }
+
+        // ---- find ----
+
+        /// <summary>Active objects only; a name with '/' is a path from a root (leading '/' = root only).</summary>
+        public static GameObject Find(string name) => Lifecycle.FindGameObject(name);
+
+        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
+
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            foreach (var g in Lifecycle.AllLiveObjects())
+                if (g.IsActiveInHierarchy && g.m_Tag == tag) return g;
+            return null;
+        }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            var list = new List<GameObject>();
+            foreach (var g in Lifecycle.AllLiveObjects())
+                if (g.IsActiveInHierarchy && g.m_Tag == tag) list.Add(g);
+            return list.ToArray();
+        }
+    }
+}

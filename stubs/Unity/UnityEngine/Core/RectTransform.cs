@@ -1,0 +1,146 @@
+// Stand-in for Unity's UnityEngine.RectTransform (engine not available here).
+namespace UnityEngine
+{
+    /// <summary>
+    /// Every GameObject's transform here. anchoredPosition/sizeDelta/anchors/pivot are the stored state;
+    /// localPosition.xy = anchor reference point in the parent rect + anchoredPosition (as Unity).
+    /// A root's parent rect is the screen (Screen.width x Screen.height, centred).
+    /// </summary>
+    public sealed class RectTransform : Transform
+    {
+        public enum Edge { Left, Right, Top, Bottom }
+        public enum Axis { Horizontal, Vertical }
+
+        public delegate void ReapplyDrivenProperties(RectTransform driven);
+        public static event ReapplyDrivenProperties reapplyDrivenProperties;
+
+        internal Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
+        internal Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
+        internal Vector2 m_AnchoredPosition;
+        internal Vector2 m_SizeDelta = new Vector2(100f, 100f);
+        internal Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
+
+        internal RectTransform() { }
+
+        internal Vector2 ParentSize() => m_Parent is RectTransform p ? p.rect.size : new Vector2(Screen.width, Screen.height);
+        internal Vector2 ParentPivot() => m_Parent is RectTransform p ? p.m_Pivot : new Vector2(0.5f, 0.5f);
+
+        internal Vector2 AnchorReference()
+        {
+            Vector2 ps = ParentSize(), pp = ParentPivot();
+            float ax = m_AnchorMin.x + (m_AnchorMax.x - m_AnchorMin.x) * m_Pivot.x;
+            float ay = m_AnchorMin.y + (m_AnchorMax.y - m_AnchorMin.y) * m_Pivot.y;
+            return new Vector2((ax - pp.x) * ps.x, (ay - pp.y) * ps.y);
+        }
+
+        internal override Vector3 GetLocalPosition()
+        {
+            Vector2 r = AnchorReference();
+            return new Vector3(r.x + m_AnchoredPosition.x, r.y + m_AnchoredPosition.y, m_LocalPosition.z);
+        }
+
+        internal override void SetLocalPosition(Vector3 value)
+        {
+            Vector2 r = AnchorReference();
+            m_AnchoredPosition = new Vector2(value.x - r.x, value.y - r.y);
+            m_LocalPosition = new Vector3(0f, 0f, value.z);
+        }
+
+        public Vector2 anchoredPosition
+        {
+            get => m_AnchoredPosition;
+            set { m_AnchoredPosition = value; hasChanged = true; }
+        }
+
+        public Vector3 anchoredPosition3D
+        {
+            get => new Vector3(m_AnchoredPosition.x, m_AnchoredPosition.y, m_LocalPosition.z);
+            set { m_AnchoredPosition = new Vector2(value.x, value.y); m_LocalPosition.z = value.z; hasChanged = true; }
+        }
+
+        public Vector2 anchorMin { get => m_AnchorMin; set { m_AnchorMin = value; hasChanged = true; } }
+        public Vector2 anchorMax { get => m_AnchorMax; set { m_AnchorMax = value; hasChanged = true; } }
+        public Vector2 sizeDelta { get => m_SizeDelta; set { m_SizeDelta = value; hasChanged = true; } }
+        public Vector2 pivot { get => m_Pivot; set { m_Pivot = value; hasChanged = true; } }
+
+        public Rect rect
+        {
+            get
+            {
+                Vector2 ps = ParentSize();
+                float w = ps.x * (m_AnchorMax.x - m_AnchorMin.x) + m_SizeDelta.x;
+                float h = ps.y * (m_AnchorMax.y - m_AnchorMin.y) + m_SizeDelta.y;
+                return new Rect(-m_Pivot.x * w, -m_Pivot.y * h, w, h);
+            }
+        }
+
+        public Vector2 offsetMin
+        {
+            get => m_AnchoredPosition - Vector2.Scale(m_SizeDelta, m_Pivot);
+            set
+            {
+                Vector2 off = value - offsetMin;
+                m_SizeDelta -= off;
+                m_AnchoredPosition += Vector2.Scale(off, Vector2.one - m_Pivot);
+            }
+        }
+
+        public Vector2 offsetMax
+        {
+            get => m_AnchoredPosition + Vector2.Scale(m_SizeDelta, Vector2.one - m_Pivot);
+            set
+            {
+                Vector2 off = value - offsetMax;
+                m_SizeDelta += off;
+                m_AnchoredPosition += Vector2.Scale(off, m_Pivot);
+            }
+        }
+
+        public Object drivenByObject => null;
+
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        {
+            int i = (int)axis;
+            Vector2 sd = m_SizeDelta;
+            sd[i] = size - ParentSize()[i] * (m_AnchorMax[i] - m_AnchorMin[i]);
+            sizeDelta = sd;
+        }
+
+        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
+        {
+            int axis = edge == Edge.Top || edge == Edge.Bottom ? 1 : 0;
+            bool end = edge == Edge.Top || edge == Edge.Right;
+            float a = end ? 1f : 0f;
+            Vector2 min = m_AnchorMin, max = m_AnchorMax, sd = m_SizeDelta, ap = m_AnchoredPosition;
+            min[axis] = a; max[axis] = a;
+            sd[axis] = size;
+            ap[axis] = end ? -inset - size * (1f - m_Pivot[axis]) : inset + size * m_Pivot[axis];
+            m_AnchorMin = min; m_AnchorMax = max; m_SizeDelta = sd; m_AnchoredPosition = ap;
+        }
+
+        public void GetLocalCorners(Vector3[] fourCornersArray)
+        {
+            if (fourCornersArray == null || fourCornersArray.Length < 4)
+            {
+                Debug.LogError("Calling GetLocalCorners with an array that is null or has less than 4 elements.");
+                return;
+            }
+            Rect r = rect;
+            fourCornersArray[0] = new Vector3(r.xMin, r.yMin, 0f);
+            fourCornersArray[1] = new Vector3(r.xMin, r.yMax, 0f);
+            fourCornersArray[2] = new Vector3(r.xMax, r.yMax, 0f);
+            fourCornersArray[3] = new Vector3(r.xMax, r.yMin, 0f);
+        }
+
+        public void GetWorldCorners(Vector3[] fourCornersArray)
+        {
+            GetLocalCorners(fourCornersArray);
+            if (fourCornersArray == null || fourCornersArray.Length < 4) return;
+            for (int i = 0; i < 4; i++) fourCornersArray[i] = TransformPoint(fourCornersArray[i]);
+        }
+
+        public void ForceUpdateRectTransforms() { }
+
+        internal static void RaiseReapply(RectTransform t) => reapplyDrivenProperties?.Invoke(t);
+    }
+}

@@ -1,0 +1,83 @@
+// Stand-in for Unity's UnityEngine.Time (engine not available here).
+using System;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// Virtual clock advanced by EngineLoop.Step: each frame lasts 1/Application.targetFrameRate seconds
+    /// (30 when that is &lt;= 0); deltaTime is that times timeScale. realtimeSinceStartup is the unscaled
+    /// virtual clock too, so the loop can run ahead of the wall clock.
+    /// </summary>
+    public static class Time
+    {
+        internal static double s_Time;
+        internal static double s_UnscaledTime;
+        internal static float s_DeltaTime = 1f / 30f;
+        internal static float s_UnscaledDeltaTime = 1f / 30f;
+        internal static int s_FrameCount;
+        internal static double s_LevelLoadTime;
+        private static float s_TimeScale = 1f;
+
+        public static float time => (float)s_Time;
+        public static double timeAsDouble => s_Time;
+        public static float unscaledTime => (float)s_UnscaledTime;
+        public static double unscaledTimeAsDouble => s_UnscaledTime;
+        public static float deltaTime => s_DeltaTime;
+        public static float unscaledDeltaTime => s_UnscaledDeltaTime;
+        public static float smoothDeltaTime => s_DeltaTime;
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedUnscaledDeltaTime => fixedDeltaTime;
+        public static float fixedTime => (float)s_Time;
+        public static float fixedUnscaledTime => (float)s_UnscaledTime;
+        public static float maximumDeltaTime { get; set; } = 0.3333333f;
+        public static float maximumParticleDeltaTime { get; set; } = 0.03f;
+        public static int captureFramerate { get; set; }
+        public static float captureDeltaTime { get; set; }
+        public static bool inFixedTimeStep => false;
+        public static int frameCount => s_FrameCount;
+        public static int renderedFrameCount => s_FrameCount;
+        public static float realtimeSinceStartup => (float)s_UnscaledTime;
+        public static double realtimeSinceStartupAsDouble => s_UnscaledTime;
+        public static float timeSinceLevelLoad => (float)(s_Time - s_LevelLoadTime);
+        public static double timeSinceLevelLoadAsDouble => s_Time - s_LevelLoadTime;
+
+        public static float timeScale
+        {
+            get => s_TimeScale;
+            set
+            {
+                if (value < 0f) throw new ArgumentException("Time.timeScale is out of range. The value cannot be negative.");
+                s_TimeScale = value;
+            }
+        }
+
+        internal static float FrameSeconds
+        {
+            get
+            {
+                int fps = Application.targetFrameRate;
+                return 1f / (fps > 0 ? fps : 30);
+            }
+        }
+
+        internal static void Advance()
+        {
+            float frame = FrameSeconds;
+            s_UnscaledDeltaTime = frame;
+            s_DeltaTime = frame * s_TimeScale;
+            s_Time += s_DeltaTime;
+            s_UnscaledTime += frame;
+            s_FrameCount++;
+        }
+
+        internal static void ResetClock()
+        {
+            s_Time = 0;
+            s_UnscaledTime = 0;
+            s_LevelLoadTime = 0;
+            s_FrameCount = 0;
+            s_TimeScale = 1f;
+            s_DeltaTime = s_UnscaledDeltaTime = FrameSeconds;
+        }
+    }
+}

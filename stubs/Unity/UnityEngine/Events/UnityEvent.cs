@@ -1,0 +1,123 @@
+// Stand-in for Unity's UnityEngine.Events (UnityAction, UnityEvent and generic variants) (engine not available here).
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
+    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
+
+    public enum PersistentListenerMode { EventDefined, Void, Object, Int, Float, String, Bool }
+    public enum UnityEventCallState { Off, EditorAndRuntime, RuntimeOnly }
+
+    /// <summary>
+    /// Runtime listeners only (no inspector-made ones). Invoke calls a snapshot of the listeners in the
+    /// order added; an exception from a listener propagates to the caller, as in Unity.
+    /// </summary>
+    [Serializable]
+    public abstract class UnityEventBase
+    {
+        [NonSerialized] internal List<Delegate> m_Listeners = new List<Delegate>();
+
+        internal List<Delegate> Listeners => m_Listeners ??= new List<Delegate>();
+
+        internal void AddDelegate(Delegate d)
+        {
+            if (d != null) Listeners.Add(d);
+        }
+
+        internal void RemoveDelegate(Delegate d)
+        {
+            if (d == null) return;
+            var list = Listeners;
+            for (int i = list.Count - 1; i >= 0; i--)
+            {
+                if (Equals(list[i], d))
+                {
+                    list.RemoveAt(i);
+                }
+            }
+        }
+
+        internal Delegate[] Snapshot() => Listeners.ToArray();
+
+        public void RemoveAllListeners() => Listeners.Clear();
+        public int GetPersistentEventCount() => 0;
+        public string GetPersistentMethodName(int index) => "";
+        public Object GetPersistentTarget(int index) => null;
+        public void SetPersistentListenerState(int index, UnityEventCallState state) { }
+        public UnityEventCallState GetPersistentListenerState(int index) => UnityEventCallState.RuntimeOnly;
+
+        /// <summary>Stand-in helper: number of runtime listeners.</summary>
+        internal int ListenerCount => Listeners.Count;
+
+        public static MethodInfo GetValidMethodInfo(object obj, string functionName, Type[] argumentTypes) =>
+            obj?.GetType().GetMethod(functionName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, argumentTypes, null);
+
+        public override string ToString() => base.ToString() + " " + GetType().FullName;
+    }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        public UnityEvent() { }
+        public void AddListener(UnityAction call) => AddDelegate(call);
+        public void RemoveListener(UnityAction call) => RemoveDelegate(call);
+        public void Invoke()
+        {
+            foreach (UnityAction a in Snapshot()) a();
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        public UnityEvent() { }
+        public void AddListener(UnityAction<T0> call) => AddDelegate(call);
+        public void RemoveListener(UnityAction<T0> call) => RemoveDelegate(call);
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> a in Snapshot()) a(arg0);
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0, T1> : UnityEventBase
+    {
+        public UnityEvent() { }
+        public void AddListener(UnityAction<T0, T1> call) => AddDelegate(call);
+        public void RemoveListener(UnityAction<T0, T1> call) => RemoveDelegate(call);
+        public void Invoke(T0 arg0, T1 arg1)
+        {
+            foreach (UnityAction<T0, T1> a in Snapshot()) a(arg0, arg1);
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0, T1, T2> : UnityEventBase
+    {
+        public UnityEvent() { }
+        public void AddListener(UnityAction<T0, T1, T2> call) => AddDelegate(call);
+        public void RemoveListener(UnityAction<T0, T1, T2> call) => RemoveDelegate(call);
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2)
+        {
+            foreach (UnityAction<T0, T1, T2> a in Snapshot()) a(arg0, arg1, arg2);
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0, T1, T2, T3> : UnityEventBase
+    {
+        public UnityEvent() { }
+        public void AddListener(UnityAction<T0, T1, T2, T3> call) => AddDelegate(call);
+        public void RemoveListener(UnityAction<T0, T1, T2, T3> call) => RemoveDelegate(call);
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3)
+        {
+            foreach (UnityAction<T0, T1, T2, T3> a in Snapshot()) a(arg0, arg1, arg2, arg3);
+        }
+    }
+}

@@ -1,0 +1,78 @@
+// Stand-in for Unity's UnityEngine.Random (engine not available here).
+using System;
+
+namespace UnityEngine
+{
+    public static class Random
+    {
+        private static readonly object s_Lock = new object();
+        private static System.Random s_Rng = new System.Random();
+        private static int s_Seed = Environment.TickCount;
+
+        public static void InitState(int seed)
+        {
+            lock (s_Lock) { s_Seed = seed; s_Rng = new System.Random(seed); }
+        }
+
+        [Obsolete("Use InitState")]
+        public static int seed
+        {
+            get => s_Seed;
+            set => InitState(value);
+        }
+
+        private static double Next01()
+        {
+            lock (s_Lock) return s_Rng.NextDouble();
+        }
+
+        /// <summary>Float in [min, max] (both inclusive, as Unity).</summary>
+        public static float Range(float minInclusive, float maxInclusive)
+        {
+            return minInclusive + (float)Next01() * (maxInclusive - minInclusive);
+        }
+
+        /// <summary>Int in [min, max) ; min when equal; (max, min] when max &lt; min.</summary>
+        public static int Range(int minInclusive, int maxExclusive)
+        {
+            if (minInclusive == maxExclusive) return minInclusive;
+            lock (s_Lock)
+            {
+                if (maxExclusive > minInclusive) return (int)(minInclusive + (long)(s_Rng.NextDouble() * ((long)maxExclusive - minInclusive)));
+                return (int)(minInclusive - (long)(s_Rng.NextDouble() * ((long)minInclusive - maxExclusive)));
+            }
+        }
+
+        public static float value => (float)Next01();
+
+        public static Vector2 insideUnitCircle
+        {
+            get
+            {
+                double a = Next01() * Math.PI * 2, r = Math.Sqrt(Next01());
+                return new Vector2((float)(Math.Cos(a) * r), (float)(Math.Sin(a) * r));
+            }
+        }
+
+        public static Vector3 onUnitSphere
+        {
+            get
+            {
+                double z = Next01() * 2 - 1, a = Next01() * Math.PI * 2, r = Math.Sqrt(1 - z * z);
+                return new Vector3((float)(r * Math.Cos(a)), (float)(r * Math.Sin(a)), (float)z);
+            }
+        }
+
+        public static Vector3 insideUnitSphere => onUnitSphere * (float)Math.Pow(Next01(), 1.0 / 3.0);
+
+        public static Quaternion rotation => Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f));
+
+        public static Color ColorHSV() => ColorHSV(0f, 1f, 0f, 1f, 0f, 1f, 1f, 1f);
+        public static Color ColorHSV(float hueMin, float hueMax, float saturationMin, float saturationMax, float valueMin, float valueMax, float alphaMin = 1f, float alphaMax = 1f)
+        {
+            Color c = Color.HSVToRGB(Range(hueMin, hueMax), Range(saturationMin, saturationMax), Range(valueMin, valueMax), true);
+            c.a = Range(alphaMin, alphaMax);
+            return c;
+        }
+    }
+}

@@ -1,0 +1,485 @@
+// Stand-in for Unity's UnityEngine.Networking (UnityWebRequest, handlers, UnityWebRequestTexture) on one static HttpClient (engine not available here).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace UnityEngine.Networking
+{
+    /// <summary>
+    /// Sends a request on a background task through one shared HttpClient (http/https) or reads a local
+    /// file (file:// or an absolute path); the outcome is applied on the loop (EngineLoop.Post). Error
+    /// texts follow Unity's: "Cannot resolve destination host", "Cannot connect to destination host",
+    /// "Request timeout", "HTTP/1.1 404 Not Found" …
+    /// </summary>
+    internal sealed class WebTransfer
+    {
+        private static readonly HttpClient s_Client = new HttpClient(new SocketsHttpHandler
+        {
+            ConnectTimeout = TimeSpan.FromSeconds(15),
+            AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate,
+        })
+        { Timeout = Timeout.InfiniteTimeSpan };
+
+        internal byte[] Body;
+        internal long StatusCode;
+        internal string ReasonPhrase;
+        internal string Error;
+        internal bool ConnectionError;
+        internal readonly Dictionary<string, string> ResponseHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private CancellationTokenSource m_Cts;
+
+        internal void Start(string url, string method, byte[] upload, string contentType, Dictionary<string, string> headers, int timeoutSeconds, Action onDone)
+        {
+            int gen = EngineLoop.Generation;
+            m_Cts = new CancellationTokenSource();
+            if (timeoutSeconds > 0) m_Cts.CancelAfter(TimeSpan.FromSeconds(timeoutSeconds));
+            var token = m_Cts.Token;
+            Task.Run(async () =>
+            {
+                try
+                {
+                    await Run(url, method, upload, contentType, headers, token).ConfigureAwait(false);
+                }
+                catch (Exception e)
+                {
+                    ConnectionError = true;
+                    Error = Describe(e, token);
+                }
+                EngineLoop.PostFor(gen, onDone);
+            });
+        }
+
+        internal void Abort()
+        {
+            try { m_Cts?.Cancel(); } catch (ObjectDisposedException) { }
+        }
+
+        private static bool TryLocalPath(string url, out string path)
+        {
+            path = null;
+            if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+            {
+                path = Uri.TryCreate(url, UriKind.Absolute, out var u) ? u.LocalPath : url.Substring(7);
+                return true;
+            }
+            if (url.StartsWith("jar:", StringComparison.OrdinalIgnoreCase)) return false;
+            if (Path.IsPathRooted(url) && !url.StartsWith("//", StringComparison.Ordinal))
+            {
+                path = url;
+                return true;
+            }
+            return false;
+        }
+
+        private async Task Run(string url, string method, byte[] upload, string contentType, Dictionary<string, string> headers, CancellationToken token)
+        {
+            if (string.IsNullOrEmpty(url)) throw new UriFormatException("empty url");
+            if (TryLocalPath(url, out var local))
+            {
+                if (!File.Exists(local)) throw new FileNotFoundException(local);
+                Body = await File.ReadAllBytesAsync(local, token).ConfigureAwait(false);
+                StatusCode = 0;
+                return;
+            }
+            if (!Uri.TryCreate(url, UriKind.Absolute, out var uri) || (uri.Scheme != "http" && uri.Scheme != "https"))
+                throw new UriFormatException(url);
+            using (var msg = new HttpRequestMessage(new HttpMethod(string.IsNullOrEmpty(method) ? "GET" : method), uri))
+            {
+                if (upload != null)
+                {
+                    msg.Content = new ByteArrayContent(upload);
+                    if (!string.IsNullOrEmpty(contentType)) msg.Content.Headers.TryAddWithoutValidation("Content-Type", contentType);
+                }
+                if (headers != null)
+                {
+                    foreach (var kv in headers)
+                    {
+                        if (!msg.Headers.TryAddWithoutValidation(kv.Key, kv.Value) && msg.Content != null)
+                        {
+                            msg.Content.Headers.Remove(kv.Key);
+                            msg.Content.Headers.TryAddWithoutValidation(kv.Key, kv.Value);
+                        }
+                    }
+                }
+                using (var resp = await s_Client.SendAsync(msg, HttpCompletionOption.ResponseContentRead, token).ConfigureAwait(false))
+                {
+                    StatusCode = (long)resp.StatusCode;
+                    ReasonPhrase = resp.ReasonPhrase;
+                    foreach (var h in resp.Headers) ResponseHeaders[h.Key] = string.Join(", ", h.Value);
+                    foreach (var h in resp.Content.Headers) ResponseHeaders[h.Key] = string.Join(", ", h.Value);
+                    Body = await resp.Content.ReadAsByteArrayAsync(token).ConfigureAwait(false);
+                }
+            }
+        }
+
+        private static string Describe(Exception e, CancellationToken token)
+        {
+            if (e is UriFormatException) return "Malformed URL";
+            if (e is FileNotFoundException || e is DirectoryNotFoundException) return "Cannot connect to destination host";
+            if (e is OperationCanceledException) return token.IsCancellationRequested ? "Request timeout" : "Request aborted";
+            for (var x = e; x != null; x = x.InnerException)
+            {
+                if (x is SocketException se)
+                {
+                    if (se.SocketErrorCode == SocketError.HostNotFound || se.SocketErrorCode == SocketError.TryAgain || se.SocketErrorCode == SocketError.NoData)
+                        return "Cannot resolve destination host";
+                    if (se.SocketErrorCode == SocketError.TimedOut) return "Request timeout";
+                    return "Cannot connect to destination host";
+                }
+                if (x is System.Security.Authentication.AuthenticationException) return "Unable to complete SSL connection";
+            }
+            if (e is HttpRequestException) return "Cannot connect to destination host";
+            return "Unknown Error";
+        }
+    }
+
+    public class UnityWebRequestAsyncOperation : AsyncOperation
+    {
+        public UnityWebRequest webRequest { get; internal set; }
+    }
+
+    public class UnityWebRequest : IDisposable
+    {
+        public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
+
+        public const string kHttpVerbGET = "GET";
+        public const string kHttpVerbHEAD = "HEAD";
+        public const string kHttpVerbPOST = "POST";
+        public const string kHttpVerbPUT = "PUT";
+        public const string kHttpVerbCREATE = "CREATE";
+        public const string kHttpVerbDELETE = "DELETE";
+
+        private readonly Dictionary<string, string> m_Headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private WebTransfer m_Transfer;
+        private UnityWebRequestAsyncOperation m_Op;
+        private bool m_Sent;
+        private bool m_Disposed;
+
+        public UnityWebRequest() { }
+        public UnityWebRequest(string url) { this.url = url; }
+        public UnityWebRequest(Uri uri) { url = uri?.ToString(); }
+        public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
+        public UnityWebRequest(Uri uri, string method) : this(uri?.ToString(), method) { }
+        public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
+        {
+            this.url = url;
+            this.method = method;
+            this.downloadHandler = downloadHandler;
+            this.uploadHandler = uploadHandler;
+        }
+
+        public string url { get; set; }
+        public Uri uri { get => Uri.TryCreate(url, UriKind.RelativeOrAbsolute, out var u) ? u : null; set => url = value?.ToString(); }
+        public string method { get; set; } = kHttpVerbGET;
+        public int timeout { get; set; }
+        public int redirectLimit { get; set; } = 32;
+        public bool chunkedTransfer { get; set; }
+        public bool useHttpContinue { get; set; } = true;
+        public bool disposeDownloadHandlerOnDispose { get; set; } = true;
+        public bool disposeUploadHandlerOnDispose { get; set; } = true;
+        public bool disposeCertificateHandlerOnDispose { get; set; } = true;
+        public DownloadHandler downloadHandler { get; set; }
+        public UploadHandler uploadHandler { get; set; }
+        public CertificateHandler certificateHandler { get; set; }
+
+        public bool isDone { get; private set; }
+        public Result result { get; private set; } = Result.InProgress;
+        public string error { get; private set; }
+        public long responseCode { get; private set; }
+        public bool isModifiable => !m_Sent;
+        [Obsolete("UnityWebRequest.isNetworkError is deprecated. Use (UnityWebRequest.result == UnityWebRequest.Result.ConnectionError) instead.")]
+        public bool isNetworkError => result == Result.ConnectionError;
+        [Obsolete("UnityWebRequest.isHttpError is deprecated. Use (UnityWebRequest.result == UnityWebRequest.Result.ProtocolError) instead.")]
+        public bool isHttpError => result == Result.ProtocolError;
+        public float downloadProgress => isDone ? 1f : (m_Sent ? 0f : -1f);
+        public float uploadProgress => isDone ? 1f : (m_Sent ? 0f : -1f);
+        public ulong downloadedBytes => (ulong)(m_Transfer?.Body?.Length ?? 0);
+        public ulong uploadedBytes => (ulong)(uploadHandler?.data?.Length ?? 0);
+
+        public void SetRequestHeader(string name, string value)
+        {
+            if (m_Sent) throw new InvalidOperationException("UnityWebRequest has already been sent and its request headers cannot be altered");
+            m_Headers[name] = value;
+        }
+
+        public string GetRequestHeader(string name) => m_Headers.TryGetValue(name, out var v) ? v : null;
+        public string GetResponseHeader(string name) => m_Transfer != null && m_Transfer.ResponseHeaders.TryGetValue(name, out var v) ? v : null;
+        public Dictionary<string, string> GetResponseHeaders() => m_Transfer != null && isDone ? new Dictionary<string, string>(m_Transfer.ResponseHeaders) : null;
+
+        public UnityWebRequestAsyncOperation SendWebRequest()
+        {
+            if (m_Disposed) throw new ObjectDisposedException(nameof(UnityWebRequest));
+            if (m_Sent) throw new InvalidOperationException("UnityWebRequest has already been sent; cannot begin sending the request again");
+            m_Sent = true;
+            m_Op = new UnityWebRequestAsyncOperation { webRequest = this };
+            m_Transfer = new WebTransfer();
+            string ct = uploadHandler?.contentType;
+            if (m_Headers.TryGetValue("Content-Type", out var h)) ct = h;
+            m_Transfer.Start(url, method, uploadHandler?.data, ct, m_Headers, timeout, Complete);
+            return m_Op;
+        }
+
+        [Obsolete("Use SendWebRequest.")]
+        public AsyncOperation Send() => SendWebRequest();
+
+        private void Complete()
+        {
+            var t = m_Transfer;
+            if (isDone) return;
+            responseCode = t.StatusCode;
+            if (t.ConnectionError)
+            {
+                result = Result.ConnectionError;
+                error = t.Error;
+            }
+            else if (t.StatusCode >= 400)
+            {
+                result = Result.ProtocolError;
+                error = "HTTP/1.1 " + t.StatusCode + " " + (string.IsNullOrEmpty(t.ReasonPhrase) ? ((HttpStatusCode)t.StatusCode).ToString() : t.ReasonPhrase);
+            }
+            else
+            {
+                result = Result.Success;
+            }
+            if (downloadHandler != null && t.Body != null)
+            {
+                string dataError = downloadHandler.Receive(t.Body, this);
+                if (dataError != null && result == Result.Success)
+                {
+                    result = Result.DataProcessingError;
+                    error = dataError;
+                }
+            }
+            isDone = true;
+            m_Op.SetDone();
+        }
+
+        public void Abort()
+        {
+            if (!m_Sent || isDone) return;
+            m_Transfer?.Abort();
+            result = Result.ConnectionError;
+            error = "Request aborted";
+            isDone = true;
+            m_Op?.SetDone();
+        }
+
+        public void Dispose()
+        {
+            if (m_Disposed) return;
+            m_Disposed = true;
+            if (!isDone) m_Transfer?.Abort();
+            if (disposeDownloadHandlerOnDispose) downloadHandler?.Dispose();
+            if (disposeUploadHandlerOnDispose) uploadHandler?.Dispose();
+        }
+
+        // ---- factories ----
+
+        public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null);
+        public static UnityWebRequest Get(Uri uri) => Get(uri?.ToString());
+        public static UnityWebRequest Delete(string uri) => new UnityWebRequest(uri, kHttpVerbDELETE);
+        public static UnityWebRequest Head(string uri) => new UnityWebRequest(uri, kHttpVerbHEAD);
+
+        public static UnityWebRequest Put(string uri, byte[] bodyData) =>
+            new UnityWebRequest(uri, kHttpVerbPUT, new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData));
+        public static UnityWebRequest Put(string uri, string bodyData) => Put(uri, Encoding.UTF8.GetBytes(bodyData ?? ""));
+
+        /// <summary>Form-encoded body (as Unity's Post(url, string)).</summary>
+        public static UnityWebRequest Post(string uri, string postData)
+        {
+            var up = new UploadHandlerRaw(string.IsNullOrEmpty(postData) ? null : Encoding.UTF8.GetBytes(EscapeURL(postData).Replace("%3d", "=").Replace("%26", "&")))
+            { contentType = "application/x-www-form-urlencoded" };
+            return new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), up);
+        }
+
+        public static UnityWebRequest Post(string uri, string postData, string contentType)
+        {
+            var up = new UploadHandlerRaw(Encoding.UTF8.GetBytes(postData ?? "")) { contentType = contentType };
+            return new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), up);
+        }
+
+        public static UnityWebRequest PostWwwForm(string uri, string form) => Post(uri, form);
+
+        public static UnityWebRequest Post(string uri, WWWForm formData)
+        {
+            var up = new UploadHandlerRaw(formData?.data) { contentType = formData?.ContentType ?? "application/x-www-form-urlencoded" };
+            var r = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), up);
+            return r;
+        }
+
+        public static UnityWebRequest Post(string uri, Dictionary<string, string> formFields)
+        {
+            var form = new WWWForm();
+            if (formFields != null) foreach (var kv in formFields) form.AddField(kv.Key, kv.Value);
+            return Post(uri, form);
+        }
+
+        public static string EscapeURL(string s) => s == null ? null : Uri.EscapeDataString(s).ToLowerInvariant().Replace("%20", "+");
+        public static string EscapeURL(string s, Encoding e) => EscapeURL(s);
+        public static string UnEscapeURL(string s) => s == null ? null : Uri.UnescapeDataString(s.Replace('+', ' '));
+        public static string UnEscapeURL(string s, Encoding e) => UnEscapeURL(s);
+        public static void ClearCookieCache() { }
+    }
+
+    public class CertificateHandler : IDisposable
+    {
+        protected virtual bool ValidateCertificate(byte[] certificateData) => true;
+        public void Dispose() { }
+    }
+
+    public class DownloadHandler : IDisposable
+    {
+        internal byte[] m_Data;
+        public bool isDone { get; internal set; }
+        public virtual byte[] data => GetData();
+        public virtual string text => GetText();
+        public string error { get; internal set; }
+
+        protected virtual byte[] GetData() => m_Data;
+        protected virtual string GetText()
+        {
+            var d = GetData();
+            return d == null ? null : Encoding.UTF8.GetString(d);
+        }
+
+        /// <summary>Takes the body; returns an error text when the data can't be used.</summary>
+        internal virtual string Receive(byte[] body, UnityWebRequest request)
+        {
+            m_Data = body;
+            isDone = true;
+            return null;
+        }
+
+        public virtual void Dispose() { }
+    }
+
+    public sealed class DownloadHandlerBuffer : DownloadHandler
+    {
+        public static string GetContent(UnityWebRequest www) => www?.downloadHandler?.text;
+    }
+
+    public sealed class DownloadHandlerTexture : DownloadHandler
+    {
+        private Texture2D m_Texture;
+        public DownloadHandlerTexture() { }
+        public DownloadHandlerTexture(bool readable) { }
+
+        public Texture2D texture => m_Texture;
+
+        internal override string Receive(byte[] body, UnityWebRequest request)
+        {
+            base.Receive(body, request);
+            if (request.result != UnityWebRequest.Result.Success) return null;
+            var t = new Texture2D(2, 2);
+            if (!t.LoadImage(body)) return "Failed to decode texture";
+            m_Texture = t;
+            return null;
+        }
+
+        /// <summary>The downloaded texture (null when the download failed).</summary>
+        public static Texture2D GetContent(UnityWebRequest www)
+        {
+            if (www == null) throw new ArgumentNullException(nameof(www));
+            if (!www.isDone) throw new InvalidOperationException("Cannot get content from an unfinished UnityWebRequest object");
+            if (www.result == UnityWebRequest.Result.ProtocolError || www.result == UnityWebRequest.Result.ConnectionError)
+                throw new InvalidOperationException(www.error);
+            return (www.downloadHandler as DownloadHandlerTexture)?.texture;
+        }
+    }
+
+    public sealed class DownloadHandlerFile : DownloadHandler
+    {
+        private readonly string m_Path;
+        public DownloadHandlerFile(string path) { m_Path = path; }
+        public DownloadHandlerFile(string path, bool append) { m_Path = path; }
+        public bool removeFileOnAbort { get; set; }
+
+        internal override string Receive(byte[] body, UnityWebRequest request)
+        {
+            base.Receive(body, request);
+            try
+            {
+                var dir = Path.GetDirectoryName(m_Path);
+                if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
+                File.WriteAllBytes(m_Path, body);
+            }
+            catch (Exception e)
+            {
+                return e.Message;
+            }
+            return null;
+        }
+
+        protected override byte[] GetData() => throw new NotSupportedException("Raw data access is not supported");
+    }
+
+    public sealed class DownloadHandlerAudioClip : DownloadHandler
+    {
+        private readonly string m_Url;
+        public DownloadHandlerAudioClip(string url, AudioType audioType) { m_Url = url; }
+        public AudioClip audioClip => AudioClip.Create(System.IO.Path.GetFileNameWithoutExtension(m_Url ?? ""), 44100, 2, 44100, false);
+        public static AudioClip GetContent(UnityWebRequest www) => (www.downloadHandler as DownloadHandlerAudioClip)?.audioClip;
+    }
+
+    public class UploadHandler : IDisposable
+    {
+        internal byte[] m_Data;
+        public byte[] data => m_Data;
+        public string contentType { get; set; }
+        public float progress => 1f;
+        public virtual void Dispose() { }
+    }
+
+    public sealed class UploadHandlerRaw : UploadHandler
+    {
+        public UploadHandlerRaw(byte[] data)
+        {
+            m_Data = data;
+            contentType = "application/octet-stream";
+        }
+    }
+
+    public static class UnityWebRequestTexture
+    {
+        public static UnityWebRequest GetTexture(string uri) => new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerTexture(), null);
+        public static UnityWebRequest GetTexture(string uri, bool nonReadable) => GetTexture(uri);
+        public static UnityWebRequest GetTexture(Uri uri) => GetTexture(uri?.ToString());
+    }
+
+    public static class UnityWebRequestAssetBundle
+    {
+        public static UnityWebRequest GetAssetBundle(string uri) => new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerAssetBundle(uri, 0), null);
+        public static UnityWebRequest GetAssetBundle(string uri, uint crc) => GetAssetBundle(uri);
+    }
+
+    public sealed class DownloadHandlerAssetBundle : DownloadHandler
+    {
+        private AssetBundle m_Bundle;
+        public DownloadHandlerAssetBundle(string url, uint crc) { }
+        public AssetBundle assetBundle => m_Bundle;
+        internal override string Receive(byte[] body, UnityWebRequest request)
+        {
+            base.Receive(body, request);
+            if (request.result == UnityWebRequest.Result.Success) m_Bundle = AssetBundle.LoadFromMemory(body);
+            return null;
+        }
+        public static AssetBundle GetContent(UnityWebRequest www) => (www.downloadHandler as DownloadHandlerAssetBundle)?.assetBundle;
+    }
+
+    public static class UnityWebRequestMultimedia
+    {
+        public static UnityWebRequest GetAudioClip(string uri, AudioType audioType) =>
+            new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerAudioClip(uri, audioType), null);
+    }
+}
+
+namespace UnityEngine
+{
+    public enum AudioType { UNKNOWN = 0, ACC = 1, AIFF = 2, IT = 10, MOD = 12, MPEG = 13, OGGVORBIS = 14, S3M = 17, WAV = 20, XM = 21, XMA = 22, VAG = 23, AUDIOQUEUE = 24 }
+}

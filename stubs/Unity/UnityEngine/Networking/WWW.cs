@@ -1,0 +1,171 @@
+// Stand-in for Unity's UnityEngine.WWW and WWWForm (engine not available here).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using UnityEngine.Networking;
+
+namespace UnityEngine
+{
+    public class WWWForm
+    {
+        private readonly List<KeyValuePair<string, byte[]>> m_Fields = new List<KeyValuePair<string, byte[]>>();
+        private readonly List<(string field, byte[] data, string file, string mime)> m_Files = new List<(string, byte[], string, string)>();
+        private readonly string m_Boundary = "----StandInFormBoundary" + Guid.NewGuid().ToString("N");
+
+        public void AddField(string fieldName, string value) => AddField(fieldName, value, Encoding.UTF8);
+        public void AddField(string fieldName, string value, Encoding e) => m_Fields.Add(new KeyValuePair<string, byte[]>(fieldName, e.GetBytes(value ?? "")));
+        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
+        public void AddBinaryData(string fieldName, byte[] contents) => AddBinaryData(fieldName, contents, "file.dat", "application/octet-stream");
+        public void AddBinaryData(string fieldName, byte[] contents, string fileName) => AddBinaryData(fieldName, contents, fileName, "application/octet-stream");
+        public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) => m_Files.Add((fieldName, contents, fileName, mimeType));
+
+        internal string ContentType => m_Files.Count > 0 ? "multipart/form-data; boundary=\"" + m_Boundary + "\"" : "application/x-www-form-urlencoded";
+
+        public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", ContentType } };
+
+        public byte[] data
+        {
+            get
+            {
+                if (m_Files.Count == 0)
+                {
+                    var sb = new StringBuilder();
+                    foreach (var kv in m_Fields)
+                    {
+                        if (sb.Length > 0) sb.Append('&');
+                        sb.Append(Uri.EscapeDataString(kv.Key)).Append('=').Append(Uri.EscapeDataString(Encoding.UTF8.GetString(kv.Value)));
+                    }
+                    return Encoding.UTF8.GetBytes(sb.ToString());
+                }
+                var ms = new MemoryStream();
+                void W(string s) { var b = Encoding.UTF8.GetBytes(s); ms.Write(b, 0, b.Length); }
+                foreach (var kv in m_Fields)
+                {
+                    W("--" + m_Boundary + "\r\nContent-Disposition: form-data; name=\"" + kv.Key + "\"\r\n\r\n");
+                    ms.Write(kv.Value, 0, kv.Value.Length);
+                    W("\r\n");
+                }
+                foreach (var f in m_Files)
+                {
+                    W("--" + m_Boundary + "\r\nContent-Disposition: form-data; name=\"" + f.field + "\"; filename=\"" + f.file + "\"\r\nContent-Type: " + f.mime + "\r\n\r\n");
+                    ms.Write(f.data, 0, f.data.Length);
+                    W("\r\n");
+                }
+                W("--" + m_Boundary + "--\r\n");
+                return ms.ToArray();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Starts its request on construction (see UnityWebRequest); `yield return www` waits until isDone.
+    /// error is null on success, "404 Not Found"-style for HTTP errors, Unity's texts for connection errors.
+    /// </summary>
+    [Obsolete("Use UnityWebRequest, a fully featured replacement which is more efficient and has additional features")]
+    public class WWW : CustomYieldInstruction, IDisposable
+    {
+        private readonly WebTransfer m_Transfer = new WebTransfer();
+        private bool m_Done;
+        private bool m_Disposed;
+        private Texture2D m_Texture;
+
+        public WWW(string url) : this(url, null, null, null) { }
+        public WWW(string url, WWWForm form) : this(url, form?.data, form?.headers, "POST") { }
+        public WWW(string url, byte[] postData) : this(url, postData, null, "POST") { }
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, postData, headers, "POST") { }
+
+        private WWW(string url, byte[] postData, Dictionary<string, string> headers, string method)
+        {
+            this.url = url;
+            string ct = null;
+            if (headers != null && headers.TryGetValue("Content-Type", out var h)) ct = h;
+            else if (postData != null) ct = "application/x-www-form-urlencoded";
+            m_Transfer.Start(url, method ?? "GET", postData, ct, headers, 0, () =>
+            {
+                if (m_Transfer.ConnectionError) error = m_Transfer.Error;
+                else if (m_Transfer.StatusCode >= 400) error = m_Transfer.StatusCode + " " + (m_Transfer.ReasonPhrase ?? "");
+                m_Done = true;
+            });
+        }
+
+        public string url { get; }
+        public bool isDone => m_Done;
+        public string error { get; private set; }
+        public float progress => m_Done ? 1f : 0f;
+        public float uploadProgress => m_Done ? 1f : 0f;
+        public int bytesDownloaded => m_Transfer.Body?.Length ?? 0;
+        public int responseCode => (int)m_Transfer.StatusCode;
+        public Dictionary<string, string> responseHeaders => m_Done ? new Dictionary<string, string>(m_Transfer.ResponseHeaders) : new Dictionary<string, string>();
+        public ThreadPriority threadPriority { get; set; }
+        public override bool keepWaiting => !m_Done;
+
+        private void CheckDone()
+        {
+            if (!m_Done) throw new UnityException("WWW is not ready downloading yet");
+        }
+
+        public byte[] bytes
+        {
+            get
+            {
+                if (!m_Done) return new byte[0];
+                return m_Transfer.Body ?? new byte[0];
+            }
+        }
+
+        public string text
+        {
+            get
+            {
+                if (!m_Done) return "";
+                return m_Transfer.Body == null ? "" : Encoding.UTF8.GetString(m_Transfer.Body);
+            }
+        }
+
+        public Texture2D texture
+        {
+            get
+            {
+                CheckDone();
+                if (m_Texture == null)
+                {
+                    m_Texture = new Texture2D(2, 2);
+                    if (bytes.Length > 0) m_Texture.LoadImage(bytes);
+                }
+                return m_Texture;
+            }
+        }
+
+        public Texture2D textureNonReadable => texture;
+
+        public AssetBundle assetBundle => m_Done && error == null ? AssetBundle.LoadFromMemory(bytes) : null;
+
+        public void LoadImageIntoTexture(Texture2D texture)
+        {
+            if (texture == null) throw new ArgumentNullException(nameof(texture));
+            CheckDone();
+            if (bytes.Length > 0) texture.LoadImage(bytes);
+        }
+
+        public AudioClip GetAudioClip() => AudioClip.Create(Path.GetFileNameWithoutExtension(url ?? ""), 44100, 2, 44100, false);
+        public AudioClip GetAudioClip(bool threeD) => GetAudioClip();
+        public AudioClip GetAudioClip(bool threeD, bool stream) => GetAudioClip();
+        public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType) => GetAudioClip();
+
+        public void Dispose()
+        {
+            if (m_Disposed) return;
+            m_Disposed = true;
+            if (!m_Done) m_Transfer.Abort();
+        }
+
+        public static string EscapeURL(string s) => UnityWebRequest.EscapeURL(s);
+        public static string EscapeURL(string s, Encoding e) => UnityWebRequest.EscapeURL(s);
+        public static string UnEscapeURL(string s) => UnityWebRequest.UnEscapeURL(s);
+        public static string UnEscapeURL(string s, Encoding e) => UnityWebRequest.UnEscapeURL(s);
+
+        public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url);
+        public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) => new WWW(url);
+    }
+}

@@ -1,0 +1,251 @@
+// Stand-in for Unity's UnityEngine.SceneManagement (SceneManager, Scene, LoadSceneMode) (engine not available here).
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public enum LocalPhysicsMode { None, Physics2D, Physics3D }
+
+    public struct LoadSceneParameters
+    {
+        public LoadSceneMode loadSceneMode { get; set; }
+        public LocalPhysicsMode localPhysicsMode { get; set; }
+        public LoadSceneParameters(LoadSceneMode mode) { loadSceneMode = mode; localPhysicsMode = LocalPhysicsMode.None; }
+    }
+
+    public struct Scene : IEquatable<Scene>
+    {
+        private readonly int m_Handle;
+
+        internal Scene(int handle) { m_Handle = handle; }
+
+        public int handle => m_Handle;
+        public string name => SceneManager.NameOf(m_Handle);
+        public string path => "Assets/Scenes/" + name + ".unity";
+        public int buildIndex => m_Handle == SceneManager.DontDestroyOnLoadHandle ? -1 : EngineLoop.SceneNames().IndexOf(name);
+        public bool isLoaded => SceneManager.IsLoaded(m_Handle);
+        public bool isDirty => false;
+        public int rootCount => GetRootGameObjects().Length;
+        public bool IsValid() => m_Handle != 0 && SceneManager.IsKnown(m_Handle);
+
+        public GameObject[] GetRootGameObjects()
+        {
+            var list = new List<GameObject>();
+            GetRootGameObjects(list);
+            return list.ToArray();
+        }
+
+        public void GetRootGameObjects(List<GameObject> rootGameObjects)
+        {
+            rootGameObjects.Clear();
+            foreach (var r in Lifecycle.s_Roots)
+                if (!r.m_Destroyed && r.m_SceneHandle == m_Handle) rootGameObjects.Add(r);
+        }
+
+        public static bool operator ==(Scene a, Scene b) => a.m_Handle == b.m_Handle;
+        public static bool operator !=(Scene a, Scene b) => a.m_Handle != b.m_Handle;
+        public bool Equals(Scene other) => m_Handle == other.m_Handle;
+        public override bool Equals(object other) => other is Scene s && Equals(s);
+        public override int GetHashCode() => m_Handle;
+        public override string ToString() => name;
+    }
+
+    /// <summary>
+    /// LoadScene applies at the end of the frame: the old scene's objects (not DontDestroyOnLoad) are
+    /// destroyed, the builder registered with EngineLoop.RegisterScene runs, then sceneLoaded is raised.
+    /// Before any load the active scene is an unnamed one.
+    /// </summary>
+    public static class SceneManager
+    {
+        internal const int DontDestroyOnLoadHandle = -1;
+        private static readonly Dictionary<int, string> s_Names = new Dictionary<int, string>();
+        private static readonly HashSet<int> s_Loaded = new HashSet<int>();
+        private static int s_NextHandle = 1;
+        internal static int s_ActiveHandle = NewScene("");
+
+        private sealed class PendingLoad
+        {
+            public string Name;
+            public LoadSceneMode Mode;
+            public AsyncOperation Op;
+        }
+
+        private static readonly List<PendingLoad> s_Pending = new List<PendingLoad>();
+
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+        public static event UnityAction<Scene> sceneUnloaded;
+        public static event UnityAction<Scene, Scene> activeSceneChanged;
+
+        private static int NewScene(string name)
+        {
+            int h = s_NextHandle++;
+            s_Names[h] = name;
+            s_Loaded.Add(h);
+            return h;
+        }
+
+        static SceneManager()
+        {
+            s_Names[DontDestroyOnLoadHandle] = "DontDestroyOnLoad";
+            s_Loaded.Add(DontDestroyOnLoadHandle);
+        }
+
+        internal static string NameOf(int handle) => s_Names.TryGetValue(handle, out var n) ? n : "";
+        internal static bool IsKnown(int handle) => s_Names.ContainsKey(handle);
+        internal static bool IsLoaded(int handle) => s_Loaded.Contains(handle);
+
+        public static int sceneCount => s_Loaded.Count - 1;
+        public static int sceneCountInBuildSettings => EngineLoop.SceneNames().Count;
+
+        public static Scene GetActiveScene() => new Scene(s_ActiveHandle);
+
+        public static bool SetActiveScene(Scene scene)
+        {
+            if (!scene.isLoaded || scene.handle == DontDestroyOnLoadHandle) return false;
+            var old = GetActiveScene();
+            s_ActiveHandle = scene.handle;
+            activeSceneChanged?.Invoke(old, scene);
+            return true;
+        }
+
+        public static Scene GetSceneByName(string name)
+        {
+            foreach (var kv in s_Names)
+                if (kv.Key != DontDestroyOnLoadHandle && kv.Value == name && s_Loaded.Contains(kv.Key)) return new Scene(kv.Key);
+            return new Scene(0);
+        }
+
+        public static Scene GetSceneAt(int index)
+        {
+            int i = 0;
+            foreach (var h in s_Loaded)
+            {
+                if (h == DontDestroyOnLoadHandle) continue;
+                if (i++ == index) return new Scene(h);
+            }
+            throw new ArgumentException("Index out of range");
+        }
+
+        public static Scene GetSceneByBuildIndex(int buildIndex)
+        {
+            var names = EngineLoop.SceneNames();
+            return buildIndex >= 0 && buildIndex < names.Count ? GetSceneByName(names[buildIndex]) : new Scene(0);
+        }
+
+        public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
+        public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);
+        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => LoadScene(NameAt(sceneBuildIndex), mode);
+        public static Scene LoadScene(string sceneName, LoadSceneParameters parameters)
+        {
+            LoadScene(sceneName, parameters.loadSceneMode);
+            return new Scene(0);
+        }
+
+        public static void LoadScene(string sceneName, LoadSceneMode mode) => Queue(sceneName, mode);
+
+        public static AsyncOperation LoadSceneAsync(string sceneName) => Queue(sceneName, LoadSceneMode.Single);
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => Queue(sceneName, mode);
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => Queue(NameAt(sceneBuildIndex), LoadSceneMode.Single);
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) => Queue(NameAt(sceneBuildIndex), mode);
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneParameters parameters) => Queue(sceneName, parameters.loadSceneMode);
+
+        public static AsyncOperation UnloadSceneAsync(string sceneName) => UnloadSceneAsync(GetSceneByName(sceneName));
+        public static AsyncOperation UnloadSceneAsync(Scene scene)
+        {
+            var op = new AsyncOperation();
+            if (!scene.IsValid() || scene.handle == DontDestroyOnLoadHandle) return null;
+            foreach (var r in scene.GetRootGameObjects()) Lifecycle.DestroyNow(r);
+            s_Loaded.Remove(scene.handle);
+            sceneUnloaded?.Invoke(scene);
+            op.SetDone();
+            return op;
+        }
+
+        private static string NameAt(int index)
+        {
+            var names = EngineLoop.SceneNames();
+            return index >= 0 && index < names.Count ? names[index] : "#" + index;
+        }
+
+        private static AsyncOperation Queue(string sceneName, LoadSceneMode mode)
+        {
+            if (!EngineLoop.HasScene(sceneName))
+            {
+                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.\n"
+                    + "To add a scene to the build settings use the menu File->Build Settings...");
+                return null;
+            }
+            var op = new AsyncOperation();
+            s_Pending.Add(new PendingLoad { Name = sceneName, Mode = mode, Op = op });
+            return op;
+        }
+
+        internal static bool HasPending => s_Pending.Count > 0;
+
+        /// <summary>Last stage of a frame.</summary>
+        internal static void ApplyPendingLoad()
+        {
+            if (s_Pending.Count == 0) return;
+            var loads = s_Pending.ToArray();
+            s_Pending.Clear();
+            foreach (var p in loads)
+            {
+                var old = GetActiveScene();
+                if (p.Mode == LoadSceneMode.Single)
+                {
+                    Lifecycle.DestroySceneRoots();
+                    foreach (var h in new List<int>(s_Loaded))
+                    {
+                        if (h == DontDestroyOnLoadHandle) continue;
+                        s_Loaded.Remove(h);
+                        try { sceneUnloaded?.Invoke(new Scene(h)); }
+                        catch (Exception e) { Lifecycle.Report(e); }
+                    }
+                }
+                int handle = NewScene(p.Name);
+                var scene = new Scene(handle);
+                if (p.Mode == LoadSceneMode.Single)
+                {
+                    s_ActiveHandle = handle;
+                    Time.s_LevelLoadTime = Time.s_Time;
+                }
+                int prevActive = s_ActiveHandle;
+                s_ActiveHandle = handle; // objects the builder creates belong to the new scene
+                try { EngineLoop.SceneBuilder(p.Name)?.Invoke(); }
+                catch (Exception e) { Lifecycle.Report(e); }
+                if (p.Mode == LoadSceneMode.Additive) s_ActiveHandle = prevActive;
+                if (p.Mode == LoadSceneMode.Single)
+                {
+                    try { activeSceneChanged?.Invoke(old, scene); }
+                    catch (Exception e) { Lifecycle.Report(e); }
+                }
+                var h2 = sceneLoaded;
+                if (h2 != null)
+                {
+                    foreach (UnityAction<Scene, LoadSceneMode> a in h2.GetInvocationList())
+                    {
+                        try { a(scene, p.Mode); }
+                        catch (Exception e) { Lifecycle.Report(e); }
+                    }
+                }
+                p.Op.SetDone();
+            }
+        }
+
+        internal static void ResetState()
+        {
+            s_Pending.Clear();
+            s_Names.Clear();
+            s_Loaded.Clear();
+            s_Names[DontDestroyOnLoadHandle] = "DontDestroyOnLoad";
+            s_Loaded.Add(DontDestroyOnLoadHandle);
+            s_ActiveHandle = NewScene("");
+            sceneLoaded = null;
+            sceneUnloaded = null;
+            activeSceneChanged = null;
+        }
+    }
+}
