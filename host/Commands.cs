@@ -29,7 +29,7 @@ public static class Loop
                 waitSeconds = 0;
                 done.Set();
             }
-            return !quit;
+            return !quit && !EngineLoop.QuitRequested;
         });
     }
 
@@ -67,8 +67,8 @@ public static class Commands
                 case "call": Call(path, arg, o); break;
                 case "type": var f = Get<InputField>(Find(path)); f.Type(arg); o.WriteLine($"{path} = {Q(f.text)}"); break;
                 case "set": Set(Find(path), arg, o); break;
-                case "key": EngineLoop.PressKey(Enum.Parse<KeyCode>(rest, true)); o.WriteLine($"key {rest}"); break;
-                case "wait": return float.Parse(rest, CultureInfo.InvariantCulture);
+                case "key": EngineLoop.PressKey((KeyCode)Convert(rest, typeof(KeyCode))); o.WriteLine($"key {rest}"); break;
+                case "wait": return (float)Convert(rest, typeof(float));
                 case "dump": Dump(rest, o); break;
                 default: o.WriteLine("commands: click PATH | call Type.Method [ARG] | type PATH TEXT | set PATH VALUE | key KEYCODE | wait SECONDS | dump [PATH] | quit"); break;
             }
@@ -80,7 +80,7 @@ public static class Commands
             if (e is TargetInvocationException { InnerException: not null } t) e = t.InnerException;
             o.WriteLine($"error: {e.GetType().Name}: {e.Message}");
             Debug.LogException(e);
-            EngineLoop.Exceptions.Add(e);
+            lock (EngineLoop.Exceptions) EngineLoop.Exceptions.Add(e);
         }
         return 0;
     }
@@ -129,18 +129,26 @@ public static class Commands
         o.WriteLine(method.ReturnType == typeof(void) ? $"called {type.Name}.{methodName}" : $"{type.Name}.{methodName} -> {result}");
     }
 
+    /// <summary>A typed argument as the parameter type (string, number, bool as true/false/1/0/on/off, enum name).</summary>
     static object Convert(string s, Type t)
     {
-        if (t == typeof(string)) return s;
-        if (t.IsEnum) return Enum.Parse(t, s, true);
-        if (t == typeof(bool)) return s is "1" or "on" || bool.Parse(s is "0" or "off" ? "false" : s);
-        return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+        try
+        {
+            if (t == typeof(string)) return s;
+            if (t.IsEnum) return Enum.Parse(t, s, true);
+            if (t == typeof(bool)) return s is "1" or "on" || bool.Parse(s is "0" or "off" ? "false" : s);
+            return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+        }
+        catch (Exception e) when (e is FormatException or ArgumentException or InvalidCastException or OverflowException)
+        {
+            throw new UsageError($"{Q(s)} is not a {t.Name}");
+        }
     }
 
     static void Set(GameObject go, string value, TextWriter o)
     {
-        if (Get<Slider>(go, false) is { } s) { s.value = float.Parse(value, CultureInfo.InvariantCulture); o.WriteLine($"{go.name} = {s.value}"); }
-        else if (Get<Dropdown>(go, false) is { } d) { d.value = int.Parse(value); o.WriteLine($"{go.name} = {d.value}"); }
+        if (Get<Slider>(go, false) is { } s) { s.value = (float)Convert(value, typeof(float)); o.WriteLine($"{go.name} = {s.value}"); }
+        else if (Get<Dropdown>(go, false) is { } d) { d.value = (int)Convert(value, typeof(int)); o.WriteLine($"{go.name} = {d.value}"); }
         else if (Get<Toggle>(go, false) is { } t) { t.isOn = (bool)Convert(value, typeof(bool)); o.WriteLine($"{go.name} = {t.isOn}"); }
         else throw new UsageError($"{go.name}: no Slider, Dropdown or Toggle");
     }
@@ -149,12 +157,12 @@ public static class Commands
 
     static void Dump(string path, TextWriter o)
     {
-        if (path.Length > 0) { Write(Find(path), 0, true, o); return; }
+        if (path.Length > 0) { var go = Find(path); Write(go, 0, !go.activeInHierarchy, o); return; }
         foreach (var root in EngineLoop.Roots()) Write(root, 0, false, o);
     }
 
-    /// <summary>One line per object: indented name, (inactive), what it shows; the children of an inactive object
-    /// are shown only when the dump starts at or under it.</summary>
+    /// <summary>One line per object: indented name, (inactive), what it shows. The children of an inactive object
+    /// are left out, unless the dump starts at a hidden object (then its whole subtree is shown).</summary>
     static void Write(GameObject go, int depth, bool all, TextWriter o)
     {
         var sb = new StringBuilder(new string(' ', depth * 2)).Append(go.name);

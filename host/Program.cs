@@ -54,32 +54,35 @@ public static class GameStart
             p.CmpPreview.TimeModeBtnList = TimeModes(p.CmpPreview);
             p.CmpThemePreviewVertival.TimeModeBtnList = TimeModes(p.CmpThemePreviewVertival);
         }));
-        Scene("BattleScene", () => Add<Battle>(b =>
+        // Battle screens: the mode's panel and TestBattle (test keys, live only when GlobalConfig.SupportKeyCode).
+        // Each camp prefab carries its item component, whose avatar prefab needs gift images; five value
+        // markers ("预计上5个" in Battle.cs) on the progress scale.
+        Battle<Battle>("BattleScene", b =>
         {
             Avatars(Prefab<BattleItem>(b.BattleItemPrefab).AvararPrefab);
             b.NumProgressList = Objs(b, "NumProgress", 5);
             BattleParts(b.joinItem, b.GiftTipsMgrCmp, b.BattleRankPrefab);
-        }));
-        Scene("BattleSceneVertival", () => Add<BattleVertival>(b =>
+        });
+        Battle<BattleVertival>("BattleSceneVertival", b =>
         {
             Avatars(Prefab<BattleItemVertival>(b.BattleItemHorizontalPrefab).AvararPrefab);
             b.NumProgressList = Objs(b, "NumProgress", 5);
             BattleParts(b.joinItem, b.GiftTipsMgrCmp, b.BattleRankPrefab);
-        }));
-        Scene("BattleScenePK", () => Add<BattlePK>(b =>
+        });
+        Battle<BattlePK>("BattleScenePK", b =>
         {
             Avatars(Prefab<BattleItemPK>(b.BattleItemPrefab).AvararPrefab);
             b.NumProgressList = Objs(b, "NumProgress", 5);
             BattleParts(b.joinItem, b.GiftTipsMgrCmp, b.BattleRankPrefab);
-        }));
-        Scene("BattleSceneVertivalPK", () => Add<BattleBase>(b =>
+        });
+        Battle<BattleBase>("BattleSceneVertivalPK", b =>
         {
             Avatars(Prefab<BattleBaseItem>(b.BattleItemH).AvararPrefab);
             Avatars(Prefab<BattleBaseItemVertival>(b.BattleItemV).AvararPrefab);
             b.NumProgressListH = Objs(b, "NumProgressH", 5);
             b.NumProgressListV = Objs(b, "NumProgressV", 5);
             BattleParts(b.joinItem, b.GiftTipsMgrCmp, b.BattleRankPrefab);
-        }));
+        });
     }
 
     // ---- the few scene parts the table sets ----
@@ -128,6 +131,8 @@ public static class GameStart
     static GameObject prefabs;
 
     static void Scene(string name, Action build) => EngineLoop.RegisterScene(name, () => { prefabs = null; build(); });
+
+    static void Battle<T>(string name, Action<T> setup) where T : Component => Scene(name, () => { Add(setup); Add<TestBattle>(); });
 
     /// <summary>A root object carrying T. It is built inactive so that `setup` completes the scene's serialized
     /// state before Awake runs, as a loaded scene is complete before any Awake.</summary>

@@ -65,7 +65,12 @@ namespace UnityEngine
                 CoroutineRunner.Tick(true);
                 RunPosted();
                 Lifecycle.ProcessDestroys();
-                SceneManager.ApplyPendingLoad();
+                if (SceneManager.HasPending)
+                {
+                    SceneManager.ApplyPendingLoad();
+                    // objects destroyed while the new scene woke go before the next frame, as in Unity
+                    if (Lifecycle.HasPendingDestroys) Lifecycle.ProcessDestroys();
+                }
             }
             finally
             {
@@ -197,7 +202,8 @@ namespace UnityEngine
         // ------------------------------------------------------------------ reset
 
         /// <summary>
-        /// For tests: OnApplicationQuit to awake behaviours, OnReset, then every object destroyed
+        /// For tests: OnReset, then every object destroyed (no OnApplicationQuit: the game's
+        /// AudioBgPlayer ends every process of its name there)
         /// (DontDestroyOnLoad too); queues, coroutines, invokes, pressed keys, Exceptions, OpenedUrls,
         /// scene table, SceneManager events, Resources/AssetBundle caches cleared; Time back to 0,
         /// Application.targetFrameRate back to -1, Screen back to 1920x1080; PlayerPrefs reloaded
@@ -206,7 +212,6 @@ namespace UnityEngine
         public static void Reset()
         {
             Interlocked.Increment(ref s_Generation);
-            Lifecycle.RunApplicationQuit();
             var h = OnReset;
             if (h != null)
             {
