@@ -37,8 +37,7 @@ public class HttpResult
         }
         else
         {
-            // Data is still null at this point, because it is assigned only in the success branch.
-            Msg = Data.GetString("Msg");
+            Msg = resp.DataAsText;
             Code = -1;
         }
     }
