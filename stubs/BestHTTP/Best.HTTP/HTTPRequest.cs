@@ -19,6 +19,8 @@ namespace Best.HTTP
     /// </summary>
     public class HTTPRequest : IExchangeSink
     {
+        /// <summary>Callbacks of a game that EngineLoop.Reset ended are dropped.</summary>
+        private readonly int generation = EngineLoop.Generation;
         private readonly HTTPMethods method;
         private readonly OnRequestFinishedDelegate callback;
         private readonly List<KeyValuePair<string, string>> headers = new List<KeyValuePair<string, string>>();
@@ -82,7 +84,7 @@ namespace Best.HTTP
 
         void IExchangeSink.OnComplete(ExchangeOutcome outcome, ResponseHead head, byte[] data, Exception error)
         {
-            EngineLoop.Post(() =>
+            EngineLoop.PostFor(generation, () =>
             {
                 HTTPResponse response = outcome == ExchangeOutcome.Finished ? new HTTPResponse(head.StatusCode, data) : null;
                 switch (outcome)

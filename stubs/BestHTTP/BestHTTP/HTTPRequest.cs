@@ -17,6 +17,8 @@ namespace BestHTTP
     /// </summary>
     public class HTTPRequest : IExchangeSink
     {
+        /// <summary>Callbacks of a game that EngineLoop.Reset ended are dropped.</summary>
+        private readonly int generation = EngineLoop.Generation;
         private readonly HTTPMethods method;
         private readonly OnRequestFinishedDelegate callback;
         private CancellationTokenSource abortCts;
@@ -98,12 +100,12 @@ namespace BestHTTP
 
         void IExchangeSink.OnProgress(long downloaded, long length)
         {
-            EngineLoop.Post(() => OnDownloadProgress?.Invoke(this, downloaded, length));
+            EngineLoop.PostFor(generation, () => OnDownloadProgress?.Invoke(this, downloaded, length));
         }
 
         void IExchangeSink.OnFragment(ResponseHead head, byte[] data)
         {
-            EngineLoop.Post(() =>
+            EngineLoop.PostFor(generation, () =>
             {
                 var response = new HTTPResponse(head, data);
                 State = HTTPRequestStates.Processing;
@@ -114,7 +116,7 @@ namespace BestHTTP
 
         void IExchangeSink.OnComplete(ExchangeOutcome outcome, ResponseHead head, byte[] data, Exception error)
         {
-            EngineLoop.Post(() =>
+            EngineLoop.PostFor(generation, () =>
             {
                 HTTPResponse response = outcome == ExchangeOutcome.Finished ? new HTTPResponse(head, data) : null;
                 Response = response;

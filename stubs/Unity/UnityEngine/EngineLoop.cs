@@ -43,7 +43,7 @@ namespace UnityEngine
         public static int QuitExitCode => Application.s_ExitCode;
 
         /// <summary>Bumped by Reset(); background work started before a Reset drops its result.</summary>
-        internal static int Generation => Volatile.Read(ref s_Generation);
+        public static int Generation => Volatile.Read(ref s_Generation);
 
         // ------------------------------------------------------------------ frames
 
@@ -142,7 +142,7 @@ namespace UnityEngine
         }
 
         /// <summary>Posts only if no Reset happened since <paramref name="generation"/> was read.</summary>
-        internal static void PostFor(int generation, Action a)
+        public static void PostFor(int generation, Action a)
         {
             if (a == null) return;
             s_Posted.Enqueue(() => { if (generation == Generation) a(); });

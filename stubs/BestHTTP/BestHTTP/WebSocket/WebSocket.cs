@@ -20,6 +20,8 @@ namespace BestHTTP.WebSocket
     /// </summary>
     public class WebSocket
     {
+        /// <summary>Callbacks of a game that EngineLoop.Reset ended are dropped.</summary>
+        private readonly int generation = EngineLoop.Generation;
         private static readonly TimeSpan CloseHandshakeTimeout = TimeSpan.FromSeconds(5);
 
         private readonly ClientWebSocket socket = new ClientWebSocket();
@@ -168,7 +170,7 @@ namespace BestHTTP.WebSocket
             }
 
             ResponseHead openHead = HandshakeHead();
-            EngineLoop.Post(() =>
+            EngineLoop.PostFor(generation, () =>
             {
                 InternalRequest.Response = new HTTPResponse(openHead, null);
                 InternalRequest.State = HTTPRequestStates.Finished;
@@ -278,7 +280,7 @@ namespace BestHTTP.WebSocket
                     if (result.MessageType == WebSocketMessageType.Text)
                     {
                         string text = Encoding.UTF8.GetString(message.GetBuffer(), 0, (int)message.Length);
-                        EngineLoop.Post(() =>
+                        EngineLoop.PostFor(generation, () =>
                         {
                             if (State == WebSocketStates.Open || State == WebSocketStates.Closing)
                             {
@@ -318,7 +320,7 @@ namespace BestHTTP.WebSocket
                 return;
             }
 
-            EngineLoop.Post(() =>
+            EngineLoop.PostFor(generation, () =>
             {
                 if (head != null)
                 {
