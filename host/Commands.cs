@@ -188,9 +188,14 @@ public static class Commands
         Dropdown d => $"Dropdown {d.value}" + (d.options != null && d.value >= 0 && d.value < d.options.Count ? $" {Q(d.options[d.value].text)}" : ""),
         Toggle t => $"Toggle {(t.isOn ? "on" : "off")}",
         Button b => b.interactable ? "Button" : "Button (not interactable)",
+        AudioSource a => $"AudioSource clip={Name(a.clip)} volume={N(a.volume)}" + (a.isPlaying ? " playing" : ""),
+        UnityEngine.Video.VideoPlayer v => $"VideoPlayer url={Q(v.url)}" + (v.isPlaying ? " playing" : ""),
+        RawImage r => $"RawImage alpha={N(r.color.a)}",
         MonoBehaviour m when m.GetType().Assembly == typeof(ConfigManger).Assembly => $"[{m.GetType().Name}]",
         _ => null,
     };
+
+    static string N(float f) => f.ToString("0.##", CultureInfo.InvariantCulture);
 
     static string Name(Object o) => o == null ? "none" : o.name;
 

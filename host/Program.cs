@@ -31,7 +31,7 @@ public static class GameStart
         {
             // Kept across scenes; each registers itself in GlobalConfig in Awake.
             Add<CmpMsgShow>();
-            Add<AudioBgPlayer>();
+            Add<AudioBgPlayer>(b => { b.audioSource.clip = Resources.Load<AudioClip>("bgm"); b.audioSource.loop = true; });  // the scene's music
             Add<AudioPlayer>(name: "SkillAudioPlayer");                    // Index 0 -> GlobalConfig.SkillAudioPlayer
             Add<AudioPlayer>(p => p.Index = 1, "AllGiftAudioPlayer");     // other  -> GlobalConfig.AllGiftAudioPlayer
             Add<CmpVideoAutoPlayer>();

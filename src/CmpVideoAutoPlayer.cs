@@ -21,6 +21,7 @@ public class CmpVideoAutoPlayer : MonoBehaviour
 		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 		AutoPaths = MyTools.GetVideoPaths("Media/Video");
 		AutoVideoPlayer.gameObject.SetActive(value: false);
+		AutoVideoPlayer.prepareCompleted += OnVideoPrepared;
 		if (BuildData.Enum_Channel == Channel.TikTok)
 		{
 			// The gap is in seconds and defaults to 10. The first play happens immediately.
@@ -50,7 +51,6 @@ public class CmpVideoAutoPlayer : MonoBehaviour
 		@float = Mathf.Min(0.9f, @float);
 		AutoVideoPlayer.GetComponent<RawImage>().color = new Color(1f, 1f, 1f, @float);
 		AutoVideoPlayer.url = url;
-		AutoVideoPlayer.prepareCompleted += OnVideoPrepared;
 		AutoVideoPlayer.Prepare();
 	}
 
