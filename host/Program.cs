@@ -37,12 +37,21 @@ public static class GameStart
             Add<CmpVideoAutoPlayer>();
             Add<Login>();
         });
-        Scene("SelectScene", () => { Add<Select>(); SettingAndRank(); });
+        Scene("SelectScene", () =>
+        {
+            // The four choice buttons' labels follow the language (Select/Key01..04).
+            Add<Select>(s => { int n = 0; foreach (var b in new[] { s.HBtn, s.VBtn, s.SBtn, s.MBtn })
+                b.transform.Find("Text").gameObject.AddComponent<Localization.LocalizedText>().translationName = $"Select/Key0{++n}"; });
+            SettingAndRank();
+        });
         Scene("ParpareScene", () =>
         {
             Add<Parpare>(p =>
             {
                 Hidden<Setting>(p.SettingGO);                 // the settings panel OnClickSetting shows
+                p.CmpPreview.gameObject.SetActive(false);     // the previews a theme card opens, and the picker
+                p.CmpThemePreviewVertival.gameObject.SetActive(false);
+                Hidden<BgSelect>(p.CmpPreview.BgSelect);
                 p.CmpPreview.TimeModeBtnList = TimeModes(p.CmpPreview);
                 p.CmpThemePreviewVertival.TimeModeBtnList = TimeModes(p.CmpThemePreviewVertival);
             });

@@ -691,7 +691,7 @@ public static class AllThemeConfig
 
             Name = "ThemeCfg/Theme8/Name",
             Desc = "ThemeCfg/Theme8/Desc",
-            GameDesc = "ThemeCfg/Theme7/GameDesc",
+            GameDesc = "ThemeCfg/Theme8/GameDesc",
             IsEditable = true,
             IsMutlLanguage = true,
             IsLocal = false,
