@@ -37,13 +37,7 @@ public static class GameStart
             Add<CmpVideoAutoPlayer>();
             Add<Login>();
         });
-        Scene("SelectScene", () =>
-        {
-            // The four choice buttons' labels follow the language (Select/Key01..04).
-            Add<Select>(s => { int n = 0; foreach (var b in new[] { s.HBtn, s.VBtn, s.SBtn, s.MBtn })
-                b.transform.Find("Text").gameObject.AddComponent<Localization.LocalizedText>().translationName = $"Select/Key0{++n}"; });
-            SettingAndRank();
-        });
+        Scene("SelectScene", () => { Add<Select>(); SettingAndRank(); });
         Scene("ParpareScene", () =>
         {
             Add<Parpare>(p =>

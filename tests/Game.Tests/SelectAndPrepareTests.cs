@@ -166,7 +166,6 @@ public class SelectAndPrepareTests
         setting.dropdown.value = 1;
         var lang = LocalizationMng.infoScript.languages[1].Language;
         Assert.Equal(lang, LocalizationMng.currentLanguage);
-        Assert.Equal(LocalizationMng.GetTranslation("Select/Key01").Data, GameRun.Find<Select>().HBtn.transform.Find("Text").GetComponent<Text>().text);
         setting.Slider_Bgm.value = 0.2f;
         setting.Slider_Music.value = 0.3f;
         setting.Slider_Trans.value = 1f;                                              // capped at 0.9
