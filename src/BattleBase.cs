@@ -92,6 +92,8 @@ public class BattleBase : MonoBehaviour
 
     public void Awake()
     {
+        // Is_V reads battleType, so it is set before the backgrounds are chosen.
+        battleType = GlobalConfig.BattleType;
         BGH.SetActive(!Is_V);
         BGV.SetActive(Is_V);
 
@@ -104,7 +106,6 @@ public class BattleBase : MonoBehaviour
         // 1800 frames.
         Application.targetFrameRate = 30;
 
-        battleType = GlobalConfig.BattleType;
         switch (battleType)
         {
             case BattleType.Battle_H:
@@ -145,6 +146,7 @@ public class BattleBase : MonoBehaviour
     {
         GameStartBtnH.GetComponent<Button>().onClick.AddListener(OnGameStart_PK);
 
+        ThemeCfg = GlobalConfig.ChoiceThemeCfg;
         MyTools.LoadImageDefined(ImageBg, GlobalConfig.SelectPath, GlobalConfig.ChoiceThemeIndex);
 
         string desc = GlobalConfig.PKRoom.Config.Desc;
@@ -173,6 +175,7 @@ public class BattleBase : MonoBehaviour
     {
         GameStartBtnV.GetComponent<Button>().onClick.AddListener(OnGameStart_PK);
 
+        ThemeCfg = GlobalConfig.ChoiceThemeCfg;
         string desc = GlobalConfig.PKRoom.Config.Desc;
         if (string.IsNullOrEmpty(desc))
         {
@@ -265,6 +268,12 @@ public class BattleBase : MonoBehaviour
 
         RaldeNix.Singleton<FightModel>.Instance.initGift();
 
+        // Until the first room message the round runs on the room's remaining seconds, set as
+        // OnRoomMsg sets them, and the double phase waits for the server's IsWinningMoment.
+        RemainSecond = GlobalConfig.PKRoom.Seconds;
+        RemainFrame = (RemainSecond + 1) * Application.targetFrameRate;
+        GlobalConfig.CountDownDouble = false;
+
         if (Is_V)
         {
             InitBattleBaseItem_V_PK();
@@ -275,9 +284,8 @@ public class BattleBase : MonoBehaviour
         }
 
 
-        // PK rounds use InitBattleData, so camp users are not restored here but in
-        // InitBattleData_PK.
-        InitBattleData();
+        // PK rounds restore the room's camp users and recorded gifts.
+        InitBattleData_PK();
         EventCenter.Register(EventIdType.OnLikeMsg, OnLikeMsg);
         EventCenter.Register(EventIdType.OnChatMsg, OnChatMsg);
         EventCenter.Register(EventIdType.OnGiftMsg, OnGiftMsg);
@@ -730,6 +738,8 @@ public class BattleBase : MonoBehaviour
             });
         }
         UpdateRemainTimeText();
+        //倒计时
+        GlobalConfig.CountDownDouble = RemainFrame <= 60 * Application.targetFrameRate;
         UpdateCountDownDouble();
     }
 
@@ -771,13 +781,12 @@ public class BattleBase : MonoBehaviour
     }
 
     /// <summary>
-    /// The double phase covers the last 60 seconds, i.e. RemainFrame at or below 1800 at 30 fps.
+    /// Outside PK the double phase covers the last 60 seconds, i.e. RemainFrame at or below 1800 at
+    /// 30 fps (set in UpdateRemainTime); in PK it follows the room message's IsWinningMoment.
     /// </summary>
     private void UpdateCountDownDouble()
     {
         GameObject go = Is_V ? DoubleV : DoubleH;
-        //倒计时
-        GlobalConfig.CountDownDouble = RemainFrame <= 60 * Application.targetFrameRate;
         // PlayDouble latches so the looping pulse sequence is created only once.
         if (GlobalConfig.CountDownDouble && PlayDouble == false)
         {
@@ -1146,8 +1155,137 @@ public class BattleBase : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// As BattlePK in PK: the server gives the camp (negative: no side), the targets of 102 and 104
+    /// as TargetCamps {Camp, Num} (giftNum times Num each) and the skills' remaining frames, and the
+    /// scores come with the room message. As BattleVertival otherwise: the sender's camp is looked
+    /// up or picked, the gift adds to the user's score and the pool, 102 fires missiles at camps
+    /// picked among the top N and 104 hits the leading other camp.
+    /// </summary>
     private void OnGiftMsg(object payload)
     {
+        GiftMsg msg = (GiftMsg)payload;
+        if (Is_PK && msg.camp < 0)
+        {
+            return;
+        }
+        int campIndex = Is_PK ? msg.camp : GetOrCreateUserCampIndexByUserId(msg.userInfo);
+        OnUserJoin(msg.userInfo, campIndex);
+        UserInfoGame userInfoGame;
+        UserJoinMap.TryGetValue(msg.userInfo.userId, out userInfoGame);
+        userInfoGame.userInfo = msg.userInfo;
+        SkillEnum skillEnum = (SkillEnum)msg.giftId;
+        if (!Is_PK)
+        {
+            GiftCfgInfo cfg = GlobalConfig.SkillCfgMap[skillEnum];
+            userInfoGame.addGiftScore += cfg.addScore * msg.giftNum;
+            UpdateScorePool(ScorePool + cfg.addScore * msg.giftNum);
+        }
+
+        // The skill lands on the camp's bar or column; missiles fly from the sender's camp.
+        void Skill(int camp, int num)
+        {
+            if (Is_V)
+            {
+                var cmp = GetCampCmpByIndexV(camp);
+                if (Is_PK)
+                {
+                    cmp.OnUserSkillPK(msg.userInfo, skillEnum, num, msg.remainFrame, msg.skill5CutCount);
+                }
+                else
+                {
+                    cmp.OnUserSkill(msg.userInfo, skillEnum, num);
+                }
+            }
+            else
+            {
+                var cmp = GetCampCmpByIndex(camp);
+                if (Is_PK)
+                {
+                    cmp.OnUserSkillPK(msg.userInfo, skillEnum, num, msg.remainFrame, msg.skill5CutCount);
+                }
+                else
+                {
+                    cmp.OnUserSkill(msg.userInfo, skillEnum, num);
+                }
+            }
+        }
+        void DaoDan(int camp, int num)
+        {
+            if (Is_V)
+            {
+                GetCampCmpByIndexV(campIndex).SetDaoDan(DaoDanPool, GetCampCmpByIndexV(camp), num);
+            }
+            else
+            {
+                GetCampCmpByIndex(campIndex).SetDaoDan(DaoDanPool, GetCampCmpByIndex(camp), num);
+            }
+        }
+
+        string campName;
+        if (Is_V)
+        {
+            var campCmp = GetCampCmpByIndexV(campIndex);
+            campCmp.OnUserSendGift(msg.userInfo, skillEnum, msg.giftNum);
+            campCmp.OnUserUpdateScore(userInfoGame);
+            campName = campCmp.ItemName;
+        }
+        else
+        {
+            var campCmp = GetCampCmpByIndex(campIndex);
+            campCmp.OnUserSendGift(msg.userInfo, skillEnum, msg.giftNum);
+            campCmp.OnUserUpdateScore(userInfoGame);
+            campName = campCmp.ItemName;
+        }
+        //送礼声音
+        GlobalConfig.AllGiftAudioPlayer?.Play("AllGift", 1);
+
+        switch (msg.giftId)
+        {
+            case 101:
+            case 103:
+            case 105:
+            case 107:
+                Skill(campIndex, msg.giftNum);
+                break;
+            case 102:
+            case 104:
+                if (Is_PK)
+                {
+                    for (int i = 0; i < msg.targetCamps.Length; i++)
+                    {
+                        var item = (JsonData)msg.targetCamps[i];
+                        int num = msg.giftNum * item.TryGetInt("Num", 0);
+                        if (num > 0)
+                        {
+                            Skill(item.TryGetInt("Camp", 0), num);
+                            if (msg.giftId == 102)
+                            {
+                                DaoDan(item.TryGetInt("Camp", 0), num);
+                            }
+                        }
+                    }
+                }
+                else if (msg.giftId == 102)
+                {
+                    for (int i = 0; i < GlobalConfig.Skill2_DaoDanNum; i++)
+                    {
+                        int target = Is_V
+                            ? GetTopNScroeCampCmpAndSelectV(GlobalConfig.Skill2_ChoseTopN, campIndex).Index
+                            : GetTopNScroeCampCmpAndSelect(GlobalConfig.Skill2_ChoseTopN, campIndex).Index;
+                        Skill(target, msg.giftNum);
+                        DaoDan(target, msg.giftNum);
+                    }
+                }
+                else
+                {
+                    int target = Is_V ? GetCampCmpScoreMaxV(campIndex).Index : GetCampCmpScoreMax(campIndex).Index;
+                    Skill(target, msg.giftNum);
+                }
+                break;
+        }
+
+        GiftTipsMgrCmp.OnGift(msg.userInfo, msg.giftId, msg.giftNum, campIndex, campName);
     }
 
     //更新战斗信息
@@ -1165,8 +1303,16 @@ public class BattleBase : MonoBehaviour
         UpdateScorePoolPK(roomInfo);
         for (int i = 0; i < roomInfo.Camps.Count; i++)
         {
-            // Camp scores come straight from the server, keyed by the server camp number.
-            CampMap[roomInfo.Camps[i].Camp].SetScore(roomInfo.Camps[i].Score, roomInfo.Camps[i].Speed);
+            // Camp scores come straight from the server, keyed by the server camp number, into the
+            // layout's own map.
+            if (Is_V)
+            {
+                CampMapV[roomInfo.Camps[i].Camp].SetScore(roomInfo.Camps[i].Score, roomInfo.Camps[i].Speed);
+            }
+            else
+            {
+                CampMap[roomInfo.Camps[i].Camp].SetScore(roomInfo.Camps[i].Score, roomInfo.Camps[i].Speed);
+            }
         }
     }
 
@@ -1748,7 +1894,8 @@ public class BattleBase : MonoBehaviour
                 continue;
             }
 
-            float curr = CampListV[i].GetSuDu();
+            // reduce: false, the column's own Update already advances its skill timers this frame.
+            float curr = CampListV[i].GetSuDu(false);
             if (curr > speed)
             {
                 speed = curr;

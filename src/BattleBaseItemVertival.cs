@@ -449,8 +449,8 @@ public class BattleBaseItemVertival : MonoBehaviour
             // 差开每帧发射时间
             if (i == clickframe)
             {
-                // 发射弹幕对象
-                var go = DaoDanPool.GetObjectFromPool();
+                // 发射弹幕对象 (taken inactive: DoActive sets the path before it enables the missile)
+                var go = DaoDanPool.GetObjectFromPool(false);
                 // 目标x,y
                 Vector3 startPos = new Vector3(this.transform.localPosition.x, this.TailPos.transform.localPosition.y - 90);
                 Vector3 endPos = new Vector3(item.Key.transform.localPosition.x, item.Key.HeadPos.transform.localPosition.y - 110);
