@@ -71,7 +71,12 @@ public static class GameStart
         });
         Battle<BattlePK>("BattleScenePK", b =>
         {
-            Avatars(Prefab<BattleItemPK>(b.BattleItemPrefab).AvararPrefab);
+            var item = Prefab<BattleItemPK>(b.BattleItemPrefab);
+            Avatars(item.AvararPrefab);
+            var tip = new GameObject("Tip").transform;              // the join tip (TipText's parent) that Init hides
+            tip.SetParent(item.transform, false);
+            item.TipText.transform.SetParent(tip, false);
+            item.TipHeadImg.transform.SetParent(tip, false);
             b.NumProgressList = Objs(b, "NumProgress", 5);
             BattleParts(b.joinItem, b.GiftTipsMgrCmp, b.BattleRankPrefab);
         });

@@ -148,9 +148,9 @@ public class BattleItemPK : MonoBehaviour
     public void SetTargetBarWidth(float percent)
     {
         // percent is a fraction of MaxBar, floored at MinBar. Example: 0.1 gives 66, which becomes
-        // 100.
+        // 100. NaN (every score 0) is floored too.
         BarTargetWhdth = MaxBar * percent;
-        if (BarTargetWhdth < MinBar) BarTargetWhdth = MinBar;
+        if (!(BarTargetWhdth >= MinBar)) BarTargetWhdth = MinBar;
     }
 
     public void SetTargetY(float y)
@@ -338,7 +338,7 @@ public class BattleItemPK : MonoBehaviour
             count++;
             if (count == index)
             {
-                var obj = DaoDanPool.GetObjectFromPool();
+                var obj = DaoDanPool.GetObjectFromPool(false);
 
                 // Missiles start 90 below this lane's y and aim 100 below the target lane's y.
                 var startPos = new Vector3(TailPos.transform.localPosition.x, base.transform.localPosition.y - 90, 0);

@@ -784,6 +784,14 @@ public class BattlePK : MonoBehaviour
         TweenMgr.CleanupAllSequence();
         RoomMgr.Instance.ExitRoom(() =>
         {
+            // Leaving mid-round: the handlers go with the panel, so gifts in the lobby wait for
+            // the next room instead of reaching this destroyed one.
+            EventCenter.UnRegister(EventIdType.OnLikeMsg, this.OnLikeMsg);
+            EventCenter.UnRegister(EventIdType.OnChatMsg, this.OnChatMsg);
+            EventCenter.UnRegister(EventIdType.OnGiftMsg, this.OnGiftMsg);
+            EventCenter.UnRegister(EventIdType.OnRoomMsg, this.OnRoomMsg);
+            EventCenter.UnRegister(EventIdType.OnEndMsg, this.OnEndMsg);
+            EventCenter.UnRegister(EventIdType.OnChangeMsg, this.OnChangeMsg);
             SceneManager.LoadScene("ParpareScenePK");
         });
     }

@@ -59,6 +59,10 @@ public class CmpPKParpare : MonoBehaviour
             // This records the join time that CmpPkRoomInfo compares against ReJoinLimit.
             GlobalConfig.ExitRoomTick = MyTools.GetCurrentTimestampInSeconds();
             GlobalConfig.PKRoom = join;
+            // The battle scenes read the room's theme (background, vertical lanes) from these, as
+            // after a create.
+            GlobalConfig.ChoiceThemeIndex = join.Theme;
+            GlobalConfig.ChoiceThemeCfg = AllThemeConfig.ThemeCfgList[join.Theme];
 
             // Layout 1 loads the horizontal battle scene and layout 2 the vertical one. Any other
             // value stays in the lobby.

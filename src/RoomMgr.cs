@@ -328,11 +328,10 @@ public class RoomMgr
             {
                 var nodeData = giftArray[i];
 
-                // TargetCamps is fetched with a null default but indexed without a check, so a
-                // gift node lacking it fails here.
+                // A gift node without TargetCamps gives null here, and the loop is skipped.
                 var arr = nodeData.TryGetObjectArr("TargetCamps", null);
 
-                for (int j = 0; j < arr.Length; j++)
+                for (int j = 0; j < arr?.Length; j++)
                 {
                    UnityEngine.Debug.Log($"--111-- tmpObjArr[j] {j}: {arr[j]}");
                    

@@ -221,11 +221,7 @@ namespace GameServer
         void AddGifts(GameRoom r, JsonArray gifts)
         {
             foreach (var g in (gifts ?? new JsonArray()).OfType<JsonObject>())
-            {
-                var copy = (JsonObject)g.DeepClone();
-                if (J.Get(copy, "TargetCamps") is not JsonArray) copy["TargetCamps"] = new JsonArray();   // GetRoom indexes it unchecked
-                r.Gifts.Add(copy);
-            }
+                r.Gifts.Add(g.DeepClone());
         }
 
         /// <summary>Leaving a room whose PK is over happens on its own when the author creates or joins another.</summary>
