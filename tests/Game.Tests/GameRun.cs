@@ -23,6 +23,11 @@ public static class GameRun
         }
         if (WebSocketService.WebSocket != null) WebSocketService.ForceCloseSocket();
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
+        foreach (GameEvent.EventIdType id in Enum.GetValues(typeof(GameEvent.EventIdType)))
+        {
+            GameEvent.EventCenter.UnRegister(id, null);   // handlers and queued gifts of the last game
+            GameEvent.EventCenter.Clear(id);
+        }
         EngineLoop.Reset();
         GameStart.Boot();
         GameStart.RegisterScenes();
