@@ -387,8 +387,7 @@ public class BattleItemVertival : MonoBehaviour
                 float middleY = 600 + Mathf.Abs((start.x - end.x) / 1);
                 middleY = Mathf.Min(middleY, 900);
                 float middleX = end.x > start.x ? end.x - 200 : end.x + 200;
-                // The control point's y is built from start.x, not start.y.
-                var middle = new Vector3(middleX,start.x + middleY);
+                var middle = new Vector3(middleX,start.y + middleY);
                 
                 start = new Vector3(start.x + rd.Next(-10, 10), start.y + rd.Next(-10, 10));
                 end = new Vector3(end.x + rd.Next(-10, 10), end.y + rd.Next(-10, 10));

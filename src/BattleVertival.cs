@@ -323,11 +323,6 @@ public class BattleVertival : MonoBehaviour
                 newList.Add(data);
             }
 
-            GameObject battleRank = UnityEngine.Object.Instantiate(BattleRankPrefab);
-            battleRank.transform.SetParent(transform);
-            battleRank.transform.ResetAll();
-            battleRank.GetComponent<CmpRankBattle>().Init(newList, null, this);
-
             AfterSettle(battleId, newList);
         }, (data2) =>
         {
@@ -341,7 +336,7 @@ public class BattleVertival : MonoBehaviour
 
     /// <summary>
     /// Only the first result for the current battle is handled; a stale id, or a second reply after
-    /// Id has gone to 0, is ignored.
+    /// Id has gone to 0, is ignored. The rank panel then shows the list, empty when the settle failed.
     /// </summary>
     void AfterSettle(int id, JsonData list)
     {
@@ -357,6 +352,11 @@ public class BattleVertival : MonoBehaviour
             CoroutineComp.Instance.StopCoroutine(m_Settle);
             m_Settle = null;
         }
+
+        GameObject battleRank = UnityEngine.Object.Instantiate(BattleRankPrefab);
+        battleRank.transform.SetParent(transform);
+        battleRank.transform.ResetAll();
+        battleRank.GetComponent<CmpRankBattle>().Init(list, null, this);
     }
 
     private void UpdateRemainTimeText()
@@ -565,7 +565,7 @@ public class BattleVertival : MonoBehaviour
             return;
         }
 
-        if (index < 0 || index > ThemeCfg.OptList.Count)
+        if (index < 0 || index >= CampList.Count)
         {
             return;
         }
@@ -588,7 +588,7 @@ public class BattleVertival : MonoBehaviour
         }
 
         // A user who has not joined gets a random camp the first time they like or send a gift.
-        var randomIndex = UnityEngine.Random.Range(0, ThemeCfg.OptList.Count);
+        var randomIndex = UnityEngine.Random.Range(0, CampList.Count);
 
         OnUserJoin(userInfo, randomIndex);
 
@@ -854,7 +854,7 @@ public class BattleVertival : MonoBehaviour
                 continue;
             }
 
-            var score = CampList[i].GetSuDu();
+            var score = CampList[i].GetSuDu(false);
             if (score > maxScore)
             {
                 maxScore = score;
