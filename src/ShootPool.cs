@@ -28,7 +28,7 @@ public class ShootPool : MonoBehaviour
     /// Returns the first inactive object; pooled objects count as free only by being inactive, so
     /// anything deactivating one elsewhere frees it.
     /// </summary>
-    public GameObject GetObjectFromPool(bool active = true)
+    public GameObject GetObjectFromPool(bool active = false)
     {
         foreach (GameObject obj in objectPool)
         {
@@ -41,6 +41,7 @@ public class ShootPool : MonoBehaviour
 
         // 没有侦空的对象，生成一个新的
         GameObject newObject = Instantiate(prefab, transform);
+        newObject.SetActive(active);
         objectPool.Add(newObject);
         return newObject;
     }
