@@ -59,7 +59,11 @@ public static class GameStart
         // markers ("预计上5个" in Battle.cs) on the progress scale.
         Battle<Battle>("BattleScene", b =>
         {
-            Avatars(Prefab<BattleItem>(b.BattleItemPrefab).AvararPrefab);
+            var lane = Prefab<BattleItem>(b.BattleItemPrefab);
+            Avatars(lane.AvararPrefab);
+            Nest(lane.TipText, "Tip");                  // the join tip's bubble, shown and hidden as a whole
+            lane.Skill_DianZan.SetActive(false);        // shown by a like until its animation ends
+            b.Double.SetActive(false);                  // the double-score banner of the last minute
             b.NumProgressList = Objs(b, "NumProgress", 5);
             BattleParts(b.joinItem, b.GiftTipsMgrCmp, b.BattleRankPrefab);
         });
@@ -106,8 +110,10 @@ public static class GameStart
         join.join_Tran = Slots<Transform>(join, "join_Tran", 3);
         join.HeadSpr = join.join_Tran.Select(t => t.Find("HeadSpr").GetComponent<Image>()).ToArray();
         join.PlayName = join.join_Tran.Select(t => t.Find("PlayName").GetComponent<Text>()).ToArray();
+        foreach (var slot in join.join_Tran) slot.gameObject.SetActive(false);   // SetData shows a slot, its tween hides it
         var tips = Prefab<GiftTips>(gifts.GiftEnterPrefab);
         tips.Aminas = Objs(tips, "Amina", 7);
+        Nest(tips.mediaPlayer, "Video");                            // its holder is hidden for gifts without video
         var rank = Prefab<CmpRankBattle>(rankPrefab);
         rank.Top3GO = Top3(rank);
         var row = Prefab<CmpRankBattleItem>(rank.RankItemPrefab);
@@ -165,6 +171,9 @@ public static class GameStart
     /// <summary>n child slots named name0..name{n-1} under the owner, each carrying T.</summary>
     static T[] Slots<T>(Component owner, string name, int n) where T : Component =>
         Enumerable.Range(0, n).Select(i => owner.transform.Find(name + i).GetComponent<T>()).ToArray();
+
+    /// <summary>Moves a part under a holder child of its owner, where code shows or hides the part's parent.</summary>
+    static void Nest(Component part, string holder) => part.transform.SetParent(part.transform.parent.Find(holder), false);
 
     static GameObject[] Objs(Component owner, string name, int n) =>
         Slots<Transform>(owner, name, n).Select(t => t.gameObject).ToArray();
