@@ -266,10 +266,6 @@ public class Battle : MonoBehaviour
                     jd_one_user["ScoreSubRank"] = j_d_user.TryGetInt("ScoreSubRank", 0);
                     rankList.Add(jd_one_user);
                 }
-                GameObject obj = Instantiate(BattleRankPrefab);
-                obj.transform.SetParent(transform);
-                obj.transform.ResetAll();
-                obj.GetComponent<CmpRankBattle>().Init(rankList, this, null);
                 AfterSettle(Id, rankList);
                 return;
             },
@@ -285,7 +281,8 @@ public class Battle : MonoBehaviour
 
     /// <summary>
     /// Only the first result for the current round counts. Id is reset to 0, so later replies and
-    /// retries for it are ignored, and the retry coroutine is stopped.
+    /// retries for it are ignored, and the retry coroutine is stopped. The rank panel then shows
+    /// the list, which is empty when the settle failed.
     /// </summary>
     private void AfterSettle(int id, JsonData list)
     {
@@ -299,6 +296,10 @@ public class Battle : MonoBehaviour
             CoroutineComp.Instance.StopCoroutine(m_Settle);
             m_Settle = null;
         }
+        GameObject obj = Instantiate(BattleRankPrefab);
+        obj.transform.SetParent(transform);
+        obj.transform.ResetAll();
+        obj.GetComponent<CmpRankBattle>().Init(list, this, null);
     }
 
     private void UpdateRemainTimeText()
