@@ -11,14 +11,14 @@ public class GameSkillMgr
     {
         // 尝试从技能扣减字典中获取指定技能的扣减值
         int num = 0;
-        // A missing key leaves num at 0. With sub set, the counter drops by one per read until it
-        // reaches 0 and never goes below 0.
+        // A missing key leaves num at 0. With sub set, the read takes every deduction counted so
+        // far, so each deduction is returned once.
         SkillDeduct.TryGetValue(skillEnum, out num);
         // 如果需要进行扣减操作并且扣减值大于0
         if (sub && num > 0)
         {
-            // 将指定技能的扣减值减1
-            SkillDeduct[skillEnum] -= 1;
+            // 将指定技能的扣减值清零
+            SkillDeduct[skillEnum] -= num;
         }
         // 返回获取到的扣减值
         return num;
@@ -174,8 +174,8 @@ public class GameSkillMgr
         // 如果是PK状态且剩余帧数大于0，则更新技能配置的影响帧数
         if (isPk && remainFrame > 0)
         {
-            // skillCfg is the config object fetched from GlobalConfig.SkillCfgMap, so this
-            // overwrites effectFrame for every later AddSkill of this skill, not just this call.
+            // skillCfg is a copy of the GlobalConfig.SkillCfgMap entry (a struct), so this sets
+            // effectFrame for this call only.
             skillCfg.effectFrame = remainFrame;
         }
         // 根据技能类型进行相应的处理
