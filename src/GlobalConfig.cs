@@ -314,16 +314,16 @@ public static class GlobalConfig
     {
         // Lowercasing lets "JOIN" and "Join" match. Keys are tried in array order and the first
         // match wins, so "加入" must stay ahead of "加" and "join" ahead of "j". For example, "加入红队"
-        // gives "红队" rather than "入红队", and "Join blue" gives "blue" rather than "oin blue". Any
+        // gives "红队" rather than "入红队", and "Join Blue" gives "Blue" rather than "oin Blue". Any
         // text containing "j" counts as a join. A null context throws here.
-        context = context.ToLower();
+        string lower = context.ToLower();
         foreach (var key in JoinKeyStr)
         {
-            if (context.Contains(key))
+            if (lower.Contains(key))
             {
                 // IndexOf finds the first place the key occurs, so the team text is everything
-                // after that first hit.
-                var index = context.IndexOf(key) + key.Length; // 获取 "加入" 后的索引
+                // after that first hit, as it was written.
+                var index = lower.IndexOf(key) + key.Length; // 获取 "加入" 后的索引
                 // The rest is trimmed, so "join  " returns (true, ""). An empty team name still
                 // counts as a join.
                 string parsedContent = context.Substring(index).Trim();
