@@ -80,10 +80,8 @@ public static class GameStart
         {
             var item = Prefab<BattleItemPK>(b.BattleItemPrefab);
             Avatars(item.AvararPrefab);
-            var tip = new GameObject("Tip").transform;              // the join tip (TipText's parent) that Init hides
-            tip.SetParent(item.transform, false);
-            item.TipText.transform.SetParent(tip, false);
-            item.TipHeadImg.transform.SetParent(tip, false);
+            Nest(item.TipText, "Tip");                  // the join tip (TipText's parent) that Init hides
+            Nest(item.TipHeadImg, "Tip");
             b.NumProgressList = Objs(b, "NumProgress", 5);
             BattleParts(b.joinItem, b.GiftTipsMgrCmp, b.BattleRankPrefab);
         });
