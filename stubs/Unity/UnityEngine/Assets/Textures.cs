@@ -6,17 +6,16 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, R16 = 9, DXT1 = 10, DXT5 = 12, RGBA4444 = 13, BGRA32 = 14,
-        RHalf = 15, RGHalf = 16, RGBAHalf = 17, RFloat = 18, RGFloat = 19, RGBAFloat = 20, ETC_RGB4 = 34, ASTC_4x4 = 48,
+        RGBA32 = 4,
     }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
-    public enum RenderTextureFormat { ARGB32 = 0, Depth = 1, ARGBHalf = 2, Default = 7, RGB565 = 4, ARGB4444 = 5, DefaultHDR = 9 }
-    public enum RenderTextureReadWrite { Default, Linear, sRGB }
+    public enum FilterMode { Point, Bilinear }
+    public enum TextureWrapMode { Repeat }
+    public enum RenderTextureFormat { Default = 7 }
+    public enum RenderTextureReadWrite {  }
     public enum SpriteMeshType { FullRect, Tight }
     public enum SpritePackingMode { Tight, Rectangle }
-    public enum SpriteDrawMode { Simple, Sliced, Tiled }
-    public enum SpriteMaskInteraction { None, VisibleInsideMask, VisibleOutsideMask }
+    public enum SpriteDrawMode {  }
+    public enum SpriteMaskInteraction {  }
 
     public class Texture : Object
     {
@@ -25,13 +24,6 @@ namespace UnityEngine
 
         public virtual int width { get => m_Width; set => m_Width = value; }
         public virtual int height { get => m_Height; set => m_Height = value; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
-        public int anisoLevel { get; set; } = 1;
-        public float mipMapBias { get; set; }
-        public Vector2 texelSize => new Vector2(m_Width > 0 ? 1f / m_Width : 0f, m_Height > 0 ? 1f / m_Height : 0f);
-        public bool isReadable => true;
-        public IntPtr GetNativeTexturePtr() => IntPtr.Zero;
         public uint updateCount { get; internal set; }
     }
 
@@ -50,16 +42,9 @@ namespace UnityEngine
             format = textureFormat;
             mipmapCount = mipChain ? 1 + (int)Math.Floor(Math.Log(Math.Max(1, Math.Max(m_Width, m_Height)), 2)) : 1;
         }
-        public Texture2D(int width, int height, TextureFormat textureFormat, int mipCount, bool linear) : this(width, height, textureFormat, mipCount > 1, linear) { }
 
         public TextureFormat format { get; private set; }
         public int mipmapCount { get; private set; }
-        public bool alphaIsTransparency { get; set; }
-
-        public static Texture2D whiteTexture => new Texture2D(4, 4) { name = "UnityWhite" };
-        public static Texture2D blackTexture => new Texture2D(4, 4) { name = "UnityBlack" };
-        public static Texture2D grayTexture => new Texture2D(4, 4) { name = "UnityGrey" };
-        public static Texture2D normalTexture => new Texture2D(4, 4) { name = "UnityNormalMap" };
 
         /// <summary>True for non-empty bytes; the size is read from a PNG/JPEG/GIF/BMP header when there is one.</summary>
         public bool LoadImage(byte[] data) => LoadImage(data, false);
@@ -79,15 +64,8 @@ namespace UnityEngine
             return true;
         }
 
-        public void LoadRawTextureData(byte[] data) { m_Encoded = data; updateCount++; }
-        public byte[] GetRawTextureData() => m_Encoded ?? new byte[0];
-        public void Apply() { updateCount++; }
-        public void Apply(bool updateMipmaps) { updateCount++; }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { updateCount++; }
         public bool Resize(int width, int height) { m_Width = width; m_Height = height; m_Pixels = null; return true; }
         public bool Resize(int width, int height, TextureFormat format, bool hasMipMap) { this.format = format; return Resize(width, height); }
-        public bool Reinitialize(int width, int height) => Resize(width, height);
-        public bool Reinitialize(int width, int height, TextureFormat format, bool hasMipMap) => Resize(width, height, format, hasMipMap);
 
         private Color32[] Pixels => m_Pixels ??= new Color32[Math.Max(0, m_Width * m_Height)];
 
@@ -101,31 +79,6 @@ namespace UnityEngine
             if (m_Pixels == null || x < 0 || y < 0 || x >= m_Width || y >= m_Height) return new Color(1f, 1f, 1f, 1f);
             return m_Pixels[y * m_Width + x];
         }
-        public Color GetPixelBilinear(float u, float v) => GetPixel((int)(u * m_Width), (int)(v * m_Height));
-        public void SetPixels(Color[] colors)
-        {
-            var p = Pixels;
-            for (int i = 0; i < p.Length && i < colors.Length; i++) p[i] = colors[i];
-        }
-        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-        {
-            for (int j = 0; j < blockHeight; j++)
-                for (int i = 0; i < blockWidth; i++)
-                    if (j * blockWidth + i < colors.Length) SetPixel(x + i, y + j, colors[j * blockWidth + i]);
-        }
-        public Color[] GetPixels()
-        {
-            var p = Pixels;
-            var r = new Color[p.Length];
-            for (int i = 0; i < p.Length; i++) r[i] = m_Pixels == null ? Color.white : (Color)p[i];
-            return r;
-        }
-        public void SetPixels32(Color32[] colors)
-        {
-            var p = Pixels;
-            Array.Copy(colors, p, Math.Min(colors.Length, p.Length));
-        }
-        public Color32[] GetPixels32() => (Color32[])Pixels.Clone();
 
         /// <summary>The bytes the texture was loaded from (no encoder here); empty when it never was.</summary>
         public byte[] EncodeToPNG() => m_Encoded != null ? (byte[])m_Encoded.Clone() : new byte[0];
@@ -138,15 +91,6 @@ namespace UnityEngine
             t.m_Pixels = m_Pixels == null ? null : (Color32[])m_Pixels.Clone();
             return t;
         }
-    }
-
-    public static class ImageConversion
-    {
-        public static bool LoadImage(Texture2D tex, byte[] data) => tex.LoadImage(data);
-        public static bool LoadImage(Texture2D tex, byte[] data, bool markNonReadable) => tex.LoadImage(data, markNonReadable);
-        public static byte[] EncodeToPNG(Texture2D tex) => tex.EncodeToPNG();
-        public static byte[] EncodeToJPG(Texture2D tex) => tex.EncodeToJPG();
-        public static byte[] EncodeToJPG(Texture2D tex, int quality) => tex.EncodeToJPG(quality);
     }
 
     internal static class ImageHeader
@@ -212,22 +156,10 @@ namespace UnityEngine
             this.depth = depth;
             this.format = format;
         }
-        public RenderTexture(int width, int height, int depth, RenderTextureFormat format, RenderTextureReadWrite readWrite) : this(width, height, depth, format) { }
 
         public int depth { get; set; }
         public RenderTextureFormat format { get; set; }
-        public int antiAliasing { get; set; } = 1;
-        public bool useMipMap { get; set; }
         private bool m_Created;
-        public static RenderTexture active { get; set; }
-        public bool Create() { m_Created = true; return true; }
-        public void Release() { m_Created = false; }
-        public bool IsCreated() => m_Created;
-        public void DiscardContents() { }
-        public static RenderTexture GetTemporary(int width, int height) => new RenderTexture(width, height, 0);
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer) => new RenderTexture(width, height, depthBuffer);
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) => new RenderTexture(width, height, depthBuffer, format);
-        public static void ReleaseTemporary(RenderTexture temp) { }
     }
 
     public sealed class Sprite : Object
@@ -242,23 +174,9 @@ namespace UnityEngine
 
         public Texture2D texture => m_Texture;
         public Rect rect => m_Rect;
-        public Rect textureRect => m_Rect;
-        public Vector2 textureRectOffset => Vector2.zero;
-        /// <summary>In pixels, as Unity.</summary>
-        public Vector2 pivot => m_Pivot;
         public float pixelsPerUnit => m_PixelsPerUnit;
-        public Vector4 border => m_Border;
-        public bool packed => false;
-        public SpritePackingMode packingMode => SpritePackingMode.Rectangle;
-        public Texture2D associatedAlphaSplitTexture => null;
-        public Bounds bounds => new Bounds(
-            new Vector3((m_Rect.width / 2f - m_Pivot.x) / m_PixelsPerUnit, (m_Rect.height / 2f - m_Pivot.y) / m_PixelsPerUnit, 0f),
-            new Vector3(m_Rect.width / m_PixelsPerUnit, m_Rect.height / m_PixelsPerUnit, 0.2f));
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100f, 0u, SpriteMeshType.Tight, Vector4.zero);
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => Create(texture, rect, pivot, pixelsPerUnit, 0u, SpriteMeshType.Tight, Vector4.zero);
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude) => Create(texture, rect, pivot, pixelsPerUnit, extrude, SpriteMeshType.Tight, Vector4.zero);
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType) => Create(texture, rect, pivot, pixelsPerUnit, extrude, meshType, Vector4.zero);
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border) => Create(texture, rect, pivot, pixelsPerUnit, extrude, meshType, border, false);
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border, bool generateFallbackPhysicsShape)
