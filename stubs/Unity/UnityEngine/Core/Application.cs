@@ -7,8 +7,8 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17,
+        OSXPlayer = 1, WindowsPlayer = 2,
+        LinuxPlayer = 13,
     }
 
     public enum SystemLanguage
@@ -16,16 +16,16 @@ namespace UnityEngine
         Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
         Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
         Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-        Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian = 18,
+        Ukrainian, Vietnamese, ChineseSimplified,
     }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+    public enum ThreadPriority { Normal = 2 }
     public enum LogType { Error, Assert, Warning, Log, Exception }
     public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
-    public enum CursorLockMode { None, Locked, Confined }
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum ScreenOrientation { LandscapeLeft = 3 }
+    public enum CursorLockMode {  }
+    public enum CursorMode {  }
     public enum DeviceType { Unknown, Handheld, Console, Desktop }
 
     public static class Application
@@ -58,49 +58,11 @@ namespace UnityEngine
         }
 
         public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-        public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
-        public static string temporaryCachePath
-        {
-            get
-            {
-                string dir = Path.Combine(Path.GetTempPath(), "LiveRaceGame");
-                Directory.CreateDirectory(dir);
-                return dir;
-            }
-        }
-        public static string consoleLogPath => "";
-
-        public static RuntimePlatform platform =>
-            RuntimeInformation.IsOSPlatform(OSPlatform.Windows) ? RuntimePlatform.WindowsPlayer
-            : RuntimeInformation.IsOSPlatform(OSPlatform.OSX) ? RuntimePlatform.OSXPlayer
-            : RuntimePlatform.LinuxPlayer;
-
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
-        public static bool isFocused => true;
-        public static bool isMobilePlatform => false;
-        public static bool isConsolePlatform => false;
-        public static bool isBatchMode => false;
-        public static bool runInBackground { get; set; } = true;
-        public static string version { get; set; } = "1.0.0";
-        public static string unityVersion => "2021.3.0f1";
-        public static string productName => "LiveRaceGame";
-        public static string companyName => "DefaultCompany";
-        public static string identifier => "com.DefaultCompany.LiveRaceGame";
-        public static string buildGUID => "";
-        public static bool genuine => true;
-        public static bool genuineCheckAvailable => false;
-        public static SystemLanguage systemLanguage => SystemLanguage.ChineseSimplified;
-        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.Normal;
 
         public static event LogCallback logMessageReceived;
         public static event LogCallback logMessageReceivedThreaded;
-        public static event LowMemoryCallback lowMemory;
-        public static event Action<bool> focusChanged;
         public static event Func<bool> wantsToQuit;
         public static event Action quitting;
-        public static event Action unloading;
 
         /// <summary>Recorded in EngineLoop.OpenedUrls (nothing is opened).</summary>
         public static void OpenURL(string url)
@@ -148,11 +110,6 @@ namespace UnityEngine
             s_QuitRequested = false;
             s_ExitCode = 0;
         }
-
-        public static bool CanStreamedLevelBeLoaded(string levelName) => EngineLoop.HasScene(levelName);
-        public static bool CanStreamedLevelBeLoaded(int levelIndex) => levelIndex >= 0 && levelIndex < EngineLoop.SceneNames().Count;
-        public static void ExternalCall(string functionName, params object[] args) { }
-        public static bool HasUserAuthorization(int mode) => true;
     }
 
     public struct Resolution
@@ -171,21 +128,12 @@ namespace UnityEngine
 
         public static int width => s_Width;
         public static int height => s_Height;
-        public static float dpi => 96f;
         public static bool fullScreen { get; set; }
         public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.Windowed;
         public static Rect safeArea => new Rect(0f, 0f, s_Width, s_Height);
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static int sleepTimeout { get; set; }
-        public static bool autorotateToPortrait { get; set; }
-        public static bool autorotateToPortraitUpsideDown { get; set; }
-        public static bool autorotateToLandscapeLeft { get; set; } = true;
-        public static bool autorotateToLandscapeRight { get; set; } = true;
         public static Resolution currentResolution => new Resolution { width = s_Width, height = s_Height, refreshRate = 60 };
-        public static Resolution[] resolutions => new[] { currentResolution };
 
         public static void SetResolution(int width, int height, bool fullscreen) => SetResolution(width, height, fullscreen ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed);
-        public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate) => SetResolution(width, height, fullscreen);
         public static void SetResolution(int width, int height, FullScreenMode fullscreenMode)
         {
             if (width > 0) s_Width = width;
@@ -193,7 +141,6 @@ namespace UnityEngine
             fullScreenMode = fullscreenMode;
             fullScreen = fullscreenMode != FullScreenMode.Windowed;
         }
-        public static void SetResolution(int width, int height, FullScreenMode fullscreenMode, int preferredRefreshRate) => SetResolution(width, height, fullscreenMode);
 
         internal static void ResetState()
         {
@@ -202,35 +149,8 @@ namespace UnityEngine
         }
     }
 
-    public static class Cursor
-    {
-        public static bool visible { get; set; } = true;
-        public static CursorLockMode lockState { get; set; }
-        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
-    }
-
     public static class QualitySettings
     {
-        public static int vSyncCount { get; set; }
-        public static int antiAliasing { get; set; }
-        public static string[] names => new[] { "Low", "Medium", "High" };
         private static int s_Level = 2;
-        public static int GetQualityLevel() => s_Level;
-        public static void SetQualityLevel(int index) => s_Level = index;
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges) => s_Level = index;
-    }
-
-    public static class SystemInfo
-    {
-        public static string deviceUniqueIdentifier => "stand-in-device";
-        public static string deviceName => Environment.MachineName;
-        public static string deviceModel => "PC";
-        public static DeviceType deviceType => DeviceType.Desktop;
-        public static string operatingSystem => RuntimeInformation.OSDescription;
-        public static int systemMemorySize => 8192;
-        public static int processorCount => Environment.ProcessorCount;
-        public static string processorType => RuntimeInformation.ProcessArchitecture.ToString();
-        public static string graphicsDeviceName => "None";
-        public static int graphicsMemorySize => 0;
     }
 }

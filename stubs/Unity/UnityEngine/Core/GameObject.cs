@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { RequireReceiver }
 
     public sealed class GameObject : Object
     {
@@ -60,9 +60,6 @@ namespace UnityEngine
             }
         }
 
-        [Obsolete("Use activeSelf / activeInHierarchy")]
-        public bool active { get => IsActiveInHierarchy; set => SetActive(value); }
-
         public void SetActive(bool value)
         {
             Lifecycle.CheckAlive(this);
@@ -85,20 +82,12 @@ namespace UnityEngine
             set => m_Layer = value;
         }
 
-        public Scene scene => new Scene(Lifecycle.RootOf(this).m_SceneHandle);
-
         // ---- components ----
 
         public T AddComponent<T>() where T : Component
         {
             Lifecycle.CheckAlive(this);
             return (T)AddComponentInternal(typeof(T), true, true);
-        }
-
-        public Component AddComponent(Type componentType)
-        {
-            Lifecycle.CheckAlive(this);
-            return AddComponentInternal(componentType, true, true);
         }
 
         internal Component AddComponentInternal(Type type, bool fill, bool lifecycle) => Lifecycle.AddComponent(this, type, fill, lifecycle);
@@ -126,16 +115,6 @@ namespace UnityEngine
             if (c == null && SceneFill.CanAutoAdd(typeof(T)) && SceneFill.IsOutside(Assembly.GetCallingAssembly()))
                 c = AddComponentInternal(typeof(T), true, true);
             return c is T t ? t : default;
-        }
-
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public Component GetComponent(Type type)
-        {
-            Lifecycle.CheckAlive(this);
-            var c = FindComponent(type);
-            if (c == null && SceneFill.CanAutoAdd(type) && SceneFill.IsOutside(Assembly.GetCallingAssembly()))
-                c = AddComponentInternal(type, true, true);
-            return c;
         }
 
         public Component GetComponent(string type)
@@ -181,7 +160,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             var c = Lifecycle.FindInChildren(this, typeof(T), includeInactive);
@@ -190,14 +168,12 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type) => Lifecycle.FindInChildren(this, type, false);
         public Component GetComponentInChildren(Type type, bool includeInactive) => Lifecycle.FindInChildren(this, type, includeInactive);
 
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             var list = new List<T>();
             GetComponentsInChildren(includeInactive, list);
             return list.ToArray();
         }
-        public void GetComponentsInChildren<T>(List<T> results) => GetComponentsInChildren(false, results);
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
         {
             results.Clear();
@@ -206,7 +182,6 @@ namespace UnityEngine
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
             => new List<Component>(Lifecycle.AllInChildren(this, type, includeInactive)).ToArray();
 
-        public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
         public T GetComponentInParent<T>(bool includeInactive)
         {
             var c = Lifecycle.FindInParent(this, typeof(T), includeInactive);
@@ -214,7 +189,6 @@ namespace UnityEngine
         }
         public Component GetComponentInParent(Type type) => Lifecycle.FindInParent(this, type, false);
 
-        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
         public T[] GetComponentsInParent<T>(bool includeInactive)
         {
             var list = new List<T>();
@@ -231,7 +205,6 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             if (!Lifecycle.SendMessageTo(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
@@ -245,33 +218,14 @@ namespace UnityEngine
             foreach (var g in Lifecycle.Hierarchy(this)) any |= Lifecycle.SendMessageTo(g, methodName, parameter);
             if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
         }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool any = false;
-            for (Transform tr = m_Transform; tr != null; tr = tr.m_Parent) any |= Lifecycle.SendMessageTo(tr.m_GameObject, methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-        }
 
         // ---- find ----
-
-        /// <summary>Active objects only; a name with '/' is a path from a root (leading '/' = root only).</summary>
-        public static GameObject Find(string name) => Lifecycle.FindGameObject(name);
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
 
         public static GameObject FindGameObjectWithTag(string tag)
         {
             foreach (var g in Lifecycle.AllLiveObjects())
                 if (g.IsActiveInHierarchy && g.m_Tag == tag) return g;
             return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (var g in Lifecycle.AllLiveObjects())
-                if (g.IsActiveInHierarchy && g.m_Tag == tag) list.Add(g);
-            return list.ToArray();
         }
     }
 }

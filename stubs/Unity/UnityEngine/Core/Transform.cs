@@ -56,12 +56,6 @@ namespace UnityEngine
             set => localRotation = Quaternion.Euler(value);
         }
 
-        public Vector3 eulerAngles
-        {
-            get => rotation.eulerAngles;
-            set => rotation = Quaternion.Euler(value);
-        }
-
         public Vector3 localScale
         {
             get => m_LocalScale;
@@ -69,10 +63,6 @@ namespace UnityEngine
         }
 
         public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
-
-        public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
-        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
 
         public bool hasChanged { get; set; }
 
@@ -84,27 +74,7 @@ namespace UnityEngine
             set => SetParent(value, true);
         }
 
-        public Transform root
-        {
-            get
-            {
-                var t = this;
-                while (t.m_Parent != null) t = t.m_Parent;
-                return t;
-            }
-        }
-
         public int childCount => m_Children.Count;
-
-        public int hierarchyCount
-        {
-            get
-            {
-                int n = 1;
-                foreach (var c in m_Children) n += c.hierarchyCount;
-                return n;
-            }
-        }
 
         public Transform GetChild(int index)
         {
@@ -115,18 +85,6 @@ namespace UnityEngine
         public void SetParent(Transform p) => SetParent(p, true);
 
         public void SetParent(Transform parent, bool worldPositionStays) => Lifecycle.SetParent(this, parent, worldPositionStays);
-
-        public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
-        {
-            this.position = position;
-            this.rotation = rotation;
-        }
-
-        public void SetLocalPositionAndRotation(Vector3 localPosition, Quaternion localRotation)
-        {
-            this.localPosition = localPosition;
-            this.localRotation = localRotation;
-        }
 
         public bool IsChildOf(Transform parent)
         {
@@ -140,10 +98,7 @@ namespace UnityEngine
             foreach (var c in m_Children.ToArray()) c.SetParent(null, true);
         }
 
-        public int GetSiblingIndex() => Lifecycle.GetSiblingIndex(this);
         public void SetSiblingIndex(int index) => Lifecycle.SetSiblingIndex(this, index);
-        public void SetAsFirstSibling() => Lifecycle.SetSiblingIndex(this, 0);
-        public void SetAsLastSibling() => Lifecycle.SetSiblingIndex(this, int.MaxValue);
 
         /// <summary>
         /// Finds a child by name or "a/b/c" path (inactive children too). Called from outside the stand-in
@@ -151,16 +106,6 @@ namespace UnityEngine
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Transform Find(string n)
-        {
-            if (n == null) throw new ArgumentNullException("name");
-            var r = FindPath(n, false);
-            if (r == null && SceneFill.IsOutside(Assembly.GetCallingAssembly())) r = FindPath(n, true);
-            return r;
-        }
-
-        [Obsolete("FindChild has been deprecated. Use Find instead")]
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public Transform FindChild(string n)
         {
             if (n == null) throw new ArgumentNullException("name");
             var r = FindPath(n, false);
@@ -226,56 +171,30 @@ namespace UnityEngine
             Vector3 q = m_Parent == null ? position : m_Parent.InverseTransformPoint(position);
             return ParentToLocal(q);
         }
-        public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
 
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-        public Vector3 TransformDirection(float x, float y, float z) => TransformDirection(new Vector3(x, y, z));
         public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
-        public Vector3 InverseTransformDirection(float x, float y, float z) => InverseTransformDirection(new Vector3(x, y, z));
-        public Vector3 TransformVector(Vector3 vector) => TransformPoint(vector) - TransformPoint(Vector3.zero);
-        public Vector3 InverseTransformVector(Vector3 vector) => InverseTransformPoint(vector) - InverseTransformPoint(Vector3.zero);
 
         // ---- movement ----
 
-        public void Translate(Vector3 translation) => Translate(translation, Space.Self);
         public void Translate(Vector3 translation, Space relativeTo)
         {
             if (relativeTo == Space.World) position += translation;
             else position += TransformDirection(translation);
         }
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-        public void Translate(float x, float y, float z, Space relativeTo) => Translate(new Vector3(x, y, z), relativeTo);
-        public void Translate(Vector3 translation, Transform relativeTo)
-        {
-            if (relativeTo != null) position += relativeTo.TransformDirection(translation);
-            else position += translation;
-        }
 
-        public void Rotate(Vector3 eulers) => Rotate(eulers, Space.Self);
         public void Rotate(Vector3 eulers, Space relativeTo)
         {
             Quaternion q = Quaternion.Euler(eulers);
             if (relativeTo == Space.Self) localRotation = m_LocalRotation * q;
             else rotation = q * rotation;
         }
-        public void Rotate(float xAngle, float yAngle, float zAngle) => Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) => Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-        public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
         public void Rotate(Vector3 axis, float angle, Space relativeTo)
         {
             if (relativeTo == Space.Self) localRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
             else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
         }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
 
-        public void LookAt(Transform target) { if (target != null) LookAt(target.position, Vector3.up); }
-        public void LookAt(Transform target, Vector3 worldUp) { if (target != null) LookAt(target.position, worldUp); }
-        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
             Vector3 d = worldPosition - position;

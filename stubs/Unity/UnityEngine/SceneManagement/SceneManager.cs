@@ -7,13 +7,12 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single, Additive }
 
-    public enum LocalPhysicsMode { None, Physics2D, Physics3D }
+    public enum LocalPhysicsMode { None }
 
     public struct LoadSceneParameters
     {
         public LoadSceneMode loadSceneMode { get; set; }
         public LocalPhysicsMode localPhysicsMode { get; set; }
-        public LoadSceneParameters(LoadSceneMode mode) { loadSceneMode = mode; localPhysicsMode = LocalPhysicsMode.None; }
     }
 
     public struct Scene : IEquatable<Scene>
@@ -24,11 +23,7 @@ namespace UnityEngine.SceneManagement
 
         public int handle => m_Handle;
         public string name => SceneManager.NameOf(m_Handle);
-        public string path => "Assets/Scenes/" + name + ".unity";
-        public int buildIndex => m_Handle == SceneManager.DontDestroyOnLoadHandle ? -1 : EngineLoop.SceneNames().IndexOf(name);
         public bool isLoaded => SceneManager.IsLoaded(m_Handle);
-        public bool isDirty => false;
-        public int rootCount => GetRootGameObjects().Length;
         public bool IsValid() => m_Handle != 0 && SceneManager.IsKnown(m_Handle);
 
         public GameObject[] GetRootGameObjects()
@@ -45,8 +40,6 @@ namespace UnityEngine.SceneManagement
                 if (!r.m_Destroyed && r.m_SceneHandle == m_Handle) rootGameObjects.Add(r);
         }
 
-        public static bool operator ==(Scene a, Scene b) => a.m_Handle == b.m_Handle;
-        public static bool operator !=(Scene a, Scene b) => a.m_Handle != b.m_Handle;
         public bool Equals(Scene other) => m_Handle == other.m_Handle;
         public override bool Equals(object other) => other is Scene s && Equals(s);
         public override int GetHashCode() => m_Handle;
@@ -97,19 +90,7 @@ namespace UnityEngine.SceneManagement
         internal static bool IsKnown(int handle) => s_Names.ContainsKey(handle);
         internal static bool IsLoaded(int handle) => s_Loaded.Contains(handle);
 
-        public static int sceneCount => s_Loaded.Count - 1;
-        public static int sceneCountInBuildSettings => EngineLoop.SceneNames().Count;
-
         public static Scene GetActiveScene() => new Scene(s_ActiveHandle);
-
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scene.isLoaded || scene.handle == DontDestroyOnLoadHandle) return false;
-            var old = GetActiveScene();
-            s_ActiveHandle = scene.handle;
-            activeSceneChanged?.Invoke(old, scene);
-            return true;
-        }
 
         public static Scene GetSceneByName(string name)
         {
@@ -118,41 +99,11 @@ namespace UnityEngine.SceneManagement
             return new Scene(0);
         }
 
-        public static Scene GetSceneAt(int index)
-        {
-            int i = 0;
-            foreach (var h in s_Loaded)
-            {
-                if (h == DontDestroyOnLoadHandle) continue;
-                if (i++ == index) return new Scene(h);
-            }
-            throw new ArgumentException("Index out of range");
-        }
-
-        public static Scene GetSceneByBuildIndex(int buildIndex)
-        {
-            var names = EngineLoop.SceneNames();
-            return buildIndex >= 0 && buildIndex < names.Count ? GetSceneByName(names[buildIndex]) : new Scene(0);
-        }
-
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(sceneBuildIndex, LoadSceneMode.Single);
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => LoadScene(NameAt(sceneBuildIndex), mode);
-        public static Scene LoadScene(string sceneName, LoadSceneParameters parameters)
-        {
-            LoadScene(sceneName, parameters.loadSceneMode);
-            return new Scene(0);
-        }
 
         public static void LoadScene(string sceneName, LoadSceneMode mode) => Queue(sceneName, mode);
 
-        public static AsyncOperation LoadSceneAsync(string sceneName) => Queue(sceneName, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => Queue(sceneName, mode);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => Queue(NameAt(sceneBuildIndex), LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) => Queue(NameAt(sceneBuildIndex), mode);
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneParameters parameters) => Queue(sceneName, parameters.loadSceneMode);
-
-        public static AsyncOperation UnloadSceneAsync(string sceneName) => UnloadSceneAsync(GetSceneByName(sceneName));
         public static AsyncOperation UnloadSceneAsync(Scene scene)
         {
             var op = new AsyncOperation();
