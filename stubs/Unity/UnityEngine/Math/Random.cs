@@ -14,13 +14,6 @@ namespace UnityEngine
             lock (s_Lock) { s_Seed = seed; s_Rng = new System.Random(seed); }
         }
 
-        [Obsolete("Use InitState")]
-        public static int seed
-        {
-            get => s_Seed;
-            set => InitState(value);
-        }
-
         private static double Next01()
         {
             lock (s_Lock) return s_Rng.NextDouble();
@@ -43,17 +36,6 @@ namespace UnityEngine
             }
         }
 
-        public static float value => (float)Next01();
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                double a = Next01() * Math.PI * 2, r = Math.Sqrt(Next01());
-                return new Vector2((float)(Math.Cos(a) * r), (float)(Math.Sin(a) * r));
-            }
-        }
-
         public static Vector3 onUnitSphere
         {
             get
@@ -65,9 +47,6 @@ namespace UnityEngine
 
         public static Vector3 insideUnitSphere => onUnitSphere * (float)Math.Pow(Next01(), 1.0 / 3.0);
 
-        public static Quaternion rotation => Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f));
-
-        public static Color ColorHSV() => ColorHSV(0f, 1f, 0f, 1f, 0f, 1f, 1f, 1f);
         public static Color ColorHSV(float hueMin, float hueMax, float saturationMin, float saturationMax, float valueMin, float valueMax, float alphaMin = 1f, float alphaMax = 1f)
         {
             Color c = Color.HSVToRGB(Range(hueMin, hueMax), Range(saturationMin, saturationMax), Range(valueMin, valueMax), true);

@@ -6,23 +6,11 @@ namespace UnityEngine
     public interface ILogger
     {
         bool logEnabled { get; set; }
-        LogType filterLogType { get; set; }
-        void Log(object message);
-        void Log(LogType logType, object message);
-        void LogWarning(string tag, object message);
-        void LogError(string tag, object message);
-        void LogException(Exception exception);
     }
 
     internal sealed class StandInLogger : ILogger
     {
         public bool logEnabled { get; set; } = true;
-        public LogType filterLogType { get; set; } = LogType.Log;
-        public void Log(object message) => Debug.Write(LogType.Log, message);
-        public void Log(LogType logType, object message) => Debug.Write(logType, message);
-        public void LogWarning(string tag, object message) => Debug.Write(LogType.Warning, tag + ": " + message);
-        public void LogError(string tag, object message) => Debug.Write(LogType.Error, tag + ": " + message);
-        public void LogException(Exception exception) => Debug.LogException(exception);
     }
 
     /// <summary>Each call writes one line to stderr: "[Log] …", "[Warning] …", "[Error] …" (exceptions: "[Error] " + the exception with its stack, line breaks shown as " | ").</summary>
@@ -30,10 +18,6 @@ namespace UnityEngine
     {
         private static readonly object s_Lock = new object();
         private static readonly ILogger s_Logger = new StandInLogger();
-
-        public static ILogger unityLogger => s_Logger;
-        public static bool isDebugBuild => true;
-        public static bool developerConsoleVisible { get; set; }
 
         internal static void Write(LogType type, object message)
         {
@@ -56,19 +40,10 @@ namespace UnityEngine
             text.IndexOf('\n') < 0 ? text : text.Replace("\r\n", "\n").TrimEnd('\n').Replace("\n", " | ");
 
         public static void Log(object message) => Write(LogType.Log, message);
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
-        public static void LogFormat(Object context, string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, message);
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
         public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
-        public static void LogWarningFormat(Object context, string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
         public static void LogError(object message) => Write(LogType.Error, message);
-        public static void LogError(object message, Object context) => Write(LogType.Error, message);
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
-        public static void LogErrorFormat(Object context, string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
         public static void LogAssertion(object message) => Write(LogType.Assert, message);
-        public static void LogAssertionFormat(string format, params object[] args) => Write(LogType.Assert, string.Format(format, args));
 
         public static void LogException(Exception exception)
         {
@@ -77,21 +52,5 @@ namespace UnityEngine
             lock (s_Lock) Console.Error.WriteLine("[Error] " + OneLine(text));
             Application.RaiseLog(exception?.GetType().Name + ": " + exception?.Message, exception?.StackTrace ?? "", LogType.Exception);
         }
-
-        public static void LogException(Exception exception, Object context) => LogException(exception);
-
-        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message); }
-        public static void Assert(bool condition, string message) { if (!condition) Write(LogType.Assert, message); }
-        public static void AssertFormat(bool condition, string format, params object[] args) { if (!condition) Write(LogType.Assert, string.Format(format, args)); }
-
-        public static void Break() { }
-        public static void ClearDeveloperConsole() { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
     }
 }

@@ -115,13 +115,6 @@ namespace UnityEngine
             return JsonConvert.DeserializeObject(json, type, Settings(false));
         }
 
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (objectToOverwrite == null) throw new ArgumentNullException(nameof(objectToOverwrite));
-            if (string.IsNullOrEmpty(json)) return;
-            JsonConvert.PopulateObject(json, objectToOverwrite, Settings(false));
-        }
-
         internal static void Populate(JToken token, object target, JsonSerializer serializer)
         {
             using (var reader = token.CreateReader()) serializer.Populate(reader, target);

@@ -7,11 +7,6 @@ using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
-    public class PlayerPrefsException : Exception
-    {
-        public PlayerPrefsException(string error) : base(error) { }
-    }
-
     /// <summary>
     /// Kept in the JSON file PlayerPrefs.json in Application.persistentDataPath (ints as integers,
     /// floats as decimals, strings as strings); Save() and every Set*/Delete* write it. Loaded on first use
@@ -77,7 +72,6 @@ namespace UnityEngine
                 return Data.TryGetValue(key, out var t) && t.Type == JTokenType.Integer ? (int)(long)t : defaultValue;
         }
 
-        public static float GetFloat(string key) => GetFloat(key, 0f);
         public static float GetFloat(string key, float defaultValue)
         {
             lock (s_Lock)
