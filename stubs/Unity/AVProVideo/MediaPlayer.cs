@@ -31,18 +31,6 @@ namespace RenderHeads.Media.AVProVideo
         bool finished;
         float time;
 
-        public MediaPlayerEvent Events
-        {
-            get
-            {
-                if (events == null)
-                {
-                    events = new MediaPlayerEvent();
-                }
-                return events;
-            }
-        }
-
         /// <summary>Plays m_VideoPath, opening it first if another path (or none) is open; a finished video starts again.</summary>
         public void Play()
         {

@@ -9,25 +9,13 @@ namespace UnityEngine.UI
     {
         private List<T> m_Items = new List<T>();
 
-        /// <summary>The items shown, in order (the list itself is kept, not copied).</summary>
-        public List<T> Items => m_Items;
-
         public int Count => m_Items.Count;
-
-        public T this[int index] => m_Items[index];
 
         /// <summary>Replaces the items. The cells change on the next RefillCells/RefreshCells.</summary>
         public void Set(List<T> items)
         {
             m_Items = items ?? new List<T>();
         }
-
-        public void Clear()
-        {
-            m_Items = new List<T>();
-        }
-
-        Type LoopScrollRect.IDataSource.ItemType => typeof(T);
 
         void LoopScrollRect.IDataSource.Provide(GameObject cell, int index, Delegate handler)
         {
@@ -49,7 +37,6 @@ namespace UnityEngine.UI
     {
         public interface IDataSource
         {
-            Type ItemType { get; }
             int Count { get; }
             void Provide(GameObject cell, int index, Delegate handler);
         }
@@ -65,12 +52,6 @@ namespace UnityEngine.UI
 
         /// <summary>Number of items in the controller.</summary>
         public int totalCount => m_DataSource != null ? m_DataSource.Count : 0;
-
-        /// <summary>Index of the item shown first (set by RefillCells).</summary>
-        public int itemTypeStart => m_ItemTypeStart;
-
-        /// <summary>The cells in item order (active ones carry items 0..totalCount-1).</summary>
-        public IReadOnlyList<GameObject> cells => m_Cells;
 
         /// <summary>The handler called with a cell and its item each time a cell is filled.</summary>
         public void SetRefreshHandler<T>(Action<GameObject, T> handler)
@@ -131,18 +112,6 @@ namespace UnityEngine.UI
         {
             m_Cells.RemoveAll(c => c == null);
             Fill(totalCount);
-        }
-
-        /// <summary>Removes every cell.</summary>
-        public void ClearCells()
-        {
-            m_Cells.RemoveAll(c => c == null);
-            foreach (var cell in m_Cells)
-            {
-                if (cell.activeSelf) cell.SetActive(false);
-                Object.Destroy(cell);
-            }
-            m_Cells.Clear();
         }
 
         private void Fill(int count)

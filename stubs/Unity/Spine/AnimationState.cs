@@ -37,11 +37,6 @@ namespace Spine
         {
         }
 
-        internal TrackEntry Current(int trackIndex)
-        {
-            return trackIndex >= 0 && trackIndex < tracks.Count ? tracks[trackIndex] : null;
-        }
-
         internal void Update(float delta)
         {
             for (int i = 0; i < tracks.Count; i++)

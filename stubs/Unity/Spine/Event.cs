@@ -4,21 +4,11 @@ namespace Spine
     /// <summary>An event keyed in an animation. Only the art defines these, so the stand-in never raises one.</summary>
     public class Event
     {
-        internal Event(EventData data)
-        {
-            Data = data;
-        }
-
         public EventData Data { get; }
     }
 
     public class EventData
     {
-        internal EventData(string name)
-        {
-            Name = name;
-        }
-
         public string Name { get; }
     }
 }

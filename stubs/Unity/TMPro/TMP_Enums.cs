@@ -6,40 +6,11 @@ namespace TMPro
     [Flags]
     public enum FontStyles
     {
-        Normal = 0x0,
-        Bold = 0x1,
-        Italic = 0x2,
-        Underline = 0x4,
-        LowerCase = 0x8,
-        UpperCase = 0x10,
-        SmallCaps = 0x20,
-        Strikethrough = 0x40,
-        Superscript = 0x80,
-        Subscript = 0x100,
-        Highlight = 0x200
+        Normal = 0x0
     }
 
     public enum TextAlignmentOptions
     {
-        TopLeft,
-        Top,
-        TopRight,
-        TopJustified,
-        Left,
-        Center,
-        Right,
-        Justified,
-        BottomLeft,
-        Bottom,
-        BottomRight,
-        BaselineLeft,
-        Baseline,
-        BaselineRight,
-        MidlineLeft,
-        Midline,
-        MidlineRight,
-        CaplineLeft,
-        Capline,
-        CaplineRight
+        TopLeft
     }
 }

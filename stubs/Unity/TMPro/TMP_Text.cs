@@ -34,70 +34,6 @@ namespace TMPro
             }
         }
 
-        public void SetText(string sourceText)
-        {
-            text = sourceText;
-        }
-
-        public void SetText(string sourceText, bool syncTextInputBox)
-        {
-            text = sourceText;
-        }
-
-        public float fontSize
-        {
-            get => m_FontSize;
-            set { m_FontSize = value; m_Dirty = true; }
-        }
-
-        public FontStyles fontStyle
-        {
-            get => m_FontStyle;
-            set => m_FontStyle = value;
-        }
-
-        public TextAlignmentOptions alignment
-        {
-            get => m_Alignment;
-            set => m_Alignment = value;
-        }
-
-        public bool richText
-        {
-            get => m_RichText;
-            set { m_RichText = value; m_Dirty = true; }
-        }
-
-        public bool enableAutoSizing
-        {
-            get => m_AutoSize;
-            set => m_AutoSize = value;
-        }
-
-        public float lineSpacing
-        {
-            get => m_LineSpacing;
-            set { m_LineSpacing = value; m_Dirty = true; }
-        }
-
-        public float characterSpacing
-        {
-            get => m_CharacterSpacing;
-            set => m_CharacterSpacing = value;
-        }
-
-        public bool enableWordWrapping
-        {
-            get => m_WordWrapping;
-            set => m_WordWrapping = value;
-        }
-
-        public Vector4 margin
-        {
-            get => m_Margin;
-            set => m_Margin = value;
-        }
-
         /// <summary>Size of the text as laid out (rich-text tags not counted), centred on the pivot; brought up to
         /// date by ForceMeshUpdate or by reading it.</summary>
         public Bounds textBounds
@@ -107,23 +43,6 @@ namespace TMPro
                 if (m_Dirty) ForceMeshUpdate();
                 return m_TextBounds;
             }
-        }
-
-        public Bounds bounds => textBounds;
-
-        public float preferredWidth => Measure().x;
-        public float preferredHeight => Measure().y;
-        public float renderedWidth => textBounds.size.x;
-        public float renderedHeight => textBounds.size.y;
-
-        public Vector2 GetPreferredValues()
-        {
-            return Measure();
-        }
-
-        public Vector2 GetPreferredValues(string text)
-        {
-            return TextMeasure.Measure(text, m_FontSize, m_RichText, LineFactor());
         }
 
         private float LineFactor()
@@ -142,12 +61,6 @@ namespace TMPro
             Vector2 size = Measure();
             m_TextBounds = new Bounds(Vector3.zero, new Vector3(size.x, size.y, 0f));
             m_Dirty = false;
-        }
-
-        /// <summary>The text without rich-text tags.</summary>
-        public string GetParsedText()
-        {
-            return m_RichText ? TextMeasure.StripTags(m_Text) : m_Text;
         }
     }
 }

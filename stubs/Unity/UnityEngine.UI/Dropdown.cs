@@ -71,37 +71,6 @@ namespace UnityEngine.UI
         private float m_AlphaFadeSpeed = 0.15f;
         private bool m_Shown;
 
-        public RectTransform template
-        {
-            get => m_Template;
-            set { m_Template = value; RefreshShownValue(); }
-        }
-
-        /// <summary>The Text that shows the selected option, if one was set.</summary>
-        public Text captionText
-        {
-            get => m_CaptionText;
-            set { m_CaptionText = value; RefreshShownValue(); }
-        }
-
-        public Image captionImage
-        {
-            get => m_CaptionImage;
-            set { m_CaptionImage = value; RefreshShownValue(); }
-        }
-
-        public Text itemText
-        {
-            get => m_ItemText;
-            set { m_ItemText = value; RefreshShownValue(); }
-        }
-
-        public Image itemImage
-        {
-            get => m_ItemImage;
-            set { m_ItemImage = value; RefreshShownValue(); }
-        }
-
         public List<OptionData> options
         {
             get => m_Options.options;
@@ -114,23 +83,12 @@ namespace UnityEngine.UI
             set => m_OnValueChanged = value;
         }
 
-        public float alphaFadeSpeed
-        {
-            get => m_AlphaFadeSpeed;
-            set => m_AlphaFadeSpeed = value;
-        }
-
         /// <summary>The selected index. Setting another index (clamped to the options) raises onValueChanged;
         /// with no options nothing changes.</summary>
         public int value
         {
             get => m_Value;
             set => Set(value);
-        }
-
-        public void SetValueWithoutNotify(int input)
-        {
-            Set(input, false);
         }
 
         private void Set(int v, bool sendCallback = true)
@@ -153,34 +111,6 @@ namespace UnityEngine.UI
                 m_CaptionImage.enabled = m_CaptionImage.sprite != null;
             }
         }
-
-        public void AddOptions(List<OptionData> options)
-        {
-            this.options.AddRange(options);
-            RefreshShownValue();
-        }
-
-        public void AddOptions(List<string> options)
-        {
-            foreach (var s in options) this.options.Add(new OptionData(s));
-            RefreshShownValue();
-        }
-
-        public void AddOptions(List<Sprite> options)
-        {
-            foreach (var s in options) this.options.Add(new OptionData(s));
-            RefreshShownValue();
-        }
-
-        public void ClearOptions()
-        {
-            options.Clear();
-            m_Value = 0;
-            RefreshShownValue();
-        }
-
-        /// <summary>Whether the list is open (a click opens it; choosing is done by setting value).</summary>
-        public bool IsExpanded => m_Shown;
 
         public void Show()
         {

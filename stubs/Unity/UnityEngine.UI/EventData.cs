@@ -6,10 +6,6 @@ namespace UnityEngine.EventSystems
     public abstract class AbstractEventData
     {
         protected bool m_Used;
-
-        public virtual bool used => m_Used;
-        public virtual void Reset() { m_Used = false; }
-        public virtual void Use() { m_Used = true; }
     }
 
     public class BaseEventData : AbstractEventData
@@ -22,14 +18,6 @@ namespace UnityEngine.EventSystems
         }
 
         public BaseEventData() : this(EventSystem.current) { }
-
-        public BaseInputModule currentInputModule => null;
-
-        public GameObject selectedObject
-        {
-            get => m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null;
-            set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value, this); }
-        }
     }
 
     /// <summary>Placeholder for the input module type (no input modules here).</summary>
@@ -39,39 +27,15 @@ namespace UnityEngine.EventSystems
     public struct RaycastResult
     {
         public GameObject gameObject;
-        public float distance;
-        public float index;
-        public int depth;
-        public int sortingLayer;
-        public int sortingOrder;
         public Vector3 worldPosition;
-        public Vector3 worldNormal;
         public Vector2 screenPosition;
-        public int displayIndex;
-
-        public bool isValid => gameObject != null;
-
-        public void Clear()
-        {
-            this = default;
-        }
     }
 
     public class PointerEventData : BaseEventData
     {
         public enum InputButton
         {
-            Left = 0,
-            Right = 1,
-            Middle = 2
-        }
-
-        public enum FramePressState
-        {
-            Pressed,
-            Released,
-            PressedAndReleased,
-            NotChanged
+            Left = 0
         }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
@@ -109,9 +73,6 @@ namespace UnityEngine.EventSystems
         public bool dragging { get; set; }
         public InputButton button { get; set; }
 
-        /// <summary>Camera of the pressed object's canvas. No cameras render UI here: null (screen-space overlay)
-        /// unless a caller sets one.</summary>
-        public Camera enterEventCamera { get; set; }
         public Camera pressEventCamera { get; set; }
 
         private GameObject m_PointerPress;
@@ -124,16 +85,6 @@ namespace UnityEngine.EventSystems
                 lastPress = m_PointerPress;
                 m_PointerPress = value;
             }
-        }
-
-        public bool IsPointerMoving()
-        {
-            return delta.sqrMagnitude > 0f;
-        }
-
-        public bool IsScrolling()
-        {
-            return scrollDelta.sqrMagnitude > 0f;
         }
 
         public override string ToString()

@@ -26,24 +26,13 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        public bool sendNavigationEvents = true;
-        public int pixelDragThreshold = 10;
-
         private GameObject m_FirstSelected;
         private GameObject m_CurrentSelected;
         private bool m_SelectionGuard;
 
-        public GameObject firstSelectedGameObject
-        {
-            get => m_FirstSelected;
-            set => m_FirstSelected = value;
-        }
-
         public GameObject currentSelectedGameObject => m_CurrentSelected;
 
         public bool alreadySelecting => m_SelectionGuard;
-
-        public bool isFocused => true;
 
         public void SetSelectedGameObject(GameObject selected)
         {
@@ -69,23 +58,6 @@ namespace UnityEngine.EventSystems
             {
                 m_SelectionGuard = false;
             }
-        }
-
-        /// <summary>No pointer hovers the UI here, so this is false unless a simulated press is in progress.</summary>
-        public bool IsPointerOverGameObject()
-        {
-            return PointerInput.IsPressing;
-        }
-
-        public bool IsPointerOverGameObject(int pointerId)
-        {
-            return PointerInput.IsPressing;
-        }
-
-        /// <summary>No graphics are hit-tested here: the list stays empty.</summary>
-        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
-        {
-            raycastResults.Clear();
         }
 
         protected override void OnEnable()

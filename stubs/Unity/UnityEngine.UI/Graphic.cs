@@ -42,8 +42,6 @@ namespace UnityEngine.UI
             set => m_RaycastTarget = value;
         }
 
-        public Vector4 raycastPadding { get; set; }
-
         public virtual Material defaultMaterial => defaultGraphicMaterial;
 
         /// <summary>The material set on the graphic, or the default UI material when none is set.</summary>
@@ -58,31 +56,7 @@ namespace UnityEngine.UI
             }
         }
 
-        public virtual Material materialForRendering => material;
-
-        public virtual Texture mainTexture => null;
-
         public RectTransform rectTransform => transform as RectTransform;
-
-        /// <summary>The Canvas above (or on) this object, null if none.</summary>
-        public Canvas canvas
-        {
-            get
-            {
-                Transform t = transform;
-                while (t != null)
-                {
-                    foreach (var c in t.gameObject.GetComponents<Component>())
-                    {
-                        if (c is Canvas found) return found;
-                    }
-                    t = t.parent;
-                }
-                return null;
-            }
-        }
-
-        public int depth => -1;
 
         public virtual void SetAllDirty()
         {
@@ -94,26 +68,6 @@ namespace UnityEngine.UI
         public virtual void SetLayoutDirty() { }
         public virtual void SetVerticesDirty() { }
         public virtual void SetMaterialDirty() { }
-        public virtual void SetNativeSize() { }
-        public virtual void Rebuild(CanvasUpdate update) { }
-
-        /// <summary>No-ops: nothing is drawn, so there is nothing to fade.</summary>
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
-        {
-        }
-
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha, bool useRGB)
-        {
-        }
-
-        public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
-        {
-        }
-
-        public virtual bool Raycast(Vector2 sp, Camera eventCamera)
-        {
-            return isActiveAndEnabled && raycastTarget;
-        }
 
         protected override void OnEnable()
         {
@@ -124,31 +78,12 @@ namespace UnityEngine.UI
 
     public enum CanvasUpdate
     {
-        Prelayout = 0,
-        Layout = 1,
-        PostLayout = 2,
-        PreRender = 3,
-        LatePreRender = 4,
-        MaxUpdateValue = 5
     }
 
     public abstract class MaskableGraphic : Graphic
     {
         private bool m_Maskable = true;
 
-        public bool maskable
-        {
-            get => m_Maskable;
-            set => m_Maskable = value;
-        }
-
-        public bool isMaskingGraphic { get; set; }
-
-        public MaskableGraphic.CullStateChangedEvent onCullStateChanged = new MaskableGraphic.CullStateChangedEvent();
-
         public class CullStateChangedEvent : UnityEngine.Events.UnityEvent<bool> { }
-
-        public virtual void RecalculateClipping() { }
-        public virtual void RecalculateMasking() { }
     }
 }

@@ -51,9 +51,6 @@ namespace UnityEngine.UI
         public class SubmitEvent : UnityEvent<string> { }
 
         [Serializable]
-        public class EndEditEvent : UnityEvent<string> { }
-
-        [Serializable]
         public class OnChangeEvent : UnityEvent<string> { }
 
         private string m_Text = "";
@@ -83,11 +80,6 @@ namespace UnityEngine.UI
             set => SetText(value, true);
         }
 
-        public void SetTextWithoutNotify(string input)
-        {
-            SetText(input, false);
-        }
-
         private void SetText(string value, bool sendCallback)
         {
             string v = value ?? "";
@@ -99,145 +91,7 @@ namespace UnityEngine.UI
             if (sendCallback) SendOnValueChanged();
         }
 
-        public bool isFocused => m_AllowInput;
-
-        public Text textComponent
-        {
-            get => m_TextComponent;
-            set { m_TextComponent = value; UpdateLabel(); }
-        }
-
-        public Graphic placeholder
-        {
-            get => m_Placeholder;
-            set { m_Placeholder = value; UpdateLabel(); }
-        }
-
-        public ContentType contentType
-        {
-            get => m_ContentType;
-            set
-            {
-                m_ContentType = value;
-                switch (value)
-                {
-                    case ContentType.Standard:
-                    case ContentType.Autocorrected:
-                        m_InputType = value == ContentType.Autocorrected ? InputType.AutoCorrect : InputType.Standard;
-                        m_CharacterValidation = CharacterValidation.None;
-                        break;
-                    case ContentType.IntegerNumber:
-                    case ContentType.Pin:
-                        m_LineType = LineType.SingleLine;
-                        m_InputType = value == ContentType.Pin ? InputType.Password : InputType.Standard;
-                        m_CharacterValidation = CharacterValidation.Integer;
-                        break;
-                    case ContentType.DecimalNumber:
-                        m_LineType = LineType.SingleLine;
-                        m_InputType = InputType.Standard;
-                        m_CharacterValidation = CharacterValidation.Decimal;
-                        break;
-                    case ContentType.Alphanumeric:
-                        m_LineType = LineType.SingleLine;
-                        m_InputType = InputType.Standard;
-                        m_CharacterValidation = CharacterValidation.Alphanumeric;
-                        break;
-                    case ContentType.Name:
-                        m_LineType = LineType.SingleLine;
-                        m_InputType = InputType.Standard;
-                        m_CharacterValidation = CharacterValidation.Name;
-                        break;
-                    case ContentType.EmailAddress:
-                        m_LineType = LineType.SingleLine;
-                        m_InputType = InputType.Standard;
-                        m_CharacterValidation = CharacterValidation.EmailAddress;
-                        break;
-                    case ContentType.Password:
-                        m_LineType = LineType.SingleLine;
-                        m_InputType = InputType.Password;
-                        m_CharacterValidation = CharacterValidation.None;
-                        break;
-                }
-                UpdateLabel();
-            }
-        }
-
-        public InputType inputType
-        {
-            get => m_InputType;
-            set { m_InputType = value; m_ContentType = ContentType.Custom; UpdateLabel(); }
-        }
-
-        public CharacterValidation characterValidation
-        {
-            get => m_CharacterValidation;
-            set { m_CharacterValidation = value; m_ContentType = ContentType.Custom; }
-        }
-
-        public LineType lineType
-        {
-            get => m_LineType;
-            set { m_LineType = value; m_ContentType = ContentType.Custom; }
-        }
-
-        public bool multiLine => m_LineType == LineType.MultiLineNewline || m_LineType == LineType.MultiLineSubmit;
-
-        public char asteriskChar
-        {
-            get => m_AsteriskChar;
-            set { m_AsteriskChar = value; UpdateLabel(); }
-        }
-
-        /// <summary>Maximum number of characters; 0 means no limit.</summary>
-        public int characterLimit
-        {
-            get => m_CharacterLimit;
-            set
-            {
-                m_CharacterLimit = Math.Max(0, value);
-                if (m_CharacterLimit > 0 && m_Text.Length > m_CharacterLimit) SetText(m_Text, true);
-            }
-        }
-
-        public bool readOnly
-        {
-            get => m_ReadOnly;
-            set => m_ReadOnly = value;
-        }
-
-        public bool shouldHideMobileInput
-        {
-            get => m_HideMobileInput;
-            set => m_HideMobileInput = value;
-        }
-
-        public float caretBlinkRate
-        {
-            get => m_CaretBlinkRate;
-            set => m_CaretBlinkRate = value;
-        }
-
-        public int caretWidth
-        {
-            get => m_CaretWidth;
-            set => m_CaretWidth = value;
-        }
-
         public int caretPosition { get; set; }
-        public int selectionAnchorPosition { get; set; }
-        public int selectionFocusPosition { get; set; }
-
-        public SubmitEvent onEndEdit
-        {
-            get => m_OnEndEdit;
-            set => m_OnEndEdit = value;
-        }
-
-        public SubmitEvent onSubmit
-        {
-            get => m_OnSubmit;
-            set => m_OnSubmit = value;
-        }
 
         public OnChangeEvent onValueChanged
         {
@@ -331,11 +185,6 @@ namespace UnityEngine.UI
             if (!m_AllowInput) return;
             m_AllowInput = false;
             m_OnEndEdit.Invoke(m_Text);
-        }
-
-        public void ForceLabelUpdate()
-        {
-            UpdateLabel();
         }
 
         private void SendOnValueChanged()

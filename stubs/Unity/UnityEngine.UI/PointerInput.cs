@@ -136,55 +136,5 @@ namespace UnityEngine.EventSystems
                 Exit(data);
             }
         }
-
-        /// <summary>A left-button drag starting on the object, moved from `from` to `to` in `steps` moves
-        /// (screen coordinates): down, initialize-potential-drag, begin, drag per step, up, end. Returns true if a
-        /// drag handler received it.</summary>
-        public static bool Drag(GameObject target, Vector2 from, Vector2 to, int steps = 5)
-        {
-            if (!CanReceivePointer(target, out string reason)) { LastRefusal = reason; return false; }
-            LastRefusal = "";
-            if (steps < 1) steps = 1;
-            var data = NewData(target, from);
-            Enter(target, data);
-            IsPressing = true;
-            try
-            {
-                GameObject pressed = ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
-                data.pointerPress = pressed;
-                data.rawPointerPress = target;
-                data.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(target);
-                if (data.pointerDrag == null)
-                {
-                    if (pressed != null) ExecuteEvents.Execute(pressed, data, ExecuteEvents.pointerUpHandler);
-                    LastRefusal = target.name + " has no drag handler";
-                    return false;
-                }
-                ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.initializePotentialDrag);
-                ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.beginDragHandler);
-                data.dragging = true;
-                data.eligibleForClick = false;
-                Vector2 last = from;
-                for (int i = 1; i <= steps; i++)
-                {
-                    Vector2 p = Vector2.Lerp(from, to, (float)i / steps);
-                    data.delta = p - last;
-                    data.position = p;
-                    last = p;
-                    ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.dragHandler);
-                }
-                if (pressed != null) ExecuteEvents.Execute(pressed, data, ExecuteEvents.pointerUpHandler);
-                ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.endDragHandler);
-                data.dragging = false;
-                data.pointerDrag = null;
-                data.pointerPress = null;
-                return true;
-            }
-            finally
-            {
-                IsPressing = false;
-                Exit(data);
-            }
-        }
     }
 }

@@ -10,15 +10,7 @@ namespace UnityEngine.UI
         public enum MovementType
         {
             Unrestricted,
-            Elastic,
-            Clamped
-        }
-
-        public enum ScrollbarVisibility
-        {
-            Permanent,
-            AutoHide,
-            AutoHideAndExpandViewport
+            Elastic
         }
 
         [Serializable]
@@ -50,84 +42,6 @@ namespace UnityEngine.UI
             set => m_Content = value;
         }
 
-        /// <summary>The visible area. When none was set, the child "Viewport" (found or made).</summary>
-        public RectTransform viewport
-        {
-            get
-            {
-                if (m_Viewport == null) m_Viewport = UIChildren.FindOrCreate(transform, "Viewport") as RectTransform;
-                return m_Viewport;
-            }
-            set => m_Viewport = value;
-        }
-
-        public bool horizontal
-        {
-            get => m_Horizontal;
-            set => m_Horizontal = value;
-        }
-
-        public bool vertical
-        {
-            get => m_Vertical;
-            set => m_Vertical = value;
-        }
-
-        public MovementType movementType
-        {
-            get => m_MovementType;
-            set => m_MovementType = value;
-        }
-
-        public float elasticity
-        {
-            get => m_Elasticity;
-            set => m_Elasticity = value;
-        }
-
-        public bool inertia
-        {
-            get => m_Inertia;
-            set => m_Inertia = value;
-        }
-
-        public float decelerationRate
-        {
-            get => m_DecelerationRate;
-            set => m_DecelerationRate = value;
-        }
-
-        public float scrollSensitivity
-        {
-            get => m_ScrollSensitivity;
-            set => m_ScrollSensitivity = value;
-        }
-
-        public ScrollRectEvent onValueChanged
-        {
-            get => m_OnValueChanged;
-            set => m_OnValueChanged = value;
-        }
-
-        public Vector2 velocity
-        {
-            get => m_Velocity;
-            set => m_Velocity = value;
-        }
-
-        /// <summary>Scroll position, 0..1 per axis ((0, 1) = left/top). Setting a new value raises onValueChanged.</summary>
-        public Vector2 normalizedPosition
-        {
-            get => m_NormalizedPosition;
-            set => SetNormalized(value);
-        }
-
-        public float horizontalNormalizedPosition
-        {
-            get => m_NormalizedPosition.x;
-            set => SetNormalized(new Vector2(value, m_NormalizedPosition.y));
-        }
-
         public float verticalNormalizedPosition
         {
             get => m_NormalizedPosition.y;
@@ -140,13 +54,6 @@ namespace UnityEngine.UI
             m_NormalizedPosition = value;
             m_OnValueChanged.Invoke(m_NormalizedPosition);
         }
-
-        public virtual void StopMovement()
-        {
-            m_Velocity = Vector2.zero;
-        }
-
-        public virtual void Rebuild(CanvasUpdate executing) { }
 
         public virtual void OnInitializePotentialDrag(PointerEventData eventData)
         {

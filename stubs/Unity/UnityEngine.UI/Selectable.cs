@@ -10,9 +10,7 @@ namespace UnityEngine.UI
         public enum Transition
         {
             None,
-            ColorTint,
-            SpriteSwap,
-            Animation
+            ColorTint
         }
 
         private bool m_Interactable = true;
@@ -34,12 +32,6 @@ namespace UnityEngine.UI
                 if (!m_Interactable && EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject)
                     EventSystem.current.SetSelectedGameObject(null);
             }
-        }
-
-        public Transition transition
-        {
-            get => m_Transition;
-            set => m_Transition = value;
         }
 
         /// <summary>The graphic the transition acts on. When none was set, the Image on the same object
@@ -97,12 +89,6 @@ namespace UnityEngine.UI
                 t = t.parent;
             }
             return true;
-        }
-
-        public virtual void Select()
-        {
-            if (EventSystem.current == null || EventSystem.current.alreadySelecting) return;
-            EventSystem.current.SetSelectedGameObject(gameObject);
         }
 
         public virtual void OnPointerDown(PointerEventData eventData)

@@ -25,12 +25,6 @@ namespace UnityEngine.UI
         protected float m_Value;
         private SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public Direction direction
-        {
-            get => m_Direction;
-            set => m_Direction = value;
-        }
-
         public float minValue
         {
             get => m_MinValue;
@@ -84,11 +78,6 @@ namespace UnityEngine.UI
         {
             get => m_OnValueChanged;
             set => m_OnValueChanged = value;
-        }
-
-        public virtual void SetValueWithoutNotify(float input)
-        {
-            Set(input, false);
         }
 
         private float ClampValue(float input)

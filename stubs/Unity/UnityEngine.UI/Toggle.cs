@@ -16,8 +16,6 @@ namespace UnityEngine.UI
         [Serializable]
         public class ToggleEvent : UnityEvent<bool> { }
 
-        public ToggleTransition toggleTransition = ToggleTransition.Fade;
-
         /// <summary>The checkmark graphic: enabled while the toggle is on.</summary>
         public Graphic graphic;
 
@@ -25,15 +23,6 @@ namespace UnityEngine.UI
 
         private ToggleGroup m_Group;
         private bool m_IsOn;
-
-        public ToggleGroup group
-        {
-            get => m_Group;
-            set
-            {
-                SetToggleGroup(value, true);
-            }
-        }
 
         /// <summary>Setting a new value raises onValueChanged (and turns the group's other toggles off).</summary>
         public bool isOn

@@ -26,21 +26,16 @@ namespace UnityEngine
     public class AssetBundleCreateRequest : AsyncOperation
     {
         internal AssetBundle m_Bundle;
-        public AssetBundle assetBundle => m_Bundle;
     }
 
     public struct Hash128 : IEquatable<Hash128>
     {
         private readonly string m_Value;
         public Hash128(string value) { m_Value = value ?? ""; }
-        public bool isValid => !string.IsNullOrEmpty(m_Value);
-        public static Hash128 Parse(string hashString) => new Hash128(hashString);
         public bool Equals(Hash128 other) => m_Value == other.m_Value;
         public override bool Equals(object obj) => obj is Hash128 h && Equals(h);
         public override int GetHashCode() => m_Value?.GetHashCode() ?? 0;
         public override string ToString() => m_Value ?? "00000000000000000000000000000000";
-        public static bool operator ==(Hash128 a, Hash128 b) => a.Equals(b);
-        public static bool operator !=(Hash128 a, Hash128 b) => !a.Equals(b);
     }
 
     /// <summary>A stand-in manifest: no bundle has dependencies.</summary>
@@ -48,11 +43,7 @@ namespace UnityEngine
     {
         internal string[] m_Bundles = new string[0];
         internal AssetBundleManifest() { }
-        public string[] GetAllAssetBundles() => (string[])m_Bundles.Clone();
-        public string[] GetAllAssetBundlesWithVariant() => new string[0];
         public string[] GetDirectDependencies(string assetBundleName) => new string[0];
-        public string[] GetAllDependencies(string assetBundleName) => new string[0];
-        public Hash128 GetAssetBundleHash(string assetBundleName) => new Hash128(assetBundleName);
     }
 
     /// <summary>
@@ -72,10 +63,7 @@ namespace UnityEngine
 
         private AssetBundle() { }
 
-        public bool isStreamedSceneAssetBundle => false;
-
         public static AssetBundle LoadFromFile(string path) => LoadFromFile(path, 0u, 0ul);
-        public static AssetBundle LoadFromFile(string path, uint crc) => LoadFromFile(path, crc, 0ul);
 
         public static AssetBundle LoadFromFile(string path, uint crc, ulong offset)
         {
@@ -98,8 +86,6 @@ namespace UnityEngine
             return FromBytes(File.ReadAllBytes(full), full);
         }
 
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path) => LoadFromFileAsync(path, 0u, 0ul);
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc) => LoadFromFileAsync(path, crc, 0ul);
         public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc, ulong offset)
         {
             var req = new AssetBundleCreateRequest();
@@ -109,22 +95,6 @@ namespace UnityEngine
         }
 
         public static AssetBundle LoadFromMemory(byte[] binary) => FromBytes(binary, null);
-        public static AssetBundle LoadFromMemory(byte[] binary, uint crc) => FromBytes(binary, null);
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary)
-        {
-            var req = new AssetBundleCreateRequest { m_Bundle = FromBytes(binary, null) };
-            EngineLoop.PostFor(EngineLoop.Generation, req.SetDone);
-            return req;
-        }
-
-        public static AssetBundle LoadFromStream(Stream stream)
-        {
-            using (var ms = new MemoryStream())
-            {
-                stream.CopyTo(ms);
-                return FromBytes(ms.ToArray(), null);
-            }
-        }
 
         private static AssetBundle FromBytes(byte[] bytes, string path)
         {
@@ -141,17 +111,6 @@ namespace UnityEngine
             var b = new AssetBundle { m_Data = data, m_Path = path, m_Name = path != null ? Path.GetFileName(path) : "" };
             if (path != null) s_Loaded[path] = b;
             return b;
-        }
-
-        public static IEnumerable<AssetBundle> GetAllLoadedAssetBundles()
-        {
-            foreach (var b in new List<AssetBundle>(s_Loaded.Values))
-                if (!b.m_Destroyed) yield return b;
-        }
-
-        public static void UnloadAllAssetBundles(bool unloadAllObjects)
-        {
-            foreach (var b in new List<AssetBundle>(s_Loaded.Values)) b.Unload(unloadAllObjects);
         }
 
         internal static void ResetState()
@@ -173,17 +132,6 @@ namespace UnityEngine
 
         internal override void OnDestroyAsset() => Unload(false);
 
-        public bool Contains(string name) => FindKey(name) != null;
-
-        public string[] GetAllAssetNames()
-        {
-            var list = new List<string>();
-            foreach (var p in m_Data.Properties()) list.Add(p.Name);
-            return list.ToArray();
-        }
-
-        public string[] GetAllScenePaths() => new string[0];
-
         private string FindKey(string name)
         {
             if (name == null) return null;
@@ -196,7 +144,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
         public T LoadAsset<T>(string name) where T : Object => LoadAsset(name, typeof(T)) as T;
 
         public Object LoadAsset(string name, Type type)
@@ -279,7 +226,6 @@ namespace UnityEngine
 
         // ---- async / all ----
 
-        public AssetBundleRequest LoadAssetAsync(string name) => LoadAssetAsync(name, typeof(Object));
         public AssetBundleRequest LoadAssetAsync<T>(string name) => LoadAssetAsync(name, typeof(T));
 
         /// <summary>Done in the queued-callbacks stage of the current frame; asset read earlier loads at once.</summary>
@@ -295,14 +241,6 @@ namespace UnityEngine
             return req;
         }
 
-        public Object[] LoadAllAssets() => LoadAllAssets(typeof(Object));
-        public T[] LoadAllAssets<T>() where T : Object
-        {
-            var list = new List<T>();
-            foreach (var o in LoadAllAssets(typeof(T))) if (o is T t) list.Add(t);
-            return list.ToArray();
-        }
-
         public Object[] LoadAllAssets(Type type)
         {
             var list = new List<Object>();
@@ -314,8 +252,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public AssetBundleRequest LoadAllAssetsAsync() => LoadAllAssetsAsync(typeof(Object));
-        public AssetBundleRequest LoadAllAssetsAsync<T>() => LoadAllAssetsAsync(typeof(T));
         public AssetBundleRequest LoadAllAssetsAsync(Type type)
         {
             var req = new AssetBundleRequest();
@@ -327,18 +263,6 @@ namespace UnityEngine
                 req.SetDone();
             });
             return req;
-        }
-
-        public AssetBundleRequest LoadAssetWithSubAssetsAsync(string name, Type type) => LoadAssetAsync(name, type);
-        public Object[] LoadAssetWithSubAssets(string name, Type type)
-        {
-            var a = LoadAsset(name, type);
-            return a == null ? new Object[0] : new[] { a };
-        }
-        public T[] LoadAssetWithSubAssets<T>(string name) where T : Object
-        {
-            var a = LoadAsset<T>(name);
-            return a == null ? new T[0] : new[] { a };
         }
     }
 }

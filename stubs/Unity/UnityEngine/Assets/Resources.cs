@@ -96,8 +96,6 @@ namespace UnityEngine
     {
         private static readonly Dictionary<(string, Type), Object> s_Cache = new Dictionary<(string, Type), Object>();
 
-        public static Object Load(string path) => Load(path, typeof(Object));
-
         public static Object Load(string path, Type systemTypeInstance)
         {
             if (path == null) throw new ArgumentNullException(nameof(path));
@@ -111,7 +109,6 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
-        public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
         public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
 
         /// <summary>Done in the queued-callbacks stage of the current frame.</summary>
@@ -127,20 +124,6 @@ namespace UnityEngine
             return req;
         }
 
-        public static Object[] LoadAll(string path) => new Object[0];
-        public static Object[] LoadAll(string path, Type systemTypeInstance) => new Object[0];
-        public static T[] LoadAll<T>(string path) where T : Object => new T[0];
-
-        public static T GetBuiltinResource<T>(string path) where T : Object => Load<T>(path);
-
-        public static Object[] FindObjectsOfTypeAll(Type type) => new List<Object>(Lifecycle.FindObjects(type, true)).ToArray();
-        public static T[] FindObjectsOfTypeAll<T>() where T : Object
-        {
-            var list = new List<T>();
-            foreach (var o in Lifecycle.FindObjects(typeof(T), true)) list.Add((T)o);
-            return list.ToArray();
-        }
-
         /// <summary>GameObjects, components and bundles are refused (as Unity); other assets are dropped from the cache.</summary>
         public static void UnloadAsset(Object assetToUnload)
         {
@@ -152,13 +135,6 @@ namespace UnityEngine
             }
             foreach (var kv in new List<KeyValuePair<(string, Type), Object>>(s_Cache))
                 if (ReferenceEquals(kv.Value, assetToUnload)) s_Cache.Remove(kv.Key);
-        }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            var op = new AsyncOperation();
-            EngineLoop.PostFor(EngineLoop.Generation, op.SetDone);
-            return op;
         }
 
         internal static void ResetState() => s_Cache.Clear();

@@ -152,7 +152,6 @@ namespace UnityEngine.Networking
         public const string kHttpVerbHEAD = "HEAD";
         public const string kHttpVerbPOST = "POST";
         public const string kHttpVerbPUT = "PUT";
-        public const string kHttpVerbCREATE = "CREATE";
         public const string kHttpVerbDELETE = "DELETE";
 
         private readonly Dictionary<string, string> m_Headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
@@ -162,10 +161,7 @@ namespace UnityEngine.Networking
         private bool m_Disposed;
 
         public UnityWebRequest() { }
-        public UnityWebRequest(string url) { this.url = url; }
-        public UnityWebRequest(Uri uri) { url = uri?.ToString(); }
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
-        public UnityWebRequest(Uri uri, string method) : this(uri?.ToString(), method) { }
         public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
         {
             this.url = url;
@@ -175,42 +171,17 @@ namespace UnityEngine.Networking
         }
 
         public string url { get; set; }
-        public Uri uri { get => Uri.TryCreate(url, UriKind.RelativeOrAbsolute, out var u) ? u : null; set => url = value?.ToString(); }
         public string method { get; set; } = kHttpVerbGET;
         public int timeout { get; set; }
-        public int redirectLimit { get; set; } = 32;
-        public bool chunkedTransfer { get; set; }
-        public bool useHttpContinue { get; set; } = true;
         public bool disposeDownloadHandlerOnDispose { get; set; } = true;
         public bool disposeUploadHandlerOnDispose { get; set; } = true;
-        public bool disposeCertificateHandlerOnDispose { get; set; } = true;
         public DownloadHandler downloadHandler { get; set; }
         public UploadHandler uploadHandler { get; set; }
-        public CertificateHandler certificateHandler { get; set; }
 
         public bool isDone { get; private set; }
         public Result result { get; private set; } = Result.InProgress;
         public string error { get; private set; }
         public long responseCode { get; private set; }
-        public bool isModifiable => !m_Sent;
-        [Obsolete("UnityWebRequest.isNetworkError is deprecated. Use (UnityWebRequest.result == UnityWebRequest.Result.ConnectionError) instead.")]
-        public bool isNetworkError => result == Result.ConnectionError;
-        [Obsolete("UnityWebRequest.isHttpError is deprecated. Use (UnityWebRequest.result == UnityWebRequest.Result.ProtocolError) instead.")]
-        public bool isHttpError => result == Result.ProtocolError;
-        public float downloadProgress => isDone ? 1f : (m_Sent ? 0f : -1f);
-        public float uploadProgress => isDone ? 1f : (m_Sent ? 0f : -1f);
-        public ulong downloadedBytes => (ulong)(m_Transfer?.Body?.Length ?? 0);
-        public ulong uploadedBytes => (ulong)(uploadHandler?.data?.Length ?? 0);
-
-        public void SetRequestHeader(string name, string value)
-        {
-            if (m_Sent) throw new InvalidOperationException("UnityWebRequest has already been sent and its request headers cannot be altered");
-            m_Headers[name] = value;
-        }
-
-        public string GetRequestHeader(string name) => m_Headers.TryGetValue(name, out var v) ? v : null;
-        public string GetResponseHeader(string name) => m_Transfer != null && m_Transfer.ResponseHeaders.TryGetValue(name, out var v) ? v : null;
-        public Dictionary<string, string> GetResponseHeaders() => m_Transfer != null && isDone ? new Dictionary<string, string>(m_Transfer.ResponseHeaders) : null;
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -224,9 +195,6 @@ namespace UnityEngine.Networking
             m_Transfer.Start(url, method, uploadHandler?.data, ct, m_Headers, timeout, Complete);
             return m_Op;
         }
-
-        [Obsolete("Use SendWebRequest.")]
-        public AsyncOperation Send() => SendWebRequest();
 
         private void Complete()
         {
@@ -260,16 +228,6 @@ namespace UnityEngine.Networking
             m_Op.SetDone();
         }
 
-        public void Abort()
-        {
-            if (!m_Sent || isDone) return;
-            m_Transfer?.Abort();
-            result = Result.ConnectionError;
-            error = "Request aborted";
-            isDone = true;
-            m_Op?.SetDone();
-        }
-
         public void Dispose()
         {
             if (m_Disposed) return;
@@ -282,13 +240,9 @@ namespace UnityEngine.Networking
         // ---- factories ----
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null);
-        public static UnityWebRequest Get(Uri uri) => Get(uri?.ToString());
-        public static UnityWebRequest Delete(string uri) => new UnityWebRequest(uri, kHttpVerbDELETE);
-        public static UnityWebRequest Head(string uri) => new UnityWebRequest(uri, kHttpVerbHEAD);
 
         public static UnityWebRequest Put(string uri, byte[] bodyData) =>
             new UnityWebRequest(uri, kHttpVerbPUT, new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData));
-        public static UnityWebRequest Put(string uri, string bodyData) => Put(uri, Encoding.UTF8.GetBytes(bodyData ?? ""));
 
         /// <summary>Form-encoded body (as Unity's Post(url, string)).</summary>
         public static UnityWebRequest Post(string uri, string postData)
@@ -298,14 +252,6 @@ namespace UnityEngine.Networking
             return new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), up);
         }
 
-        public static UnityWebRequest Post(string uri, string postData, string contentType)
-        {
-            var up = new UploadHandlerRaw(Encoding.UTF8.GetBytes(postData ?? "")) { contentType = contentType };
-            return new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), up);
-        }
-
-        public static UnityWebRequest PostWwwForm(string uri, string form) => Post(uri, form);
-
         public static UnityWebRequest Post(string uri, WWWForm formData)
         {
             var up = new UploadHandlerRaw(formData?.data) { contentType = formData?.ContentType ?? "application/x-www-form-urlencoded" };
@@ -313,23 +259,12 @@ namespace UnityEngine.Networking
             return r;
         }
 
-        public static UnityWebRequest Post(string uri, Dictionary<string, string> formFields)
-        {
-            var form = new WWWForm();
-            if (formFields != null) foreach (var kv in formFields) form.AddField(kv.Key, kv.Value);
-            return Post(uri, form);
-        }
-
         public static string EscapeURL(string s) => s == null ? null : Uri.EscapeDataString(s).ToLowerInvariant().Replace("%20", "+");
-        public static string EscapeURL(string s, Encoding e) => EscapeURL(s);
         public static string UnEscapeURL(string s) => s == null ? null : Uri.UnescapeDataString(s.Replace('+', ' '));
-        public static string UnEscapeURL(string s, Encoding e) => UnEscapeURL(s);
-        public static void ClearCookieCache() { }
     }
 
     public class CertificateHandler : IDisposable
     {
-        protected virtual bool ValidateCertificate(byte[] certificateData) => true;
         public void Dispose() { }
     }
 
@@ -337,9 +272,7 @@ namespace UnityEngine.Networking
     {
         internal byte[] m_Data;
         public bool isDone { get; internal set; }
-        public virtual byte[] data => GetData();
         public virtual string text => GetText();
-        public string error { get; internal set; }
 
         protected virtual byte[] GetData() => m_Data;
         protected virtual string GetText()
@@ -361,14 +294,12 @@ namespace UnityEngine.Networking
 
     public sealed class DownloadHandlerBuffer : DownloadHandler
     {
-        public static string GetContent(UnityWebRequest www) => www?.downloadHandler?.text;
     }
 
     public sealed class DownloadHandlerTexture : DownloadHandler
     {
         private Texture2D m_Texture;
         public DownloadHandlerTexture() { }
-        public DownloadHandlerTexture(bool readable) { }
 
         public Texture2D texture => m_Texture;
 
@@ -396,9 +327,6 @@ namespace UnityEngine.Networking
     public sealed class DownloadHandlerFile : DownloadHandler
     {
         private readonly string m_Path;
-        public DownloadHandlerFile(string path) { m_Path = path; }
-        public DownloadHandlerFile(string path, bool append) { m_Path = path; }
-        public bool removeFileOnAbort { get; set; }
 
         internal override string Receive(byte[] body, UnityWebRequest request)
         {
@@ -424,7 +352,6 @@ namespace UnityEngine.Networking
         private readonly string m_Url;
         public DownloadHandlerAudioClip(string url, AudioType audioType) { m_Url = url; }
         public AudioClip audioClip => AudioClip.Create(System.IO.Path.GetFileNameWithoutExtension(m_Url ?? ""), 44100, 2, 44100, false);
-        public static AudioClip GetContent(UnityWebRequest www) => (www.downloadHandler as DownloadHandlerAudioClip)?.audioClip;
     }
 
     public class UploadHandler : IDisposable
@@ -432,7 +359,6 @@ namespace UnityEngine.Networking
         internal byte[] m_Data;
         public byte[] data => m_Data;
         public string contentType { get; set; }
-        public float progress => 1f;
         public virtual void Dispose() { }
     }
 
@@ -448,14 +374,11 @@ namespace UnityEngine.Networking
     public static class UnityWebRequestTexture
     {
         public static UnityWebRequest GetTexture(string uri) => new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerTexture(), null);
-        public static UnityWebRequest GetTexture(string uri, bool nonReadable) => GetTexture(uri);
-        public static UnityWebRequest GetTexture(Uri uri) => GetTexture(uri?.ToString());
     }
 
     public static class UnityWebRequestAssetBundle
     {
         public static UnityWebRequest GetAssetBundle(string uri) => new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerAssetBundle(uri, 0), null);
-        public static UnityWebRequest GetAssetBundle(string uri, uint crc) => GetAssetBundle(uri);
     }
 
     public sealed class DownloadHandlerAssetBundle : DownloadHandler
@@ -469,17 +392,10 @@ namespace UnityEngine.Networking
             if (request.result == UnityWebRequest.Result.Success) m_Bundle = AssetBundle.LoadFromMemory(body);
             return null;
         }
-        public static AssetBundle GetContent(UnityWebRequest www) => (www.downloadHandler as DownloadHandlerAssetBundle)?.assetBundle;
-    }
-
-    public static class UnityWebRequestMultimedia
-    {
-        public static UnityWebRequest GetAudioClip(string uri, AudioType audioType) =>
-            new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerAudioClip(uri, audioType), null);
     }
 }
 
 namespace UnityEngine
 {
-    public enum AudioType { UNKNOWN = 0, ACC = 1, AIFF = 2, IT = 10, MOD = 12, MPEG = 13, OGGVORBIS = 14, S3M = 17, WAV = 20, XM = 21, XMA = 22, VAG = 23, AUDIOQUEUE = 24 }
+    public enum AudioType {  }
 }

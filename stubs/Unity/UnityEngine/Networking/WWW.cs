@@ -15,9 +15,6 @@ namespace UnityEngine
 
         public void AddField(string fieldName, string value) => AddField(fieldName, value, Encoding.UTF8);
         public void AddField(string fieldName, string value, Encoding e) => m_Fields.Add(new KeyValuePair<string, byte[]>(fieldName, e.GetBytes(value ?? "")));
-        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-        public void AddBinaryData(string fieldName, byte[] contents) => AddBinaryData(fieldName, contents, "file.dat", "application/octet-stream");
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName) => AddBinaryData(fieldName, contents, fileName, "application/octet-stream");
         public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) => m_Files.Add((fieldName, contents, fileName, mimeType));
 
         internal string ContentType => m_Files.Count > 0 ? "multipart/form-data; boundary=\"" + m_Boundary + "\"" : "application/x-www-form-urlencoded";
@@ -71,9 +68,6 @@ namespace UnityEngine
         private Texture2D m_Texture;
 
         public WWW(string url) : this(url, null, null, null) { }
-        public WWW(string url, WWWForm form) : this(url, form?.data, form?.headers, "POST") { }
-        public WWW(string url, byte[] postData) : this(url, postData, null, "POST") { }
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, postData, headers, "POST") { }
 
         private WWW(string url, byte[] postData, Dictionary<string, string> headers, string method)
         {
@@ -92,12 +86,6 @@ namespace UnityEngine
         public string url { get; }
         public bool isDone => m_Done;
         public string error { get; private set; }
-        public float progress => m_Done ? 1f : 0f;
-        public float uploadProgress => m_Done ? 1f : 0f;
-        public int bytesDownloaded => m_Transfer.Body?.Length ?? 0;
-        public int responseCode => (int)m_Transfer.StatusCode;
-        public Dictionary<string, string> responseHeaders => m_Done ? new Dictionary<string, string>(m_Transfer.ResponseHeaders) : new Dictionary<string, string>();
-        public ThreadPriority threadPriority { get; set; }
         public override bool keepWaiting => !m_Done;
 
         private void CheckDone()
@@ -111,15 +99,6 @@ namespace UnityEngine
             {
                 if (!m_Done) return new byte[0];
                 return m_Transfer.Body ?? new byte[0];
-            }
-        }
-
-        public string text
-        {
-            get
-            {
-                if (!m_Done) return "";
-                return m_Transfer.Body == null ? "" : Encoding.UTF8.GetString(m_Transfer.Body);
             }
         }
 
@@ -137,10 +116,6 @@ namespace UnityEngine
             }
         }
 
-        public Texture2D textureNonReadable => texture;
-
-        public AssetBundle assetBundle => m_Done && error == null ? AssetBundle.LoadFromMemory(bytes) : null;
-
         public void LoadImageIntoTexture(Texture2D texture)
         {
             if (texture == null) throw new ArgumentNullException(nameof(texture));
@@ -149,9 +124,6 @@ namespace UnityEngine
         }
 
         public AudioClip GetAudioClip() => AudioClip.Create(Path.GetFileNameWithoutExtension(url ?? ""), 44100, 2, 44100, false);
-        public AudioClip GetAudioClip(bool threeD) => GetAudioClip();
-        public AudioClip GetAudioClip(bool threeD, bool stream) => GetAudioClip();
-        public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType) => GetAudioClip();
 
         public void Dispose()
         {
@@ -159,13 +131,5 @@ namespace UnityEngine
             m_Disposed = true;
             if (!m_Done) m_Transfer.Abort();
         }
-
-        public static string EscapeURL(string s) => UnityWebRequest.EscapeURL(s);
-        public static string EscapeURL(string s, Encoding e) => UnityWebRequest.EscapeURL(s);
-        public static string UnEscapeURL(string s) => UnityWebRequest.UnEscapeURL(s);
-        public static string UnEscapeURL(string s, Encoding e) => UnityWebRequest.UnEscapeURL(s);
-
-        public static WWW LoadFromCacheOrDownload(string url, int version) => new WWW(url);
-        public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) => new WWW(url);
     }
 }
