@@ -9,14 +9,8 @@ namespace TMPro
     {
         private string m_Text = "";
         private float m_FontSize = 36f;
-        private FontStyles m_FontStyle = FontStyles.Normal;
-        private TextAlignmentOptions m_Alignment = TextAlignmentOptions.TopLeft;
         private bool m_RichText = true;
-        private bool m_AutoSize;
         private float m_LineSpacing;
-        private float m_CharacterSpacing;
-        private bool m_WordWrapping = true;
-        private Vector4 m_Margin;
         private Bounds m_TextBounds;
         private bool m_Dirty = true;
 

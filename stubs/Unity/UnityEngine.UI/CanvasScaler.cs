@@ -5,24 +5,6 @@ namespace UnityEngine.UI
 {
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode
-        {
-            ConstantPixelSize
-        }
-
-        public enum ScreenMatchMode
-        {
-            MatchWidthOrHeight = 0
-        }
-
-        public enum Unit
-        {
-            Centimeters,
-            Millimeters,
-            Inches,
-            Points
-        }
-
         /// <summary>The design resolution the UI was laid out for (Unity's default 800x600 until set).</summary>
         public Vector2 referenceResolution { get; set; } = new Vector2(800f, 600f);
     }

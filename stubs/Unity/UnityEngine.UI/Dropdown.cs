@@ -28,16 +28,6 @@ namespace UnityEngine.UI
 
             public OptionData() { }
 
-            public OptionData(string text)
-            {
-                this.text = text;
-            }
-
-            public OptionData(Sprite image)
-            {
-                this.image = image;
-            }
-
             public OptionData(string text, Sprite image)
             {
                 this.text = text;
@@ -60,15 +50,11 @@ namespace UnityEngine.UI
         [Serializable]
         public class DropdownEvent : UnityEvent<int> { }
 
-        private RectTransform m_Template;
         private Text m_CaptionText;
         private Image m_CaptionImage;
-        private Text m_ItemText;
-        private Image m_ItemImage;
         private int m_Value;
         private OptionDataList m_Options = new OptionDataList();
         private DropdownEvent m_OnValueChanged = new DropdownEvent();
-        private float m_AlphaFadeSpeed = 0.15f;
         private bool m_Shown;
 
         public List<OptionData> options
@@ -126,16 +112,6 @@ namespace UnityEngine.UI
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             Show();
-        }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            Show();
-        }
-
-        public virtual void OnCancel(BaseEventData eventData)
-        {
-            Hide();
         }
 
         protected override void Start()

@@ -5,7 +5,6 @@ namespace UnityEngine.EventSystems
 {
     public abstract class AbstractEventData
     {
-        protected bool m_Used;
     }
 
     public class BaseEventData : AbstractEventData
@@ -19,9 +18,6 @@ namespace UnityEngine.EventSystems
 
         public BaseEventData() : this(EventSystem.current) { }
     }
-
-    /// <summary>Placeholder for the input module type (no input modules here).</summary>
-    public abstract class BaseInputModule : UIBehaviour { }
 
     /// <summary>One hit of a UI raycast. Only plain data here.</summary>
     public struct RaycastResult
@@ -56,7 +52,6 @@ namespace UnityEngine.EventSystems
         public GameObject pointerEnter { get; set; }
         public GameObject lastPress { get; private set; }
         public GameObject rawPointerPress { get; set; }
-        public GameObject pointerDrag { get; set; }
         public GameObject pointerClick { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
         public RaycastResult pointerPressRaycast { get; set; }

@@ -76,14 +76,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public enum CanvasUpdate
-    {
-    }
-
     public abstract class MaskableGraphic : Graphic
     {
-        private bool m_Maskable = true;
-
-        public class CullStateChangedEvent : UnityEngine.Events.UnityEvent<bool> { }
     }
 }

@@ -15,16 +15,7 @@ namespace UnityEngine.UI
 
         private Sprite m_Sprite;
         private Sprite m_OverrideSprite;
-        private Type m_Type = Type.Simple;
         private bool m_PreserveAspect;
-        private bool m_FillCenter = true;
-        private FillMethod m_FillMethod = FillMethod.Radial360;
-        private float m_FillAmount = 1f;
-        private bool m_FillClockwise = true;
-        private int m_FillOrigin;
-        private bool m_UseSpriteMesh;
-        private float m_PixelsPerUnitMultiplier = 1f;
-        private float m_AlphaHitTestMinimumThreshold;
 
         public Sprite sprite
         {
@@ -33,18 +24,6 @@ namespace UnityEngine.UI
             {
                 if (m_Sprite == value) return;
                 m_Sprite = value;
-                SetAllDirty();
-            }
-        }
-
-        /// <summary>The sprite shown: the override sprite if set, else sprite.</summary>
-        public Sprite overrideSprite
-        {
-            get => m_OverrideSprite != null ? m_OverrideSprite : m_Sprite;
-            set
-            {
-                if (m_OverrideSprite == value) return;
-                m_OverrideSprite = value;
                 SetAllDirty();
             }
         }

@@ -9,16 +9,7 @@ namespace UnityEngine.UI
     {
         public enum ContentType
         {
-            Standard,
-            Autocorrected,
-            IntegerNumber,
-            DecimalNumber,
-            Alphanumeric,
-            Name,
-            EmailAddress,
-            Password,
-            Pin,
-            Custom
+            Standard
         }
 
         public enum InputType
@@ -56,16 +47,12 @@ namespace UnityEngine.UI
         private string m_Text = "";
         private Text m_TextComponent;
         private Graphic m_Placeholder;
-        private ContentType m_ContentType = ContentType.Standard;
         private InputType m_InputType = InputType.Standard;
         private char m_AsteriskChar = '*';
         private CharacterValidation m_CharacterValidation = CharacterValidation.None;
         private LineType m_LineType = LineType.SingleLine;
         private int m_CharacterLimit;
         private bool m_ReadOnly;
-        private bool m_HideMobileInput;
-        private float m_CaretBlinkRate = 0.85f;
-        private int m_CaretWidth = 1;
         private bool m_AllowInput;
         private SubmitEvent m_OnSubmit = new SubmitEvent();
         private SubmitEvent m_OnEndEdit = new SubmitEvent();
@@ -207,15 +194,6 @@ namespace UnityEngine.UI
             if (eventData.button != PointerEventData.InputButton.Left) return;
             ActivateInputField();
         }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            if (!IsActive() || !IsInteractable()) return;
-            if (!m_AllowInput) ActivateInputField();
-            else Submit();
-        }
-
-        public virtual void OnUpdateSelected(BaseEventData eventData) { }
 
         public override void OnDeselect(BaseEventData eventData)
         {

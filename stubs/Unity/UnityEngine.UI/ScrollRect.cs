@@ -17,13 +17,9 @@ namespace UnityEngine.UI
         public class ScrollRectEvent : UnityEvent<Vector2> { }
 
         private RectTransform m_Content;
-        private RectTransform m_Viewport;
         private bool m_Horizontal = true;
         private bool m_Vertical = true;
-        private MovementType m_MovementType = MovementType.Elastic;
-        private float m_Elasticity = 0.1f;
         private bool m_Inertia = true;
-        private float m_DecelerationRate = 0.135f;
         private float m_ScrollSensitivity = 1f;
         private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         private Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
@@ -86,18 +82,6 @@ namespace UnityEngine.UI
             if (eventData.button != PointerEventData.InputButton.Left) return;
             m_Dragging = false;
             if (!m_Inertia) m_Velocity = Vector2.zero;
-        }
-
-        public virtual void OnScroll(PointerEventData data)
-        {
-            if (!IsActive()) return;
-            Vector2 d = data.scrollDelta * m_ScrollSensitivity;
-            d.y *= -1f;
-            if (!m_Horizontal) d.x = 0f;
-            if (!m_Vertical) d.y = 0f;
-            var c = content;
-            if (c != null) c.anchoredPosition += d;
-            m_OnValueChanged.Invoke(m_NormalizedPosition);
         }
 
         protected override void OnDisable()

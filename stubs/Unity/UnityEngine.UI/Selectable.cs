@@ -15,7 +15,6 @@ namespace UnityEngine.UI
 
         private bool m_Interactable = true;
         private Graphic m_TargetGraphic;
-        private Transition m_Transition = Transition.ColorTint;
 
         protected bool isPointerInside { get; set; }
         protected bool isPointerDown { get; set; }

@@ -50,11 +50,6 @@ namespace UnityEngine.UI
             return m_Toggles.Any(t => t.isOn);
         }
 
-        public IEnumerable<Toggle> ActiveToggles()
-        {
-            return m_Toggles.Where(t => t.isOn);
-        }
-
         protected override void Start()
         {
             EnsureValidState();

@@ -31,7 +31,6 @@ namespace UnityEngine
     public struct Hash128 : IEquatable<Hash128>
     {
         private readonly string m_Value;
-        public Hash128(string value) { m_Value = value ?? ""; }
         public bool Equals(Hash128 other) => m_Value == other.m_Value;
         public override bool Equals(object obj) => obj is Hash128 h && Equals(h);
         public override int GetHashCode() => m_Value?.GetHashCode() ?? 0;
@@ -41,7 +40,6 @@ namespace UnityEngine
     /// <summary>A stand-in manifest: no bundle has dependencies.</summary>
     public sealed class AssetBundleManifest : Object
     {
-        internal string[] m_Bundles = new string[0];
         internal AssetBundleManifest() { }
         public string[] GetDirectDependencies(string assetBundleName) => new string[0];
     }
@@ -84,14 +82,6 @@ namespace UnityEngine
                 return null;
             }
             return FromBytes(File.ReadAllBytes(full), full);
-        }
-
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc, ulong offset)
-        {
-            var req = new AssetBundleCreateRequest();
-            req.m_Bundle = LoadFromFile(path, crc, offset);
-            EngineLoop.PostFor(EngineLoop.Generation, req.SetDone);
-            return req;
         }
 
         public static AssetBundle LoadFromMemory(byte[] binary) => FromBytes(binary, null);
@@ -250,19 +240,6 @@ namespace UnityEngine
                 if (a != null) list.Add(a);
             }
             return list.ToArray();
-        }
-
-        public AssetBundleRequest LoadAllAssetsAsync(Type type)
-        {
-            var req = new AssetBundleRequest();
-            req.m_LoadAll = () => LoadAllAssets(type);
-            req.m_Load = () => { var all = req.allAssets; return all.Length > 0 ? all[0] : null; };
-            EngineLoop.PostFor(EngineLoop.Generation, () =>
-            {
-                var _ = req.asset;
-                req.SetDone();
-            });
-            return req;
         }
     }
 }

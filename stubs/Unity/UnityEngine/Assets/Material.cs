@@ -26,11 +26,6 @@ namespace UnityEngine
                 return s;
             }
         }
-
-        internal static string NameOfId(int id)
-        {
-            lock (s_Ids) return id >= 1 && id <= s_IdNames.Count ? s_IdNames[id - 1] : "#" + id;
-        }
     }
 
     /// <summary>Properties kept by name; nothing is drawn.</summary>
@@ -59,25 +54,10 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public int renderQueue { get; set; } = -1;
 
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-
         private T Get<T>(string name, T def) => m_Props.TryGetValue(name, out var v) && v is T t ? t : def;
 
-        public bool HasProperty(string name) => m_Props.ContainsKey(name) || name == "_Color" || name == "_MainTex";
-        public void SetFloat(string name, float value) => m_Props[name] = value;
-        public float GetFloat(string name) => Get(name, 0f);
-        public void SetInt(string name, int value) => m_Props[name] = (float)value;
-        public int GetInt(string name) => (int)Get(name, 0f);
         public void SetColor(string name, Color value) => m_Props[name] = value;
         public Color GetColor(string name) => Get(name, name == "_Color" ? Color.white : Color.clear);
-        public void SetVector(string name, Vector4 value) => m_Props[name] = value;
-        public Vector4 GetVector(string name) => Get(name, Vector4.zero);
-        public void SetTexture(string name, Texture value) => m_Props[name] = value;
-        public Texture GetTexture(string name) => Get<Texture>(name, null);
-        public void SetTextureOffset(string name, Vector2 value) => m_Props[name + "_ST_Offset"] = value;
-        public Vector2 GetTextureOffset(string name) => Get(name + "_ST_Offset", Vector2.zero);
-        public void SetTextureScale(string name, Vector2 value) => m_Props[name + "_ST_Scale"] = value;
-        public Vector2 GetTextureScale(string name) => Get(name + "_ST_Scale", Vector2.one);
 
         public void CopyPropertiesFromMaterial(Material mat)
         {
@@ -98,17 +78,8 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, object> m_Props = new Dictionary<string, object>();
 
-        public bool isEmpty => m_Props.Count == 0;
         public void Clear() => m_Props.Clear();
         private T Get<T>(string name, T def) => m_Props.TryGetValue(name, out var v) && v is T t ? t : def;
-
-        public void SetFloat(string name, float value) => m_Props[name] = value;
-        public float GetFloat(string name) => Get(name, 0f);
-        public void SetInt(string name, int value) => m_Props[name] = (float)value;
-        public void SetColor(string name, Color value) => m_Props[name] = value;
-        public Color GetColor(string name) => Get(name, Color.clear);
-        public void SetVector(string name, Vector4 value) => m_Props[name] = value;
-        public void SetTexture(string name, Texture value) => m_Props[name] = value;
 
         internal void CopyTo(MaterialPropertyBlock other)
         {

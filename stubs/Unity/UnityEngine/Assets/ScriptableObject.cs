@@ -21,12 +21,6 @@ namespace UnityEngine
             return so;
         }
 
-        private static Type[] SafeTypes(System.Reflection.Assembly asm)
-        {
-            try { return asm.GetTypes(); }
-            catch (Exception) { return new Type[0]; }
-        }
-
         internal static ScriptableObject CreateRaw(Type type)
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
@@ -59,17 +53,12 @@ namespace UnityEngine
     {
         public Font() { }
         public Font(string name) { m_Name = name ?? ""; }
-
-        public int fontSize { get; set; } = 14;
     }
 
     public enum FontStyle { Normal }
     public enum TextAnchor { UpperLeft }
     public enum HorizontalWrapMode { Wrap }
     public enum VerticalWrapMode { Truncate }
-
-    public enum AudioDataLoadState { Unloaded, Loading, Loaded }
-    public enum AudioClipLoadType { DecompressOnLoad }
 
     /// <summary>A clip is a length and a name; a blank clip (missing sound) lasts 1 second.</summary>
     public sealed class AudioClip : Object

@@ -8,14 +8,8 @@ namespace UnityEngine
     {
         RGBA32 = 4,
     }
-    public enum FilterMode { Point, Bilinear }
-    public enum TextureWrapMode { Repeat }
     public enum RenderTextureFormat { Default = 7 }
-    public enum RenderTextureReadWrite {  }
     public enum SpriteMeshType { FullRect, Tight }
-    public enum SpritePackingMode { Tight, Rectangle }
-    public enum SpriteDrawMode {  }
-    public enum SpriteMaskInteraction {  }
 
     public class Texture : Object
     {
@@ -65,25 +59,11 @@ namespace UnityEngine
         }
 
         public bool Resize(int width, int height) { m_Width = width; m_Height = height; m_Pixels = null; return true; }
-        public bool Resize(int width, int height, TextureFormat format, bool hasMipMap) { this.format = format; return Resize(width, height); }
 
         private Color32[] Pixels => m_Pixels ??= new Color32[Math.Max(0, m_Width * m_Height)];
 
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x < 0 || y < 0 || x >= m_Width || y >= m_Height) return;
-            Pixels[y * m_Width + x] = color;
-        }
-        public Color GetPixel(int x, int y)
-        {
-            if (m_Pixels == null || x < 0 || y < 0 || x >= m_Width || y >= m_Height) return new Color(1f, 1f, 1f, 1f);
-            return m_Pixels[y * m_Width + x];
-        }
-
         /// <summary>The bytes the texture was loaded from (no encoder here); empty when it never was.</summary>
         public byte[] EncodeToPNG() => m_Encoded != null ? (byte[])m_Encoded.Clone() : new byte[0];
-        public byte[] EncodeToJPG() => EncodeToPNG();
-        public byte[] EncodeToJPG(int quality) => EncodeToPNG();
 
         internal override Object CloneAsset()
         {
@@ -159,7 +139,6 @@ namespace UnityEngine
 
         public int depth { get; set; }
         public RenderTextureFormat format { get; set; }
-        private bool m_Created;
     }
 
     public sealed class Sprite : Object

@@ -5,33 +5,12 @@ using System.Runtime.InteropServices;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform
-    {
-        OSXPlayer = 1, WindowsPlayer = 2,
-        LinuxPlayer = 13,
-    }
-
-    public enum SystemLanguage
-    {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
-        Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
-        Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-        Ukrainian, Vietnamese, ChineseSimplified,
-    }
-
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum ThreadPriority { Normal = 2 }
     public enum LogType { Error, Assert, Warning, Log, Exception }
     public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }
-    public enum ScreenOrientation { LandscapeLeft = 3 }
-    public enum CursorLockMode {  }
-    public enum CursorMode {  }
-    public enum DeviceType { Unknown, Handheld, Console, Desktop }
 
     public static class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
-        public delegate void LowMemoryCallback();
 
         private static int s_TargetFrameRate = -1;
         internal static bool s_QuitRequested;
@@ -131,9 +110,7 @@ namespace UnityEngine
         public static bool fullScreen { get; set; }
         public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.Windowed;
         public static Rect safeArea => new Rect(0f, 0f, s_Width, s_Height);
-        public static Resolution currentResolution => new Resolution { width = s_Width, height = s_Height, refreshRate = 60 };
 
-        public static void SetResolution(int width, int height, bool fullscreen) => SetResolution(width, height, fullscreen ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed);
         public static void SetResolution(int width, int height, FullScreenMode fullscreenMode)
         {
             if (width > 0) s_Width = width;
@@ -147,10 +124,5 @@ namespace UnityEngine
             s_Width = 1920;
             s_Height = 1080;
         }
-    }
-
-    public static class QualitySettings
-    {
-        private static int s_Level = 2;
     }
 }

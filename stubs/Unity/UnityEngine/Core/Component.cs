@@ -78,18 +78,6 @@ namespace UnityEngine
             return CoroutineRunner.Start(this, routine, null);
         }
 
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            var m = Lifecycle.FindMethod(GetType(), methodName, value == null ? 0 : 1);
-            if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-            {
-                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-                return null;
-            }
-            var routine = (IEnumerator)m.Invoke(this, value == null ? null : new[] { value });
-            return CoroutineRunner.Start(this, routine, methodName);
-        }
-
         public void StopCoroutine(IEnumerator routine) => CoroutineRunner.Stop(this, routine);
         public void StopCoroutine(Coroutine routine) => CoroutineRunner.Stop(this, routine);
 

@@ -265,12 +265,6 @@ namespace UnityEngine
             if (ReferenceEquals(routine.m_Owner, mb)) routine.m_Done = true;
         }
 
-        internal static void Stop(MonoBehaviour mb, string methodName)
-        {
-            foreach (var co in s_Running)
-                if (ReferenceEquals(co.m_Owner, mb) && co.m_MethodName == methodName) co.m_Done = true;
-        }
-
         internal static void StopAll(MonoBehaviour mb)
         {
             foreach (var co in s_Running)
@@ -330,13 +324,6 @@ namespace UnityEngine
         {
             foreach (var e in s_Entries)
                 if (ReferenceEquals(e.Owner, mb) && (methodName == null || e.Name == methodName)) e.Cancelled = true;
-        }
-
-        internal static bool IsInvoking(MonoBehaviour mb, string methodName)
-        {
-            foreach (var e in s_Entries)
-                if (!e.Cancelled && ReferenceEquals(e.Owner, mb) && (methodName == null || e.Name == methodName)) return true;
-            return false;
         }
 
         internal static void Clear() => s_Entries.Clear();

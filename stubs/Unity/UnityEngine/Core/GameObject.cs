@@ -74,8 +74,6 @@ namespace UnityEngine
             set => m_Tag = string.IsNullOrEmpty(value) ? "Untagged" : value;
         }
 
-        public bool CompareTag(string tag) => m_Tag == tag;
-
         public int layer
         {
             get => m_Layer;
@@ -117,27 +115,6 @@ namespace UnityEngine
             return c is T t ? t : default;
         }
 
-        public Component GetComponent(string type)
-        {
-            Lifecycle.CheckAlive(this);
-            foreach (var c in m_Components)
-                if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            var c = FindComponent(typeof(T));
-            component = c is T t ? t : default;
-            return c != null;
-        }
-
-        public bool TryGetComponent(Type type, out Component component)
-        {
-            component = FindComponent(type);
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
@@ -152,66 +129,31 @@ namespace UnityEngine
                 if (!c.m_Destroyed && c is T t) results.Add(t);
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            var list = new List<Component>();
-            foreach (var c in m_Components)
-                if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add(c);
-            return list.ToArray();
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             var c = Lifecycle.FindInChildren(this, typeof(T), includeInactive);
             return c is T t ? t : default;
         }
-        public Component GetComponentInChildren(Type type) => Lifecycle.FindInChildren(this, type, false);
-        public Component GetComponentInChildren(Type type, bool includeInactive) => Lifecycle.FindInChildren(this, type, includeInactive);
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            var list = new List<T>();
-            GetComponentsInChildren(includeInactive, list);
-            return list.ToArray();
-        }
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
         {
             results.Clear();
             foreach (var c in Lifecycle.AllInChildren(this, typeof(T), includeInactive)) results.Add((T)(object)c);
         }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-            => new List<Component>(Lifecycle.AllInChildren(this, type, includeInactive)).ToArray();
 
         public T GetComponentInParent<T>(bool includeInactive)
         {
             var c = Lifecycle.FindInParent(this, typeof(T), includeInactive);
             return c is T t ? t : default;
         }
-        public Component GetComponentInParent(Type type) => Lifecycle.FindInParent(this, type, false);
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            var list = new List<T>();
-            for (Transform tr = m_Transform; tr != null; tr = tr.m_Parent)
-            {
-                var g = tr.m_GameObject;
-                if (!includeInactive && !g.IsActiveInHierarchy) continue;
-                foreach (var c in g.m_Components) if (!c.m_Destroyed && c is T t) list.Add(t);
-            }
-            return list.ToArray();
-        }
 
         // ---- messages ----
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             if (!Lifecycle.SendMessageTo(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
         {
             bool any = false;
@@ -220,12 +162,5 @@ namespace UnityEngine
         }
 
         // ---- find ----
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (var g in Lifecycle.AllLiveObjects())
-                if (g.IsActiveInHierarchy && g.m_Tag == tag) return g;
-            return null;
-        }
     }
 }

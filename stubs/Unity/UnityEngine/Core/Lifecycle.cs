@@ -348,12 +348,6 @@ namespace UnityEngine
             return list;
         }
 
-        internal static int GetSiblingIndex(Transform t)
-        {
-            if (t.m_Parent != null) return t.m_Parent.m_Children.IndexOf(t);
-            return SceneRoots(t.m_GameObject.m_SceneHandle).IndexOf(t.m_GameObject);
-        }
-
         internal static void SetSiblingIndex(Transform t, int index)
         {
             if (t.m_Parent != null)
@@ -450,34 +444,6 @@ namespace UnityEngine
                 if (!includeInactive && !g.IsActiveInHierarchy) continue;
                 var c = g.FindComponent(type);
                 if (c != null) return c;
-            }
-            return null;
-        }
-
-        internal static GameObject FindGameObject(string name)
-        {
-            if (name == null) throw new ArgumentNullException(nameof(name));
-            var roots = new List<GameObject>();
-            foreach (var r in s_Roots) if (r.m_SceneHandle != SceneManager.DontDestroyOnLoadHandle) roots.Add(r);
-            foreach (var r in s_Roots) if (r.m_SceneHandle == SceneManager.DontDestroyOnLoadHandle) roots.Add(r);
-            if (name.IndexOf('/') < 0)
-            {
-                foreach (var root in roots)
-                    foreach (var g in Hierarchy(root))
-                        if (g.m_Name == name && g.IsActiveInHierarchy) return g;
-                return null;
-            }
-            bool rootOnly = name.StartsWith("/");
-            var parts = name.Trim('/').Split('/');
-            string rest = string.Join("/", parts, 1, parts.Length - 1);
-            foreach (var root in roots)
-            {
-                foreach (var g in rootOnly ? new[] { root } : Hierarchy(root))
-                {
-                    if (g.m_Name != parts[0] || !g.IsActiveInHierarchy) continue;
-                    var t = rest.Length == 0 ? g.m_Transform : g.m_Transform.FindPath(rest, false);
-                    if (t != null && t.m_GameObject.IsActiveInHierarchy) return t.m_GameObject;
-                }
             }
             return null;
         }

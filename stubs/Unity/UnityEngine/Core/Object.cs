@@ -5,14 +5,6 @@ using System.Threading;
 
 namespace UnityEngine
 {
-    [Flags]
-    public enum HideFlags
-    {
-    }
-
-    public enum FindObjectsSortMode {  }
-    public enum FindObjectsInactive { Exclude, Include }
-
     /// <summary>
     /// Base of every engine object. A destroyed object compares equal to null and converts to false,
     /// as in Unity (C# `?.` and `??` still see the real reference).
@@ -98,12 +90,6 @@ namespace UnityEngine
         {
             foreach (var o in Lifecycle.FindObjects(type, includeInactive)) return o;
             return null;
-        }
-        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
-        {
-            var list = new List<T>();
-            foreach (var o in Lifecycle.FindObjects(typeof(T), includeInactive)) list.Add((T)o);
-            return list.ToArray();
         }
     }
 

@@ -22,7 +22,6 @@ namespace UnityEngine
         public static float unscaledTime => (float)s_UnscaledTime;
         public static float deltaTime => s_DeltaTime;
         public static float unscaledDeltaTime => s_UnscaledDeltaTime;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
 
         public static float timeScale
         {

@@ -12,7 +12,6 @@ namespace UnityEngine
         public float inTangent;
         public float outTangent;
         public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0f; outTangent = 0f; }
-        public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
     }
 
     /// <summary>Keys evaluated with cubic Hermite segments (tangents as given), clamped outside the key range.</summary>
@@ -25,17 +24,6 @@ namespace UnityEngine
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; Sort(); }
 
         private void Sort() => Array.Sort(keys, (a, b) => a.time.CompareTo(b.time));
-
-        public int AddKey(Keyframe key)
-        {
-            var list = new List<Keyframe>(keys) { key };
-            keys = list.ToArray();
-            Sort();
-            return Array.IndexOf(keys, key);
-        }
-
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
-            => new AnimationCurve(new Keyframe(timeStart, value), new Keyframe(timeEnd, value));
     }
 
     [Serializable]
@@ -55,18 +43,8 @@ namespace UnityEngine
     }
 
     [Serializable]
-    public class Gradient
-    {
-        public GradientColorKey[] colorKeys = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };
-        public GradientAlphaKey[] alphaKeys = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
-    }
-
-    [Serializable]
     public struct LayerMask
     {
-        private int m_Mask;
-
         private static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-        public static int NameToLayer(string layerName) => Array.IndexOf(s_Names, layerName);
     }
 }

@@ -9,11 +9,6 @@ namespace UnityEngine
         private static System.Random s_Rng = new System.Random();
         private static int s_Seed = Environment.TickCount;
 
-        public static void InitState(int seed)
-        {
-            lock (s_Lock) { s_Seed = seed; s_Rng = new System.Random(seed); }
-        }
-
         private static double Next01()
         {
             lock (s_Lock) return s_Rng.NextDouble();
@@ -46,12 +41,5 @@ namespace UnityEngine
         }
 
         public static Vector3 insideUnitSphere => onUnitSphere * (float)Math.Pow(Next01(), 1.0 / 3.0);
-
-        public static Color ColorHSV(float hueMin, float hueMax, float saturationMin, float saturationMax, float valueMin, float valueMax, float alphaMin = 1f, float alphaMax = 1f)
-        {
-            Color c = Color.HSVToRGB(Range(hueMin, hueMax), Range(saturationMin, saturationMax), Range(valueMin, valueMax), true);
-            c.a = Range(alphaMin, alphaMax);
-            return c;
-        }
     }
 }

@@ -13,12 +13,6 @@ namespace UnityEngine
         O = 111, P = 112, Q = 113, R = 114, T = 116, W = 119, Y = 121, Z = 122,
     }
 
-    public enum TouchPhase {  }
-
-    public struct Touch
-    {
-    }
-
     /// <summary>
     /// Keyboard only through EngineLoop.PressKey: the key is down (GetKeyDown/GetKey) for exactly the next
     /// frame and up (GetKeyUp) the frame after. Mouse buttons are never pressed, the pointer stays at zero,
@@ -57,21 +51,5 @@ namespace UnityEngine
         }
 
         public static bool GetKeyDown(KeyCode key) { lock (s_Lock) return s_Down.Contains(key); }
-        public static bool GetKey(KeyCode key) { lock (s_Lock) return s_Down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { lock (s_Lock) return s_Up.Contains(key); }
-
-        private static bool TryKey(string name, out KeyCode key)
-        {
-            key = KeyCode.None;
-            if (string.IsNullOrEmpty(name)) return false;
-            string n = name.Replace(" ", "");
-            if (n.Length == 1 && char.IsDigit(n[0])) n = "Alpha" + n;
-            if (n == "enter") n = "Return";
-            if (n.Equals("up", StringComparison.OrdinalIgnoreCase)) n = "UpArrow";
-            if (n.Equals("down", StringComparison.OrdinalIgnoreCase)) n = "DownArrow";
-            if (n.Equals("left", StringComparison.OrdinalIgnoreCase)) n = "LeftArrow";
-            if (n.Equals("right", StringComparison.OrdinalIgnoreCase)) n = "RightArrow";
-            return Enum.TryParse(n, true, out key);
-        }
     }
 }

@@ -23,15 +23,6 @@ namespace UnityEngine.Assertions
     public static class Assert
     {
         public static bool raiseExceptions = true;
-
-        private static void Fail(string message, string userMessage)
-        {
-            string text = string.IsNullOrEmpty(userMessage) ? message : userMessage + "\n" + message;
-            if (raiseExceptions) throw new AssertionException(text, userMessage);
-            Debug.LogAssertion(text);
-        }
-
-        private static bool IsNullLike(object value) => value == null || (value is Object o && o == null);
     }
 
     public class AssertionException : System.Exception

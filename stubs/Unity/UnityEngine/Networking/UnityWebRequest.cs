@@ -149,10 +149,8 @@ namespace UnityEngine.Networking
         public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
 
         public const string kHttpVerbGET = "GET";
-        public const string kHttpVerbHEAD = "HEAD";
         public const string kHttpVerbPOST = "POST";
         public const string kHttpVerbPUT = "PUT";
-        public const string kHttpVerbDELETE = "DELETE";
 
         private readonly Dictionary<string, string> m_Headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private WebTransfer m_Transfer;
@@ -161,7 +159,6 @@ namespace UnityEngine.Networking
         private bool m_Disposed;
 
         public UnityWebRequest() { }
-        public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
         public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
         {
             this.url = url;
@@ -239,40 +236,13 @@ namespace UnityEngine.Networking
 
         // ---- factories ----
 
-        public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null);
-
-        public static UnityWebRequest Put(string uri, byte[] bodyData) =>
-            new UnityWebRequest(uri, kHttpVerbPUT, new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData));
-
-        /// <summary>Form-encoded body (as Unity's Post(url, string)).</summary>
-        public static UnityWebRequest Post(string uri, string postData)
-        {
-            var up = new UploadHandlerRaw(string.IsNullOrEmpty(postData) ? null : Encoding.UTF8.GetBytes(EscapeURL(postData).Replace("%3d", "=").Replace("%26", "&")))
-            { contentType = "application/x-www-form-urlencoded" };
-            return new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), up);
-        }
-
-        public static UnityWebRequest Post(string uri, WWWForm formData)
-        {
-            var up = new UploadHandlerRaw(formData?.data) { contentType = formData?.ContentType ?? "application/x-www-form-urlencoded" };
-            var r = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), up);
-            return r;
-        }
-
         public static string EscapeURL(string s) => s == null ? null : Uri.EscapeDataString(s).ToLowerInvariant().Replace("%20", "+");
-        public static string UnEscapeURL(string s) => s == null ? null : Uri.UnescapeDataString(s.Replace('+', ' '));
-    }
-
-    public class CertificateHandler : IDisposable
-    {
-        public void Dispose() { }
     }
 
     public class DownloadHandler : IDisposable
     {
         internal byte[] m_Data;
         public bool isDone { get; internal set; }
-        public virtual string text => GetText();
 
         protected virtual byte[] GetData() => m_Data;
         protected virtual string GetText()
@@ -350,8 +320,6 @@ namespace UnityEngine.Networking
     public sealed class DownloadHandlerAudioClip : DownloadHandler
     {
         private readonly string m_Url;
-        public DownloadHandlerAudioClip(string url, AudioType audioType) { m_Url = url; }
-        public AudioClip audioClip => AudioClip.Create(System.IO.Path.GetFileNameWithoutExtension(m_Url ?? ""), 44100, 2, 44100, false);
     }
 
     public class UploadHandler : IDisposable
@@ -376,16 +344,10 @@ namespace UnityEngine.Networking
         public static UnityWebRequest GetTexture(string uri) => new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerTexture(), null);
     }
 
-    public static class UnityWebRequestAssetBundle
-    {
-        public static UnityWebRequest GetAssetBundle(string uri) => new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerAssetBundle(uri, 0), null);
-    }
-
     public sealed class DownloadHandlerAssetBundle : DownloadHandler
     {
         private AssetBundle m_Bundle;
         public DownloadHandlerAssetBundle(string url, uint crc) { }
-        public AssetBundle assetBundle => m_Bundle;
         internal override string Receive(byte[] body, UnityWebRequest request)
         {
             base.Receive(body, request);

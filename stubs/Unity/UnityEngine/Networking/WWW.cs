@@ -13,13 +13,9 @@ namespace UnityEngine
         private readonly List<(string field, byte[] data, string file, string mime)> m_Files = new List<(string, byte[], string, string)>();
         private readonly string m_Boundary = "----StandInFormBoundary" + Guid.NewGuid().ToString("N");
 
-        public void AddField(string fieldName, string value) => AddField(fieldName, value, Encoding.UTF8);
         public void AddField(string fieldName, string value, Encoding e) => m_Fields.Add(new KeyValuePair<string, byte[]>(fieldName, e.GetBytes(value ?? "")));
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType) => m_Files.Add((fieldName, contents, fileName, mimeType));
 
         internal string ContentType => m_Files.Count > 0 ? "multipart/form-data; boundary=\"" + m_Boundary + "\"" : "application/x-www-form-urlencoded";
-
-        public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", ContentType } };
 
         public byte[] data
         {
@@ -102,28 +98,12 @@ namespace UnityEngine
             }
         }
 
-        public Texture2D texture
-        {
-            get
-            {
-                CheckDone();
-                if (m_Texture == null)
-                {
-                    m_Texture = new Texture2D(2, 2);
-                    if (bytes.Length > 0) m_Texture.LoadImage(bytes);
-                }
-                return m_Texture;
-            }
-        }
-
         public void LoadImageIntoTexture(Texture2D texture)
         {
             if (texture == null) throw new ArgumentNullException(nameof(texture));
             CheckDone();
             if (bytes.Length > 0) texture.LoadImage(bytes);
         }
-
-        public AudioClip GetAudioClip() => AudioClip.Create(Path.GetFileNameWithoutExtension(url ?? ""), 44100, 2, 44100, false);
 
         public void Dispose()
         {

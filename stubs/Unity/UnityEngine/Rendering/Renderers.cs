@@ -4,51 +4,17 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum LineAlignment {  }
-    public enum LineTextureMode {  }
     public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
     public enum ParticleSystemSimulationSpace {  }
     public enum ParticleSystemStopAction {  }
 
     public class Renderer : Component
     {
-        private bool m_Enabled = true;
         private Material m_Material;
         private Material m_SharedMaterial;
         private MaterialPropertyBlock m_Block;
 
         public int sortingOrder { get; set; }
-
-        /// <summary>As Unity: the first read makes this renderer's own copy of the shared material.</summary>
-        public Material material
-        {
-            get
-            {
-                if (m_Material == null) m_Material = m_SharedMaterial != null ? new Material(m_SharedMaterial) : new Material(Shader.Find("Sprites-Default"));
-                return m_Material;
-            }
-            set => m_Material = value;
-        }
-
-        public Material sharedMaterial
-        {
-            get => m_Material != null ? m_Material : m_SharedMaterial;
-            set { m_SharedMaterial = value; m_Material = null; }
-        }
-
-        public void SetPropertyBlock(MaterialPropertyBlock properties)
-        {
-            if (properties == null) { m_Block = null; return; }
-            m_Block = new MaterialPropertyBlock();
-            properties.CopyTo(m_Block);
-        }
-
-        public void GetPropertyBlock(MaterialPropertyBlock dest)
-        {
-            if (dest == null) throw new ArgumentNullException(nameof(dest));
-            if (m_Block != null) m_Block.CopyTo(dest);
-            else dest.Clear();
-        }
     }
 
     public sealed class SpriteRenderer : Renderer
@@ -80,13 +46,6 @@ namespace UnityEngine
         public Vector3[] normals { get; set; } = new Vector3[0];
         public Color[] colors { get; set; } = new Color[0];
         public Color32[] colors32 { get; set; } = new Color32[0];
-        public Bounds bounds { get; set; }
-        public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; normals = new Vector3[0]; colors = new Color[0]; colors32 = new Color32[0]; }
-    }
-
-    public sealed class MeshFilter : Component
-    {
-        private Mesh m_Mesh;
     }
 
     public sealed class LineRenderer : Renderer
@@ -117,8 +76,6 @@ namespace UnityEngine
 
         public float startWidth { get; set; } = 1f;
         public float endWidth { get; set; } = 1f;
-        public Color startColor { get; set; } = Color.white;
-        public Color endColor { get; set; } = Color.white;
     }
 
     /// <summary>Play state only (no particles, no automatic stop).</summary>
@@ -127,19 +84,8 @@ namespace UnityEngine
         private bool m_Playing;
         private bool m_Paused;
         private bool m_Emitting;
-        internal float m_Duration = 5f;
-        internal bool m_Loop = true;
         internal float m_SimulationSpeed = 1f;
-        internal bool m_PlayOnAwake = true;
-        internal int m_MaxParticles = 1000;
-        internal MinMaxCurve m_StartDelay, m_StartLifetime = 5f, m_StartSpeed = 5f, m_StartSize = 1f, m_StartRotation, m_GravityModifier;
-        internal MinMaxGradient m_StartColor = Color.white;
-        internal ParticleSystemSimulationSpace m_SimulationSpace;
-        internal ParticleSystemStopAction m_StopAction;
-        internal bool m_EmissionEnabled = true;
-        internal MinMaxCurve m_RateOverTime = 10f;
 
-        public bool isPlaying => m_Playing && !m_Paused;
         public float time { get; set; }
 
         public MainModule main => new MainModule(this);
@@ -162,14 +108,7 @@ namespace UnityEngine
             if (withChildren) foreach (var ps in ChildSystems()) ps.Stop(false, stopBehavior);
         }
 
-        public void Pause(bool withChildren)
-        {
-            if (m_Playing) m_Paused = true;
-            if (withChildren) foreach (var ps in ChildSystems()) ps.Pause(false);
-        }
-
         public void Simulate(float t) { time += t; }
-        public void Simulate(float t, bool withChildren, bool restart) { if (restart) time = 0f; Simulate(t); }
 
         private IEnumerable<ParticleSystem> ChildSystems()
         {
@@ -213,7 +152,6 @@ namespace UnityEngine
         public struct EmissionModule
         {
             private readonly ParticleSystem m_Owner;
-            internal EmissionModule(ParticleSystem owner) { m_Owner = owner; }
         }
     }
 }

@@ -7,13 +7,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single, Additive }
 
-    public enum LocalPhysicsMode { None }
-
-    public struct LoadSceneParameters
-    {
-        public LoadSceneMode loadSceneMode { get; set; }
-        public LocalPhysicsMode localPhysicsMode { get; set; }
-    }
+    public enum LocalPhysicsMode {  }
 
     public struct Scene : IEquatable<Scene>
     {
@@ -23,7 +17,6 @@ namespace UnityEngine.SceneManagement
 
         public int handle => m_Handle;
         public string name => SceneManager.NameOf(m_Handle);
-        public bool isLoaded => SceneManager.IsLoaded(m_Handle);
         public bool IsValid() => m_Handle != 0 && SceneManager.IsKnown(m_Handle);
 
         public GameObject[] GetRootGameObjects()
@@ -92,28 +85,9 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() => new Scene(s_ActiveHandle);
 
-        public static Scene GetSceneByName(string name)
-        {
-            foreach (var kv in s_Names)
-                if (kv.Key != DontDestroyOnLoadHandle && kv.Value == name && s_Loaded.Contains(kv.Key)) return new Scene(kv.Key);
-            return new Scene(0);
-        }
-
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => LoadScene(NameAt(sceneBuildIndex), mode);
 
         public static void LoadScene(string sceneName, LoadSceneMode mode) => Queue(sceneName, mode);
-
-        public static AsyncOperation UnloadSceneAsync(Scene scene)
-        {
-            var op = new AsyncOperation();
-            if (!scene.IsValid() || scene.handle == DontDestroyOnLoadHandle) return null;
-            foreach (var r in scene.GetRootGameObjects()) Lifecycle.DestroyNow(r);
-            s_Loaded.Remove(scene.handle);
-            sceneUnloaded?.Invoke(scene);
-            op.SetDone();
-            return op;
-        }
 
         private static string NameAt(int index)
         {
