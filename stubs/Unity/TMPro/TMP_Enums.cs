@@ -3,14 +3,4 @@ using System;
 
 namespace TMPro
 {
-    [Flags]
-    public enum FontStyles
-    {
-        Normal = 0x0
-    }
-
-    public enum TextAlignmentOptions
-    {
-        TopLeft
-    }
 }

@@ -104,11 +104,6 @@ namespace UnityEngine.UI
             m_Shown = true;
         }
 
-        public void Hide()
-        {
-            m_Shown = false;
-        }
-
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             Show();

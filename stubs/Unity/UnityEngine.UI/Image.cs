@@ -3,18 +3,7 @@ namespace UnityEngine.UI
 {
     public class Image : MaskableGraphic
     {
-        public enum Type
-        {
-            Simple = 0
-        }
-
-        public enum FillMethod
-        {
-            Radial360 = 4
-        }
-
         private Sprite m_Sprite;
-        private Sprite m_OverrideSprite;
         private bool m_PreserveAspect;
 
         public Sprite sprite

@@ -7,11 +7,6 @@ namespace UnityEngine.UI
 {
     public class InputField : Selectable, IPointerClickHandler, ISubmitHandler, IUpdateSelectedHandler
     {
-        public enum ContentType
-        {
-            Standard
-        }
-
         public enum InputType
         {
             Standard,

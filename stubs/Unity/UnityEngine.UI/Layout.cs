@@ -12,10 +12,4 @@ namespace UnityEngine.UI
     }
 
     public interface ILayoutGroup : ILayoutController { }
-
-    public interface ILayoutSelfController : ILayoutController { }
-
-    public abstract class LayoutGroup : UIBehaviour, ILayoutElement, ILayoutGroup
-    {
-    }
 }

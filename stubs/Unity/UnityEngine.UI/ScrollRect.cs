@@ -7,12 +7,6 @@ namespace UnityEngine.UI
 {
     public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler
     {
-        public enum MovementType
-        {
-            Unrestricted,
-            Elastic
-        }
-
         [Serializable]
         public class ScrollRectEvent : UnityEvent<Vector2> { }
 
@@ -20,7 +14,6 @@ namespace UnityEngine.UI
         private bool m_Horizontal = true;
         private bool m_Vertical = true;
         private bool m_Inertia = true;
-        private float m_ScrollSensitivity = 1f;
         private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         private Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
         private Vector2 m_Velocity;
@@ -49,39 +42,6 @@ namespace UnityEngine.UI
             if (m_NormalizedPosition == value) return;
             m_NormalizedPosition = value;
             m_OnValueChanged.Invoke(m_NormalizedPosition);
-        }
-
-        public virtual void OnInitializePotentialDrag(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left) return;
-            m_Velocity = Vector2.zero;
-        }
-
-        public virtual void OnBeginDrag(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left || !IsActive()) return;
-            m_Dragging = true;
-        }
-
-        /// <summary>Moves the content by the pointer delta along the enabled axes.</summary>
-        public virtual void OnDrag(PointerEventData eventData)
-        {
-            if (!m_Dragging || eventData.button != PointerEventData.InputButton.Left || !IsActive()) return;
-            Vector2 d = eventData.delta;
-            if (!m_Horizontal) d.x = 0f;
-            if (!m_Vertical) d.y = 0f;
-            var c = content;
-            if (c != null) c.anchoredPosition += d;
-            float dt = Time.unscaledDeltaTime;
-            m_Velocity = dt > 0f ? d / dt : Vector2.zero;
-            m_OnValueChanged.Invoke(m_NormalizedPosition);
-        }
-
-        public virtual void OnEndDrag(PointerEventData eventData)
-        {
-            if (eventData.button != PointerEventData.InputButton.Left) return;
-            m_Dragging = false;
-            if (!m_Inertia) m_Velocity = Vector2.zero;
         }
 
         protected override void OnDisable()

@@ -7,12 +7,6 @@ namespace UnityEngine.UI
         IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler,
         ISelectHandler, IDeselectHandler
     {
-        public enum Transition
-        {
-            None,
-            ColorTint
-        }
-
         private bool m_Interactable = true;
         private Graphic m_TargetGraphic;
 

@@ -94,27 +94,5 @@ namespace UnityEngine.UI
             m_Value = newValue;
             if (sendCallback) m_OnValueChanged.Invoke(newValue);
         }
-
-        /// <summary>A drag sets the value from the pointer's position across the slider's rect.</summary>
-        public virtual void OnDrag(PointerEventData eventData)
-        {
-            if (!IsActive() || !IsInteractable() || eventData.button != PointerEventData.InputButton.Left) return;
-            var rt = transform as RectTransform;
-            if (rt == null) return;
-            Rect r = rt.rect;
-            bool horizontal = m_Direction == Direction.LeftToRight || m_Direction == Direction.RightToLeft;
-            float size = horizontal ? r.width : r.height;
-            if (size <= 0f) return;
-            Vector3 local = rt.InverseTransformPoint(new Vector3(eventData.position.x, eventData.position.y, 0f));
-            float t = horizontal ? (local.x - r.xMin) / size : (local.y - r.yMin) / size;
-            t = Mathf.Clamp01(t);
-            if (m_Direction == Direction.RightToLeft || m_Direction == Direction.TopToBottom) t = 1f - t;
-            normalizedValue = t;
-        }
-
-        public virtual void OnInitializePotentialDrag(PointerEventData eventData)
-        {
-            eventData.useDragThreshold = false;
-        }
     }
 }

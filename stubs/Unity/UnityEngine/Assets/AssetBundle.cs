@@ -12,20 +12,6 @@ namespace UnityEngine
     {
         internal Func<Object[]> m_LoadAll;
         private Object[] m_All;
-
-        public Object[] allAssets
-        {
-            get
-            {
-                if (m_All == null) m_All = m_LoadAll != null ? m_LoadAll() : (asset != null ? new[] { asset } : new Object[0]);
-                return m_All;
-            }
-        }
-    }
-
-    public class AssetBundleCreateRequest : AsyncOperation
-    {
-        internal AssetBundle m_Bundle;
     }
 
     public struct Hash128 : IEquatable<Hash128>
@@ -229,17 +215,6 @@ namespace UnityEngine
                 req.SetDone();
             });
             return req;
-        }
-
-        public Object[] LoadAllAssets(Type type)
-        {
-            var list = new List<Object>();
-            foreach (var p in m_Data.Properties())
-            {
-                var a = LoadAsset(p.Name, type);
-                if (a != null) list.Add(a);
-            }
-            return list.ToArray();
         }
     }
 }

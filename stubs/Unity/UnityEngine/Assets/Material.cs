@@ -7,8 +7,6 @@ namespace UnityEngine
     public sealed class Shader : Object
     {
         private static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
-        private static readonly Dictionary<string, int> s_Ids = new Dictionary<string, int>();
-        private static readonly List<string> s_IdNames = new List<string>();
 
         private Shader() { }
 
@@ -42,22 +40,10 @@ namespace UnityEngine
             m_Name = "";
         }
 
-        public Material(Material source)
-        {
-            if (ReferenceEquals(source, null)) throw new ArgumentNullException(nameof(source));
-            shader = source.shader;
-            m_Name = source.m_Name;
-            CopyPropertiesFromMaterial(source);
-            renderQueue = source.renderQueue;
-        }
-
         public Shader shader { get; set; }
         public int renderQueue { get; set; } = -1;
 
         private T Get<T>(string name, T def) => m_Props.TryGetValue(name, out var v) && v is T t ? t : def;
-
-        public void SetColor(string name, Color value) => m_Props[name] = value;
-        public Color GetColor(string name) => Get(name, name == "_Color" ? Color.white : Color.clear);
 
         public void CopyPropertiesFromMaterial(Material mat)
         {
@@ -77,14 +63,5 @@ namespace UnityEngine
     public sealed class MaterialPropertyBlock
     {
         private readonly Dictionary<string, object> m_Props = new Dictionary<string, object>();
-
-        public void Clear() => m_Props.Clear();
-        private T Get<T>(string name, T def) => m_Props.TryGetValue(name, out var v) && v is T t ? t : def;
-
-        internal void CopyTo(MaterialPropertyBlock other)
-        {
-            other.m_Props.Clear();
-            foreach (var kv in m_Props) other.m_Props[kv.Key] = kv.Value;
-        }
     }
 }

@@ -55,11 +55,6 @@ namespace UnityEngine
         public Font(string name) { m_Name = name ?? ""; }
     }
 
-    public enum FontStyle { Normal }
-    public enum TextAnchor { UpperLeft }
-    public enum HorizontalWrapMode { Wrap }
-    public enum VerticalWrapMode { Truncate }
-
     /// <summary>A clip is a length and a name; a blank clip (missing sound) lasts 1 second.</summary>
     public sealed class AudioClip : Object
     {
@@ -71,16 +66,5 @@ namespace UnityEngine
 
         public float length => m_Length;
         public int frequency => m_Frequency;
-
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            return new AudioClip
-            {
-                m_Name = name ?? "",
-                m_Frequency = Math.Max(1, frequency),
-                m_Channels = Math.Max(1, channels),
-                m_Length = lengthSamples / (float)Math.Max(1, frequency),
-            };
-        }
     }
 }

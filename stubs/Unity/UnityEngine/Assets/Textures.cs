@@ -58,13 +58,6 @@ namespace UnityEngine
             return true;
         }
 
-        public bool Resize(int width, int height) { m_Width = width; m_Height = height; m_Pixels = null; return true; }
-
-        private Color32[] Pixels => m_Pixels ??= new Color32[Math.Max(0, m_Width * m_Height)];
-
-        /// <summary>The bytes the texture was loaded from (no encoder here); empty when it never was.</summary>
-        public byte[] EncodeToPNG() => m_Encoded != null ? (byte[])m_Encoded.Clone() : new byte[0];
-
         internal override Object CloneAsset()
         {
             var t = (Texture2D)base.CloneAsset();

@@ -111,14 +111,6 @@ namespace UnityEngine
         public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.Windowed;
         public static Rect safeArea => new Rect(0f, 0f, s_Width, s_Height);
 
-        public static void SetResolution(int width, int height, FullScreenMode fullscreenMode)
-        {
-            if (width > 0) s_Width = width;
-            if (height > 0) s_Height = height;
-            fullScreenMode = fullscreenMode;
-            fullScreen = fullscreenMode != FullScreenMode.Windowed;
-        }
-
         internal static void ResetState()
         {
             s_Width = 1920;

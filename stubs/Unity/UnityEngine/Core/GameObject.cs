@@ -135,12 +135,6 @@ namespace UnityEngine
             return c is T t ? t : default;
         }
 
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            foreach (var c in Lifecycle.AllInChildren(this, typeof(T), includeInactive)) results.Add((T)(object)c);
-        }
-
         public T GetComponentInParent<T>(bool includeInactive)
         {
             var c = Lifecycle.FindInParent(this, typeof(T), includeInactive);
@@ -148,18 +142,6 @@ namespace UnityEngine
         }
 
         // ---- messages ----
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            if (!Lifecycle.SendMessageTo(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool any = false;
-            foreach (var g in Lifecycle.Hierarchy(this)) any |= Lifecycle.SendMessageTo(g, methodName, parameter);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
 
         // ---- find ----
     }

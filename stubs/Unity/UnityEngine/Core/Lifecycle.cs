@@ -382,12 +382,6 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- queries
 
-        internal static IEnumerable<GameObject> AllLiveObjects()
-        {
-            foreach (var g in s_Objects.ToArray())
-                if (!g.m_Destroyed && !RootOf(g).m_IsAsset) yield return g;
-        }
-
         /// <summary>Depth-first over a hierarchy (the object itself first).</summary>
         internal static IEnumerable<GameObject> Hierarchy(GameObject go)
         {

@@ -7,8 +7,6 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     /// <summary>
     /// Hierarchy and local/world placement. World position = parent chain of
     /// localPosition + localRotation * (localScale * p).
@@ -171,8 +169,6 @@ namespace UnityEngine
             Vector3 q = m_Parent == null ? position : m_Parent.InverseTransformPoint(position);
             return ParentToLocal(q);
         }
-
-        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 
         // ---- movement ----
     }

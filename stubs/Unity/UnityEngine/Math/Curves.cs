@@ -11,7 +11,6 @@ namespace UnityEngine
         public float value;
         public float inTangent;
         public float outTangent;
-        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0f; outTangent = 0f; }
     }
 
     /// <summary>Keys evaluated with cubic Hermite segments (tangents as given), clamped outside the key range.</summary>
@@ -21,7 +20,6 @@ namespace UnityEngine
         public Keyframe[] keys = new Keyframe[0];
 
         public AnimationCurve() { }
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; Sort(); }
 
         private void Sort() => Array.Sort(keys, (a, b) => a.time.CompareTo(b.time));
     }
@@ -31,7 +29,6 @@ namespace UnityEngine
     {
         public Color color;
         public float time;
-        public GradientColorKey(Color col, float time) { color = col; this.time = time; }
     }
 
     [Serializable]
@@ -39,12 +36,5 @@ namespace UnityEngine
     {
         public float alpha;
         public float time;
-        public GradientAlphaKey(float alpha, float time) { this.alpha = alpha; this.time = time; }
-    }
-
-    [Serializable]
-    public struct LayerMask
-    {
-        private static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
     }
 }

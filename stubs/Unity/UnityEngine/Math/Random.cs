@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         private static readonly object s_Lock = new object();
         private static System.Random s_Rng = new System.Random();
-        private static int s_Seed = Environment.TickCount;
 
         private static double Next01()
         {

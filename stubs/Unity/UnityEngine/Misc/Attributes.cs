@@ -89,7 +89,6 @@ namespace UnityEngine
         public readonly string menuItem;
         public readonly bool validate;
         public readonly int priority;
-        public ContextMenu(string itemName, bool isValidateFunction, int priority) { menuItem = itemName; validate = isValidateFunction; this.priority = priority; }
     }
 
     public enum RuntimeInitializeLoadType { AfterSceneLoad = 0 }

@@ -43,7 +43,6 @@ namespace UnityEngine
         public static void LogWarning(object message) => Write(LogType.Warning, message);
         public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, string.Format(format, args));
         public static void LogError(object message) => Write(LogType.Error, message);
-        public static void LogAssertion(object message) => Write(LogType.Assert, message);
 
         public static void LogException(Exception exception)
         {

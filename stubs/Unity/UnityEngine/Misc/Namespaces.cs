@@ -19,16 +19,9 @@ namespace UnityEngine.Experimental.Audio
 
 namespace UnityEngine.Assertions
 {
-    /// <summary>Stand-in for Unity's UnityEngine.Assertions.Assert: a failed check throws AssertionException.</summary>
-    public static class Assert
-    {
-        public static bool raiseExceptions = true;
-    }
-
     public class AssertionException : System.Exception
     {
         private readonly string m_UserMessage;
-        public AssertionException(string message, string userMessage) : base(message) { m_UserMessage = userMessage; }
     }
 }
 

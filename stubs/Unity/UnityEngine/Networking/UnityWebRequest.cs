@@ -149,8 +149,6 @@ namespace UnityEngine.Networking
         public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
 
         public const string kHttpVerbGET = "GET";
-        public const string kHttpVerbPOST = "POST";
-        public const string kHttpVerbPUT = "PUT";
 
         private readonly Dictionary<string, string> m_Headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private WebTransfer m_Transfer;
@@ -235,8 +233,6 @@ namespace UnityEngine.Networking
         }
 
         // ---- factories ----
-
-        public static string EscapeURL(string s) => s == null ? null : Uri.EscapeDataString(s).ToLowerInvariant().Replace("%20", "+");
     }
 
     public class DownloadHandler : IDisposable
@@ -245,11 +241,6 @@ namespace UnityEngine.Networking
         public bool isDone { get; internal set; }
 
         protected virtual byte[] GetData() => m_Data;
-        protected virtual string GetText()
-        {
-            var d = GetData();
-            return d == null ? null : Encoding.UTF8.GetString(d);
-        }
 
         /// <summary>Takes the body; returns an error text when the data can't be used.</summary>
         internal virtual string Receive(byte[] body, UnityWebRequest request)
@@ -260,10 +251,6 @@ namespace UnityEngine.Networking
         }
 
         public virtual void Dispose() { }
-    }
-
-    public sealed class DownloadHandlerBuffer : DownloadHandler
-    {
     }
 
     public sealed class DownloadHandlerTexture : DownloadHandler
@@ -317,26 +304,12 @@ namespace UnityEngine.Networking
         protected override byte[] GetData() => throw new NotSupportedException("Raw data access is not supported");
     }
 
-    public sealed class DownloadHandlerAudioClip : DownloadHandler
-    {
-        private readonly string m_Url;
-    }
-
     public class UploadHandler : IDisposable
     {
         internal byte[] m_Data;
         public byte[] data => m_Data;
         public string contentType { get; set; }
         public virtual void Dispose() { }
-    }
-
-    public sealed class UploadHandlerRaw : UploadHandler
-    {
-        public UploadHandlerRaw(byte[] data)
-        {
-            m_Data = data;
-            contentType = "application/octet-stream";
-        }
     }
 
     public static class UnityWebRequestTexture
@@ -347,7 +320,6 @@ namespace UnityEngine.Networking
     public sealed class DownloadHandlerAssetBundle : DownloadHandler
     {
         private AssetBundle m_Bundle;
-        public DownloadHandlerAssetBundle(string url, uint crc) { }
         internal override string Receive(byte[] body, UnityWebRequest request)
         {
             base.Receive(body, request);
@@ -359,5 +331,4 @@ namespace UnityEngine.Networking
 
 namespace UnityEngine
 {
-    public enum AudioType {  }
 }

@@ -12,43 +12,6 @@ namespace UnityEngine
         private readonly List<KeyValuePair<string, byte[]>> m_Fields = new List<KeyValuePair<string, byte[]>>();
         private readonly List<(string field, byte[] data, string file, string mime)> m_Files = new List<(string, byte[], string, string)>();
         private readonly string m_Boundary = "----StandInFormBoundary" + Guid.NewGuid().ToString("N");
-
-        public void AddField(string fieldName, string value, Encoding e) => m_Fields.Add(new KeyValuePair<string, byte[]>(fieldName, e.GetBytes(value ?? "")));
-
-        internal string ContentType => m_Files.Count > 0 ? "multipart/form-data; boundary=\"" + m_Boundary + "\"" : "application/x-www-form-urlencoded";
-
-        public byte[] data
-        {
-            get
-            {
-                if (m_Files.Count == 0)
-                {
-                    var sb = new StringBuilder();
-                    foreach (var kv in m_Fields)
-                    {
-                        if (sb.Length > 0) sb.Append('&');
-                        sb.Append(Uri.EscapeDataString(kv.Key)).Append('=').Append(Uri.EscapeDataString(Encoding.UTF8.GetString(kv.Value)));
-                    }
-                    return Encoding.UTF8.GetBytes(sb.ToString());
-                }
-                var ms = new MemoryStream();
-                void W(string s) { var b = Encoding.UTF8.GetBytes(s); ms.Write(b, 0, b.Length); }
-                foreach (var kv in m_Fields)
-                {
-                    W("--" + m_Boundary + "\r\nContent-Disposition: form-data; name=\"" + kv.Key + "\"\r\n\r\n");
-                    ms.Write(kv.Value, 0, kv.Value.Length);
-                    W("\r\n");
-                }
-                foreach (var f in m_Files)
-                {
-                    W("--" + m_Boundary + "\r\nContent-Disposition: form-data; name=\"" + f.field + "\"; filename=\"" + f.file + "\"\r\nContent-Type: " + f.mime + "\r\n\r\n");
-                    ms.Write(f.data, 0, f.data.Length);
-                    W("\r\n");
-                }
-                W("--" + m_Boundary + "--\r\n");
-                return ms.ToArray();
-            }
-        }
     }
 
     /// <summary>
@@ -61,7 +24,6 @@ namespace UnityEngine
         private readonly WebTransfer m_Transfer = new WebTransfer();
         private bool m_Done;
         private bool m_Disposed;
-        private Texture2D m_Texture;
 
         public WWW(string url) : this(url, null, null, null) { }
 

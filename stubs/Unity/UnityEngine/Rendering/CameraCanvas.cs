@@ -6,12 +6,6 @@ namespace UnityEngine
 {
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
-    public struct Ray
-    {
-        public Vector3 origin { get; set; }
-        public Vector3 direction { get; set; }
-    }
-
     /// <summary>
     /// Screen/world mapping used by the stand-ins: screen pixel (x, y) is world (x - Screen.width/2,
     /// y - Screen.height/2) for an orthographic size of Screen.height/2 at the camera's position (so a
@@ -24,12 +18,6 @@ namespace UnityEngine
         public Camera() { lock (s_All) s_All.Add(this); }
 
         private Vector3 CamPos => m_GameObject != null ? m_GameObject.m_Transform.position : Vector3.zero;
-
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            Vector3 p = CamPos;
-            return new Vector3(position.x - Screen.width / 2f + p.x, position.y - Screen.height / 2f + p.y, position.z + p.z);
-        }
     }
 
     /// <summary>A root canvas stretches over the screen when it wakes.</summary>
@@ -82,18 +70,15 @@ namespace UnityEngine
 
     public sealed class AnimationClip : Object
     {
-        public float length { get; set; } = 1f;
     }
 
-    public enum WrapMode { Loop = 2 }
+    public enum WrapMode {  }
 
     /// <summary>Parameters and the current state name as state; no animation is evaluated.</summary>
     public sealed class Animator : Behaviour
     {
         private int m_State;
         private double m_StateStart;
-
-        public static int StringToHash(string name) => name == null ? 0 : StableHash(name);
 
         private static int StableHash(string s)
         {
@@ -104,19 +89,12 @@ namespace UnityEngine
                 return h;
             }
         }
-
-        public void Play(int stateNameHash) { m_State = stateNameHash; m_StateStart = Time.s_Time; }
     }
 
     /// <summary>Legacy Animation: play state only; a non-looping clip stops after its length.</summary>
     public sealed class Animation : Behaviour, System.Collections.IEnumerable
     {
         private readonly Dictionary<string, AnimationClip> m_Clips = new Dictionary<string, AnimationClip>();
-        private string m_Playing;
-        private double m_Until;
-
-        public AnimationClip clip { get; set; }
-        public WrapMode wrapMode { get; set; }
 
         public System.Collections.IEnumerator GetEnumerator() => m_Clips.Values.GetEnumerator();
     }

@@ -5,15 +5,9 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
-    public enum ParticleSystemSimulationSpace {  }
-    public enum ParticleSystemStopAction {  }
 
     public class Renderer : Component
     {
-        private Material m_Material;
-        private Material m_SharedMaterial;
-        private MaterialPropertyBlock m_Block;
-
         public int sortingOrder { get; set; }
     }
 
@@ -35,17 +29,6 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer
     {
-    }
-
-    public sealed class Mesh : Object
-    {
-        public Mesh() { }
-        public Vector3[] vertices { get; set; } = new Vector3[0];
-        public int[] triangles { get; set; } = new int[0];
-        public Vector2[] uv { get; set; } = new Vector2[0];
-        public Vector3[] normals { get; set; } = new Vector3[0];
-        public Color[] colors { get; set; } = new Color[0];
-        public Color32[] colors32 { get; set; } = new Color32[0];
     }
 
     public sealed class LineRenderer : Renderer
@@ -108,8 +91,6 @@ namespace UnityEngine
             if (withChildren) foreach (var ps in ChildSystems()) ps.Stop(false, stopBehavior);
         }
 
-        public void Simulate(float t) { time += t; }
-
         private IEnumerable<ParticleSystem> ChildSystems()
         {
             if (m_GameObject == null) yield break;
@@ -129,7 +110,6 @@ namespace UnityEngine
             public float constantMax { get; set; }
             public float curveMultiplier { get; set; }
             public MinMaxCurve(float constant) { this.constant = constant; constantMin = constant; constantMax = constant; curveMultiplier = 1f; }
-            public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve(constant);
         }
 
         [Serializable]
@@ -139,7 +119,6 @@ namespace UnityEngine
             public Color colorMin { get; set; }
             public Color colorMax { get; set; }
             public MinMaxGradient(Color color) { this.color = color; colorMin = color; colorMax = color; }
-            public static implicit operator MinMaxGradient(Color color) => new MinMaxGradient(color);
         }
 
         public struct MainModule
@@ -147,11 +126,6 @@ namespace UnityEngine
             private readonly ParticleSystem m_Owner;
             internal MainModule(ParticleSystem owner) { m_Owner = owner; }
             public float simulationSpeed { get => m_Owner.m_SimulationSpeed; set => m_Owner.m_SimulationSpeed = value; }
-        }
-
-        public struct EmissionModule
-        {
-            private readonly ParticleSystem m_Owner;
         }
     }
 }

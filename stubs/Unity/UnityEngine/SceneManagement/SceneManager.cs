@@ -7,24 +7,13 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single, Additive }
 
-    public enum LocalPhysicsMode {  }
-
     public struct Scene : IEquatable<Scene>
     {
         private readonly int m_Handle;
 
         internal Scene(int handle) { m_Handle = handle; }
 
-        public int handle => m_Handle;
         public string name => SceneManager.NameOf(m_Handle);
-        public bool IsValid() => m_Handle != 0 && SceneManager.IsKnown(m_Handle);
-
-        public GameObject[] GetRootGameObjects()
-        {
-            var list = new List<GameObject>();
-            GetRootGameObjects(list);
-            return list.ToArray();
-        }
 
         public void GetRootGameObjects(List<GameObject> rootGameObjects)
         {
@@ -81,19 +70,12 @@ namespace UnityEngine.SceneManagement
 
         internal static string NameOf(int handle) => s_Names.TryGetValue(handle, out var n) ? n : "";
         internal static bool IsKnown(int handle) => s_Names.ContainsKey(handle);
-        internal static bool IsLoaded(int handle) => s_Loaded.Contains(handle);
 
         public static Scene GetActiveScene() => new Scene(s_ActiveHandle);
 
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
 
         public static void LoadScene(string sceneName, LoadSceneMode mode) => Queue(sceneName, mode);
-
-        private static string NameAt(int index)
-        {
-            var names = EngineLoop.SceneNames();
-            return index >= 0 && index < names.Count ? names[index] : "#" + index;
-        }
 
         private static AsyncOperation Queue(string sceneName, LoadSceneMode mode)
         {
