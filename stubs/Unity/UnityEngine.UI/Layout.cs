@@ -3,13 +3,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public interface ILayoutElement
-    {
-    }
-
     public interface ILayoutController
     {
     }
-
-    public interface ILayoutGroup : ILayoutController { }
 }

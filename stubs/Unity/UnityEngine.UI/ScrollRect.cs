@@ -11,9 +11,6 @@ namespace UnityEngine.UI
         public class ScrollRectEvent : UnityEvent<Vector2> { }
 
         private RectTransform m_Content;
-        private bool m_Horizontal = true;
-        private bool m_Vertical = true;
-        private bool m_Inertia = true;
         private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         private Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
         private Vector2 m_Velocity;

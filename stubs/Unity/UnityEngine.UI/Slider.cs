@@ -9,16 +9,12 @@ namespace UnityEngine.UI
     {
         public enum Direction
         {
-            LeftToRight,
-            RightToLeft,
-            BottomToTop,
-            TopToBottom
+            LeftToRight
         }
 
         [Serializable]
         public class SliderEvent : UnityEvent<float> { }
 
-        private Direction m_Direction = Direction.LeftToRight;
         private float m_MinValue;
         private float m_MaxValue = 1f;
         private bool m_WholeNumbers;
@@ -62,16 +58,6 @@ namespace UnityEngine.UI
         {
             get => wholeNumbers ? Mathf.Round(m_Value) : m_Value;
             set => Set(value);
-        }
-
-        public float normalizedValue
-        {
-            get
-            {
-                if (Mathf.Approximately(minValue, maxValue)) return 0f;
-                return Mathf.InverseLerp(minValue, maxValue, value);
-            }
-            set => this.value = Mathf.Lerp(minValue, maxValue, value);
         }
 
         public SliderEvent onValueChanged

@@ -180,7 +180,6 @@ namespace UnityEngine
         }
 
         internal static bool HasScene(string name) => name != null && s_Scenes.ContainsKey(name);
-        internal static List<string> SceneNames() => s_SceneOrder;
         internal static Action SceneBuilder(string name) => s_Scenes.TryGetValue(name, out var b) ? b : null;
 
         /// <summary>Root objects alive: scene roots, then DontDestroyOnLoad ones.</summary>

@@ -10,8 +10,6 @@ namespace UnityEngine
 {
     public class AssetBundleRequest : ResourceRequest
     {
-        internal Func<Object[]> m_LoadAll;
-        private Object[] m_All;
     }
 
     public struct Hash128 : IEquatable<Hash128>

@@ -41,15 +41,6 @@ namespace UnityEngine
         }
 
         public Shader shader { get; set; }
-        public int renderQueue { get; set; } = -1;
-
-        private T Get<T>(string name, T def) => m_Props.TryGetValue(name, out var v) && v is T t ? t : def;
-
-        public void CopyPropertiesFromMaterial(Material mat)
-        {
-            m_Props = new Dictionary<string, object>(mat.m_Props);
-            m_Keywords = new HashSet<string>(mat.m_Keywords);
-        }
 
         internal override Object CloneAsset()
         {
@@ -62,6 +53,5 @@ namespace UnityEngine
 
     public sealed class MaterialPropertyBlock
     {
-        private readonly Dictionary<string, object> m_Props = new Dictionary<string, object>();
     }
 }

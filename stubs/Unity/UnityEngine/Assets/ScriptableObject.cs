@@ -60,7 +60,6 @@ namespace UnityEngine
     {
         internal float m_Length = 1f;
         internal int m_Frequency = 44100;
-        internal int m_Channels = 2;
 
         internal AudioClip() { }
 

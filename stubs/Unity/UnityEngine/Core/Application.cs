@@ -107,8 +107,6 @@ namespace UnityEngine
 
         public static int width => s_Width;
         public static int height => s_Height;
-        public static bool fullScreen { get; set; }
-        public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.Windowed;
         public static Rect safeArea => new Rect(0f, 0f, s_Width, s_Height);
 
         internal static void ResetState()

@@ -108,24 +108,6 @@ namespace UnityEngine
             catch (Exception e) { Report(e); }
         }
 
-        internal static bool SendMessageTo(GameObject go, string methodName, object value)
-        {
-            bool any = false;
-            foreach (var c in go.m_Components.ToArray())
-            {
-                if (c.m_Destroyed || !(c is MonoBehaviour)) continue;
-                var m = FindMethod(c.GetType(), methodName, 1);
-                object[] args = null;
-                if (m != null) args = new[] { value };
-                else m = FindMethod(c.GetType(), methodName, 0);
-                if (m == null) continue;
-                any = true;
-                try { Invoke(m, c, args); }
-                catch (Exception e) { Report(e); }
-            }
-            return any;
-        }
-
         // ---------------------------------------------------------------- creation
 
         internal static void InitGameObject(GameObject go)
@@ -418,16 +400,6 @@ namespace UnityEngine
                 if (r != null) return r;
             }
             return null;
-        }
-
-        internal static IEnumerable<Component> AllInChildren(GameObject go, Type type, bool includeInactive)
-        {
-            foreach (var g in Hierarchy(go))
-            {
-                if (!includeInactive && !g.IsActiveInHierarchy) continue;
-                foreach (var c in g.m_Components.ToArray())
-                    if (!c.m_Destroyed && type.IsInstanceOfType(c)) yield return c;
-            }
         }
 
         internal static Component FindInParent(GameObject go, Type type, bool includeInactive)

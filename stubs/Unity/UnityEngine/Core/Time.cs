@@ -21,7 +21,6 @@ namespace UnityEngine
         public static float time => (float)s_Time;
         public static float unscaledTime => (float)s_UnscaledTime;
         public static float deltaTime => s_DeltaTime;
-        public static float unscaledDeltaTime => s_UnscaledDeltaTime;
 
         public static float timeScale
         {

@@ -8,9 +8,6 @@ namespace UnityEngine
     public struct Keyframe
     {
         public float time;
-        public float value;
-        public float inTangent;
-        public float outTangent;
     }
 
     /// <summary>Keys evaluated with cubic Hermite segments (tangents as given), clamped outside the key range.</summary>
@@ -20,21 +17,5 @@ namespace UnityEngine
         public Keyframe[] keys = new Keyframe[0];
 
         public AnimationCurve() { }
-
-        private void Sort() => Array.Sort(keys, (a, b) => a.time.CompareTo(b.time));
-    }
-
-    [Serializable]
-    public struct GradientColorKey
-    {
-        public Color color;
-        public float time;
-    }
-
-    [Serializable]
-    public struct GradientAlphaKey
-    {
-        public float alpha;
-        public float time;
     }
 }

@@ -65,15 +65,6 @@ namespace UnityEngine
             return a;
         }
 
-        public Quaternion normalized
-        {
-            get
-            {
-                float m = (float)Math.Sqrt(Dot(this, this));
-                return m < Mathf.Epsilon ? identity : new Quaternion(x / m, y / m, z / m, w / m);
-            }
-        }
-
         public static Quaternion Inverse(Quaternion q)
         {
             float n = Dot(q, q);

@@ -83,14 +83,6 @@ namespace UnityEngine
         public string menuName { get; set; }
     }
 
-    [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
-    public sealed class ContextMenu : Attribute
-    {
-        public readonly string menuItem;
-        public readonly bool validate;
-        public readonly int priority;
-    }
-
     public enum RuntimeInitializeLoadType { AfterSceneLoad = 0 }
 
     /// <summary>Declared only: the stand-in does not call such methods.</summary>

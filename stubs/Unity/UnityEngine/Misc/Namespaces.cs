@@ -19,10 +19,6 @@ namespace UnityEngine.Experimental.Audio
 
 namespace UnityEngine.Assertions
 {
-    public class AssertionException : System.Exception
-    {
-        private readonly string m_UserMessage;
-    }
 }
 
 namespace UnityEngine.Assertions.Must

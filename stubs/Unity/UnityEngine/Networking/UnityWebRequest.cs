@@ -240,8 +240,6 @@ namespace UnityEngine.Networking
         internal byte[] m_Data;
         public bool isDone { get; internal set; }
 
-        protected virtual byte[] GetData() => m_Data;
-
         /// <summary>Takes the body; returns an error text when the data can't be used.</summary>
         internal virtual string Receive(byte[] body, UnityWebRequest request)
         {
@@ -300,8 +298,6 @@ namespace UnityEngine.Networking
             }
             return null;
         }
-
-        protected override byte[] GetData() => throw new NotSupportedException("Raw data access is not supported");
     }
 
     public class UploadHandler : IDisposable

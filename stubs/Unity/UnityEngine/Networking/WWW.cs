@@ -7,13 +7,6 @@ using UnityEngine.Networking;
 
 namespace UnityEngine
 {
-    public class WWWForm
-    {
-        private readonly List<KeyValuePair<string, byte[]>> m_Fields = new List<KeyValuePair<string, byte[]>>();
-        private readonly List<(string field, byte[] data, string file, string mime)> m_Files = new List<(string, byte[], string, string)>();
-        private readonly string m_Boundary = "----StandInFormBoundary" + Guid.NewGuid().ToString("N");
-    }
-
     /// <summary>
     /// Starts its request on construction (see UnityWebRequest); `yield return www` waits until isDone.
     /// error is null on success, "404 Not Found"-style for HTTP errors, Unity's texts for connection errors.

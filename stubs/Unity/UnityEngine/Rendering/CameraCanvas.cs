@@ -16,8 +16,6 @@ namespace UnityEngine
         private static readonly List<Camera> s_All = new List<Camera>();
 
         public Camera() { lock (s_All) s_All.Add(this); }
-
-        private Vector3 CamPos => m_GameObject != null ? m_GameObject.m_Transform.position : Vector3.zero;
     }
 
     /// <summary>A root canvas stretches over the screen when it wakes.</summary>
@@ -70,25 +68,6 @@ namespace UnityEngine
 
     public sealed class AnimationClip : Object
     {
-    }
-
-    public enum WrapMode {  }
-
-    /// <summary>Parameters and the current state name as state; no animation is evaluated.</summary>
-    public sealed class Animator : Behaviour
-    {
-        private int m_State;
-        private double m_StateStart;
-
-        private static int StableHash(string s)
-        {
-            unchecked
-            {
-                int h = (int)2166136261;
-                foreach (char c in s) h = (h ^ c) * 16777619;
-                return h;
-            }
-        }
     }
 
     /// <summary>Legacy Animation: play state only; a non-looping clip stops after its length.</summary>

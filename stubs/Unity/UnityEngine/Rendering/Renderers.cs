@@ -69,8 +69,6 @@ namespace UnityEngine
         private bool m_Emitting;
         internal float m_SimulationSpeed = 1f;
 
-        public float time { get; set; }
-
         public MainModule main => new MainModule(this);
 
         public void Play() => Play(true);
@@ -109,7 +107,6 @@ namespace UnityEngine
             public float constantMin { get; set; }
             public float constantMax { get; set; }
             public float curveMultiplier { get; set; }
-            public MinMaxCurve(float constant) { this.constant = constant; constantMin = constant; constantMax = constant; curveMultiplier = 1f; }
         }
 
         [Serializable]
@@ -118,7 +115,6 @@ namespace UnityEngine
             public Color color { get; set; }
             public Color colorMin { get; set; }
             public Color colorMax { get; set; }
-            public MinMaxGradient(Color color) { this.color = color; colorMin = color; colorMax = color; }
         }
 
         public struct MainModule

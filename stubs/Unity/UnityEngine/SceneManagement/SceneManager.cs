@@ -15,13 +15,6 @@ namespace UnityEngine.SceneManagement
 
         public string name => SceneManager.NameOf(m_Handle);
 
-        public void GetRootGameObjects(List<GameObject> rootGameObjects)
-        {
-            rootGameObjects.Clear();
-            foreach (var r in Lifecycle.s_Roots)
-                if (!r.m_Destroyed && r.m_SceneHandle == m_Handle) rootGameObjects.Add(r);
-        }
-
         public bool Equals(Scene other) => m_Handle == other.m_Handle;
         public override bool Equals(object other) => other is Scene s && Equals(s);
         public override int GetHashCode() => m_Handle;
@@ -69,7 +62,6 @@ namespace UnityEngine.SceneManagement
         }
 
         internal static string NameOf(int handle) => s_Names.TryGetValue(handle, out var n) ? n : "";
-        internal static bool IsKnown(int handle) => s_Names.ContainsKey(handle);
 
         public static Scene GetActiveScene() => new Scene(s_ActiveHandle);
 
