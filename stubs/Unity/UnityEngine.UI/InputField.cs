@@ -7,20 +7,6 @@ namespace UnityEngine.UI
 {
     public class InputField : Selectable, IPointerClickHandler, ISubmitHandler, IUpdateSelectedHandler
     {
-        public enum ContentType
-        {
-            Standard,
-            Autocorrected,
-            IntegerNumber,
-            DecimalNumber,
-            Alphanumeric,
-            Name,
-            EmailAddress,
-            Password,
-            Pin,
-            Custom
-        }
-
         public enum InputType
         {
             Standard,
@@ -51,24 +37,17 @@ namespace UnityEngine.UI
         public class SubmitEvent : UnityEvent<string> { }
 
         [Serializable]
-        public class EndEditEvent : UnityEvent<string> { }
-
-        [Serializable]
         public class OnChangeEvent : UnityEvent<string> { }
 
         private string m_Text = "";
         private Text m_TextComponent;
         private Graphic m_Placeholder;
-        private ContentType m_ContentType = ContentType.Standard;
         private InputType m_InputType = InputType.Standard;
         private char m_AsteriskChar = '*';
         private CharacterValidation m_CharacterValidation = CharacterValidation.None;
         private LineType m_LineType = LineType.SingleLine;
         private int m_CharacterLimit;
         private bool m_ReadOnly;
-        private bool m_HideMobileInput;
-        private float m_CaretBlinkRate = 0.85f;
-        private int m_CaretWidth = 1;
         private bool m_AllowInput;
         private SubmitEvent m_OnSubmit = new SubmitEvent();
         private SubmitEvent m_OnEndEdit = new SubmitEvent();
@@ -83,11 +62,6 @@ namespace UnityEngine.UI
             set => SetText(value, true);
         }
 
-        public void SetTextWithoutNotify(string input)
-        {
-            SetText(input, false);
-        }
-
         private void SetText(string value, bool sendCallback)
         {
             string v = value ?? "";
@@ -99,145 +73,7 @@ namespace UnityEngine.UI
             if (sendCallback) SendOnValueChanged();
         }
 
-        public bool isFocused => m_AllowInput;
-
-        public Text textComponent
-        {
-            get => m_TextComponent;
-            set { m_TextComponent = value; UpdateLabel(); }
-        }
-
-        public Graphic placeholder
-        {
-            get => m_Placeholder;
-            set { m_Placeholder = value; UpdateLabel(); }
-        }
-
-        public ContentType contentType
-        {
-            get => m_ContentType;
-            set
-            {
-                m_ContentType = value;
-                switch (value)
-                {
-                    case ContentType.Standard:
-                    case ContentType.Autocorrected:
-                        m_InputType = value == ContentType.Autocorrected ? InputType.AutoCorrect : InputType.Standard;
-                        m_CharacterValidation = CharacterValidation.None;
-                        break;
-                    case ContentType.IntegerNumber:
-                    case ContentType.Pin:
-                        m_LineType = LineType.SingleLine;
-                        m_InputType = value == ContentType.Pin ? InputType.Password : InputType.Standard;
-                        m_CharacterValidation = CharacterValidation.Integer;
-                        break;
-                    case ContentType.DecimalNumber:
-                        m_LineType = LineType.SingleLine;
-                        m_InputType = InputType.Standard;
-                        m_CharacterValidation = CharacterValidation.Decimal;
-                        break;
-                    case ContentType.Alphanumeric:
-                        m_LineType = LineType.SingleLine;
-                        m_InputType = InputType.Standard;
-                        m_CharacterValidation = CharacterValidation.Alphanumeric;
-                        break;
-                    case ContentType.Name:
-                        m_LineType = LineType.SingleLine;
-                        m_InputType = InputType.Standard;
-                        m_CharacterValidation = CharacterValidation.Name;
-                        break;
-                    case ContentType.EmailAddress:
-                        m_LineType = LineType.SingleLine;
-                        m_InputType = InputType.Standard;
-                        m_CharacterValidation = CharacterValidation.EmailAddress;
-                        break;
-                    case ContentType.Password:
-                        m_LineType = LineType.SingleLine;
-                        m_InputType = InputType.Password;
-                        m_CharacterValidation = CharacterValidation.None;
-                        break;
-                }
-                UpdateLabel();
-            }
-        }
-
-        public InputType inputType
-        {
-            get => m_InputType;
-            set { m_InputType = value; m_ContentType = ContentType.Custom; UpdateLabel(); }
-        }
-
-        public CharacterValidation characterValidation
-        {
-            get => m_CharacterValidation;
-            set { m_CharacterValidation = value; m_ContentType = ContentType.Custom; }
-        }
-
-        public LineType lineType
-        {
-            get => m_LineType;
-            set { m_LineType = value; m_ContentType = ContentType.Custom; }
-        }
-
-        public bool multiLine => m_LineType == LineType.MultiLineNewline || m_LineType == LineType.MultiLineSubmit;
-
-        public char asteriskChar
-        {
-            get => m_AsteriskChar;
-            set { m_AsteriskChar = value; UpdateLabel(); }
-        }
-
-        /// <summary>Maximum number of characters; 0 means no limit.</summary>
-        public int characterLimit
-        {
-            get => m_CharacterLimit;
-            set
-            {
-                m_CharacterLimit = Math.Max(0, value);
-                if (m_CharacterLimit > 0 && m_Text.Length > m_CharacterLimit) SetText(m_Text, true);
-            }
-        }
-
-        public bool readOnly
-        {
-            get => m_ReadOnly;
-            set => m_ReadOnly = value;
-        }
-
-        public bool shouldHideMobileInput
-        {
-            get => m_HideMobileInput;
-            set => m_HideMobileInput = value;
-        }
-
-        public float caretBlinkRate
-        {
-            get => m_CaretBlinkRate;
-            set => m_CaretBlinkRate = value;
-        }
-
-        public int caretWidth
-        {
-            get => m_CaretWidth;
-            set => m_CaretWidth = value;
-        }
-
         public int caretPosition { get; set; }
-        public int selectionAnchorPosition { get; set; }
-        public int selectionFocusPosition { get; set; }
-
-        public SubmitEvent onEndEdit
-        {
-            get => m_OnEndEdit;
-            set => m_OnEndEdit = value;
-        }
-
-        public SubmitEvent onSubmit
-        {
-            get => m_OnSubmit;
-            set => m_OnSubmit = value;
-        }
 
         public OnChangeEvent onValueChanged
         {
@@ -333,11 +169,6 @@ namespace UnityEngine.UI
             m_OnEndEdit.Invoke(m_Text);
         }
 
-        public void ForceLabelUpdate()
-        {
-            UpdateLabel();
-        }
-
         private void SendOnValueChanged()
         {
             m_OnValueChanged.Invoke(m_Text);
@@ -358,15 +189,6 @@ namespace UnityEngine.UI
             if (eventData.button != PointerEventData.InputButton.Left) return;
             ActivateInputField();
         }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            if (!IsActive() || !IsInteractable()) return;
-            if (!m_AllowInput) ActivateInputField();
-            else Submit();
-        }
-
-        public virtual void OnUpdateSelected(BaseEventData eventData) { }
 
         public override void OnDeselect(BaseEventData eventData)
         {

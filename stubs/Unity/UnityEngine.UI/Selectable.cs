@@ -7,17 +7,8 @@ namespace UnityEngine.UI
         IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler,
         ISelectHandler, IDeselectHandler
     {
-        public enum Transition
-        {
-            None,
-            ColorTint,
-            SpriteSwap,
-            Animation
-        }
-
         private bool m_Interactable = true;
         private Graphic m_TargetGraphic;
-        private Transition m_Transition = Transition.ColorTint;
 
         protected bool isPointerInside { get; set; }
         protected bool isPointerDown { get; set; }
@@ -34,12 +25,6 @@ namespace UnityEngine.UI
                 if (!m_Interactable && EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject)
                     EventSystem.current.SetSelectedGameObject(null);
             }
-        }
-
-        public Transition transition
-        {
-            get => m_Transition;
-            set => m_Transition = value;
         }
 
         /// <summary>The graphic the transition acts on. When none was set, the Image on the same object
@@ -97,12 +82,6 @@ namespace UnityEngine.UI
                 t = t.parent;
             }
             return true;
-        }
-
-        public virtual void Select()
-        {
-            if (EventSystem.current == null || EventSystem.current.alreadySelecting) return;
-            EventSystem.current.SetSelectedGameObject(gameObject);
         }
 
         public virtual void OnPointerDown(PointerEventData eventData)

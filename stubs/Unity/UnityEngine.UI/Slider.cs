@@ -9,27 +9,17 @@ namespace UnityEngine.UI
     {
         public enum Direction
         {
-            LeftToRight,
-            RightToLeft,
-            BottomToTop,
-            TopToBottom
+            LeftToRight
         }
 
         [Serializable]
         public class SliderEvent : UnityEvent<float> { }
 
-        private Direction m_Direction = Direction.LeftToRight;
         private float m_MinValue;
         private float m_MaxValue = 1f;
         private bool m_WholeNumbers;
         protected float m_Value;
         private SliderEvent m_OnValueChanged = new SliderEvent();
-
-        public Direction direction
-        {
-            get => m_Direction;
-            set => m_Direction = value;
-        }
 
         public float minValue
         {
@@ -70,25 +60,10 @@ namespace UnityEngine.UI
             set => Set(value);
         }
 
-        public float normalizedValue
-        {
-            get
-            {
-                if (Mathf.Approximately(minValue, maxValue)) return 0f;
-                return Mathf.InverseLerp(minValue, maxValue, value);
-            }
-            set => this.value = Mathf.Lerp(minValue, maxValue, value);
-        }
-
         public SliderEvent onValueChanged
         {
             get => m_OnValueChanged;
             set => m_OnValueChanged = value;
-        }
-
-        public virtual void SetValueWithoutNotify(float input)
-        {
-            Set(input, false);
         }
 
         private float ClampValue(float input)
@@ -104,28 +79,6 @@ namespace UnityEngine.UI
             if (m_Value == newValue) return;
             m_Value = newValue;
             if (sendCallback) m_OnValueChanged.Invoke(newValue);
-        }
-
-        /// <summary>A drag sets the value from the pointer's position across the slider's rect.</summary>
-        public virtual void OnDrag(PointerEventData eventData)
-        {
-            if (!IsActive() || !IsInteractable() || eventData.button != PointerEventData.InputButton.Left) return;
-            var rt = transform as RectTransform;
-            if (rt == null) return;
-            Rect r = rt.rect;
-            bool horizontal = m_Direction == Direction.LeftToRight || m_Direction == Direction.RightToLeft;
-            float size = horizontal ? r.width : r.height;
-            if (size <= 0f) return;
-            Vector3 local = rt.InverseTransformPoint(new Vector3(eventData.position.x, eventData.position.y, 0f));
-            float t = horizontal ? (local.x - r.xMin) / size : (local.y - r.yMin) / size;
-            t = Mathf.Clamp01(t);
-            if (m_Direction == Direction.RightToLeft || m_Direction == Direction.TopToBottom) t = 1f - t;
-            normalizedValue = t;
-        }
-
-        public virtual void OnInitializePotentialDrag(PointerEventData eventData)
-        {
-            eventData.useDragThreshold = false;
         }
     }
 }

@@ -7,16 +7,8 @@ namespace UnityEngine.UI
 {
     public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
     {
-        public enum ToggleTransition
-        {
-            None,
-            Fade
-        }
-
         [Serializable]
         public class ToggleEvent : UnityEvent<bool> { }
-
-        public ToggleTransition toggleTransition = ToggleTransition.Fade;
 
         /// <summary>The checkmark graphic: enabled while the toggle is on.</summary>
         public Graphic graphic;
@@ -25,15 +17,6 @@ namespace UnityEngine.UI
 
         private ToggleGroup m_Group;
         private bool m_IsOn;
-
-        public ToggleGroup group
-        {
-            get => m_Group;
-            set
-            {
-                SetToggleGroup(value, true);
-            }
-        }
 
         /// <summary>Setting a new value raises onValueChanged (and turns the group's other toggles off).</summary>
         public bool isOn
@@ -87,11 +70,6 @@ namespace UnityEngine.UI
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             if (eventData.button != PointerEventData.InputButton.Left) return;
-            InternalToggle();
-        }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
             InternalToggle();
         }
 

@@ -7,8 +7,6 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public sealed class GameObject : Object
     {
         internal readonly List<Component> m_Components = new List<Component>();
@@ -60,9 +58,6 @@ namespace UnityEngine
             }
         }
 
-        [Obsolete("Use activeSelf / activeInHierarchy")]
-        public bool active { get => IsActiveInHierarchy; set => SetActive(value); }
-
         public void SetActive(bool value)
         {
             Lifecycle.CheckAlive(this);
@@ -77,15 +72,11 @@ namespace UnityEngine
             set => m_Tag = string.IsNullOrEmpty(value) ? "Untagged" : value;
         }
 
-        public bool CompareTag(string tag) => m_Tag == tag;
-
         public int layer
         {
             get => m_Layer;
             set => m_Layer = value;
         }
-
-        public Scene scene => new Scene(Lifecycle.RootOf(this).m_SceneHandle);
 
         // ---- components ----
 
@@ -93,12 +84,6 @@ namespace UnityEngine
         {
             Lifecycle.CheckAlive(this);
             return (T)AddComponentInternal(typeof(T), true, true);
-        }
-
-        public Component AddComponent(Type componentType)
-        {
-            Lifecycle.CheckAlive(this);
-            return AddComponentInternal(componentType, true, true);
         }
 
         internal Component AddComponentInternal(Type type, bool fill, bool lifecycle) => Lifecycle.AddComponent(this, type, fill, lifecycle);
@@ -128,37 +113,6 @@ namespace UnityEngine
             return c is T t ? t : default;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        public Component GetComponent(Type type)
-        {
-            Lifecycle.CheckAlive(this);
-            var c = FindComponent(type);
-            if (c == null && SceneFill.CanAutoAdd(type) && SceneFill.IsOutside(Assembly.GetCallingAssembly()))
-                c = AddComponentInternal(type, true, true);
-            return c;
-        }
-
-        public Component GetComponent(string type)
-        {
-            Lifecycle.CheckAlive(this);
-            foreach (var c in m_Components)
-                if (!c.m_Destroyed && (c.GetType().Name == type || c.GetType().FullName == type)) return c;
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            var c = FindComponent(typeof(T));
-            component = c is T t ? t : default;
-            return c != null;
-        }
-
-        public bool TryGetComponent(Type type, out Component component)
-        {
-            component = FindComponent(type);
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
@@ -173,105 +127,20 @@ namespace UnityEngine
                 if (!c.m_Destroyed && c is T t) results.Add(t);
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            var list = new List<Component>();
-            foreach (var c in m_Components)
-                if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add(c);
-            return list.ToArray();
-        }
-
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             var c = Lifecycle.FindInChildren(this, typeof(T), includeInactive);
             return c is T t ? t : default;
         }
-        public Component GetComponentInChildren(Type type) => Lifecycle.FindInChildren(this, type, false);
-        public Component GetComponentInChildren(Type type, bool includeInactive) => Lifecycle.FindInChildren(this, type, includeInactive);
 
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            var list = new List<T>();
-            GetComponentsInChildren(includeInactive, list);
-            return list.ToArray();
-        }
-        public void GetComponentsInChildren<T>(List<T> results) => GetComponentsInChildren(false, results);
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            foreach (var c in Lifecycle.AllInChildren(this, typeof(T), includeInactive)) results.Add((T)(object)c);
-        }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-            => new List<Component>(Lifecycle.AllInChildren(this, type, includeInactive)).ToArray();
-
-        public T GetComponentInParent<T>() => GetComponentInParent<T>(false);
         public T GetComponentInParent<T>(bool includeInactive)
         {
             var c = Lifecycle.FindInParent(this, typeof(T), includeInactive);
             return c is T t ? t : default;
         }
-        public Component GetComponentInParent(Type type) => Lifecycle.FindInParent(this, type, false);
-
-        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            var list = new List<T>();
-            for (Transform tr = m_Transform; tr != null; tr = tr.m_Parent)
-            {
-                var g = tr.m_GameObject;
-                if (!includeInactive && !g.IsActiveInHierarchy) continue;
-                foreach (var c in g.m_Components) if (!c.m_Destroyed && c is T t) list.Add(t);
-            }
-            return list.ToArray();
-        }
 
         // ---- messages ----
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            if (!Lifecycle.SendMessageTo(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-        public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool any = false;
-            foreach (var g in Lifecycle.Hierarchy(this)) any |= Lifecycle.SendMessageTo(g, methodName, parameter);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool any = false;
-            for (Transform tr = m_Transform; tr != null; tr = tr.m_Parent) any |= Lifecycle.SendMessageTo(tr.m_GameObject, methodName, value);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-        }
-
         // ---- find ----
-
-        /// <summary>Active objects only; a name with '/' is a path from a root (leading '/' = root only).</summary>
-        public static GameObject Find(string name) => Lifecycle.FindGameObject(name);
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (var g in Lifecycle.AllLiveObjects())
-                if (g.IsActiveInHierarchy && g.m_Tag == tag) return g;
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (var g in Lifecycle.AllLiveObjects())
-                if (g.IsActiveInHierarchy && g.m_Tag == tag) list.Add(g);
-            return list.ToArray();
-        }
     }
 }

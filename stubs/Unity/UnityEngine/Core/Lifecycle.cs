@@ -108,24 +108,6 @@ namespace UnityEngine
             catch (Exception e) { Report(e); }
         }
 
-        internal static bool SendMessageTo(GameObject go, string methodName, object value)
-        {
-            bool any = false;
-            foreach (var c in go.m_Components.ToArray())
-            {
-                if (c.m_Destroyed || !(c is MonoBehaviour)) continue;
-                var m = FindMethod(c.GetType(), methodName, 1);
-                object[] args = null;
-                if (m != null) args = new[] { value };
-                else m = FindMethod(c.GetType(), methodName, 0);
-                if (m == null) continue;
-                any = true;
-                try { Invoke(m, c, args); }
-                catch (Exception e) { Report(e); }
-            }
-            return any;
-        }
-
         // ---------------------------------------------------------------- creation
 
         internal static void InitGameObject(GameObject go)
@@ -348,12 +330,6 @@ namespace UnityEngine
             return list;
         }
 
-        internal static int GetSiblingIndex(Transform t)
-        {
-            if (t.m_Parent != null) return t.m_Parent.m_Children.IndexOf(t);
-            return SceneRoots(t.m_GameObject.m_SceneHandle).IndexOf(t.m_GameObject);
-        }
-
         internal static void SetSiblingIndex(Transform t, int index)
         {
             if (t.m_Parent != null)
@@ -387,12 +363,6 @@ namespace UnityEngine
         }
 
         // ---------------------------------------------------------------- queries
-
-        internal static IEnumerable<GameObject> AllLiveObjects()
-        {
-            foreach (var g in s_Objects.ToArray())
-                if (!g.m_Destroyed && !RootOf(g).m_IsAsset) yield return g;
-        }
 
         /// <summary>Depth-first over a hierarchy (the object itself first).</summary>
         internal static IEnumerable<GameObject> Hierarchy(GameObject go)
@@ -432,16 +402,6 @@ namespace UnityEngine
             return null;
         }
 
-        internal static IEnumerable<Component> AllInChildren(GameObject go, Type type, bool includeInactive)
-        {
-            foreach (var g in Hierarchy(go))
-            {
-                if (!includeInactive && !g.IsActiveInHierarchy) continue;
-                foreach (var c in g.m_Components.ToArray())
-                    if (!c.m_Destroyed && type.IsInstanceOfType(c)) yield return c;
-            }
-        }
-
         internal static Component FindInParent(GameObject go, Type type, bool includeInactive)
         {
             for (Transform t = go.m_Transform; t != null; t = t.m_Parent)
@@ -450,34 +410,6 @@ namespace UnityEngine
                 if (!includeInactive && !g.IsActiveInHierarchy) continue;
                 var c = g.FindComponent(type);
                 if (c != null) return c;
-            }
-            return null;
-        }
-
-        internal static GameObject FindGameObject(string name)
-        {
-            if (name == null) throw new ArgumentNullException(nameof(name));
-            var roots = new List<GameObject>();
-            foreach (var r in s_Roots) if (r.m_SceneHandle != SceneManager.DontDestroyOnLoadHandle) roots.Add(r);
-            foreach (var r in s_Roots) if (r.m_SceneHandle == SceneManager.DontDestroyOnLoadHandle) roots.Add(r);
-            if (name.IndexOf('/') < 0)
-            {
-                foreach (var root in roots)
-                    foreach (var g in Hierarchy(root))
-                        if (g.m_Name == name && g.IsActiveInHierarchy) return g;
-                return null;
-            }
-            bool rootOnly = name.StartsWith("/");
-            var parts = name.Trim('/').Split('/');
-            string rest = string.Join("/", parts, 1, parts.Length - 1);
-            foreach (var root in roots)
-            {
-                foreach (var g in rootOnly ? new[] { root } : Hierarchy(root))
-                {
-                    if (g.m_Name != parts[0] || !g.IsActiveInHierarchy) continue;
-                    var t = rest.Length == 0 ? g.m_Transform : g.m_Transform.FindPath(rest, false);
-                    if (t != null && t.m_GameObject.IsActiveInHierarchy) return t.m_GameObject;
-                }
             }
             return null;
         }
