@@ -48,6 +48,9 @@ namespace UnityEngine.UI
         private Delegate m_RefreshHandler;
         private IDataSource m_DataSource;
         private readonly List<GameObject> m_Cells = new List<GameObject>();
+
+        /// <summary>The cells in item order (active ones carry items 0..totalCount-1).</summary>
+        public IReadOnlyList<GameObject> cells => m_Cells;
         private int m_ItemTypeStart;
 
         /// <summary>Number of items in the controller.</summary>

@@ -132,6 +132,14 @@ namespace UnityEngine
             var c = Lifecycle.FindInChildren(this, typeof(T), includeInactive);
             return c is T t ? t : default;
         }
+        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
+        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            var list = new List<T>();
+            foreach (var c in Lifecycle.AllInChildren(this, typeof(T), includeInactive)) list.Add((T)(object)c);
+            return list.ToArray();
+        }
 
         public T GetComponentInParent<T>(bool includeInactive)
         {

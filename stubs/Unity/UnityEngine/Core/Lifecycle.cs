@@ -402,6 +402,16 @@ namespace UnityEngine
             return null;
         }
 
+        internal static IEnumerable<Component> AllInChildren(GameObject go, Type type, bool includeInactive)
+        {
+            foreach (var g in Hierarchy(go))
+            {
+                if (!includeInactive && !g.IsActiveInHierarchy) continue;
+                foreach (var c in g.m_Components.ToArray())
+                    if (!c.m_Destroyed && type.IsInstanceOfType(c)) yield return c;
+            }
+        }
+
         internal static Component FindInParent(GameObject go, Type type, bool includeInactive)
         {
             for (Transform t = go.m_Transform; t != null; t = t.m_Parent)

@@ -86,6 +86,13 @@ namespace UnityEngine
         // ---- Find ----
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T), false);
+        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType<T>(false);
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
+        {
+            var list = new List<T>();
+            foreach (var o in Lifecycle.FindObjects(typeof(T), includeInactive)) list.Add((T)o);
+            return list.ToArray();
+        }
         public static Object FindObjectOfType(Type type, bool includeInactive)
         {
             foreach (var o in Lifecycle.FindObjects(type, includeInactive)) return o;
