@@ -3,7 +3,4 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public interface ILayoutController
-    {
-    }
 }

@@ -7,11 +7,6 @@ namespace UnityEngine.UI
 {
     public class Slider : Selectable, IDragHandler, IInitializePotentialDragHandler
     {
-        public enum Direction
-        {
-            LeftToRight
-        }
-
         [Serializable]
         public class SliderEvent : UnityEvent<float> { }
 

@@ -7,15 +7,5 @@ namespace UnityEngine
     [Serializable]
     public struct Keyframe
     {
-        public float time;
-    }
-
-    /// <summary>Keys evaluated with cubic Hermite segments (tangents as given), clamped outside the key range.</summary>
-    [Serializable]
-    public class AnimationCurve
-    {
-        public Keyframe[] keys = new Keyframe[0];
-
-        public AnimationCurve() { }
     }
 }

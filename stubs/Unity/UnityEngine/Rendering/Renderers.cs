@@ -100,23 +100,6 @@ namespace UnityEngine
                 }
         }
 
-        [Serializable]
-        public struct MinMaxCurve
-        {
-            public float constant { get; set; }
-            public float constantMin { get; set; }
-            public float constantMax { get; set; }
-            public float curveMultiplier { get; set; }
-        }
-
-        [Serializable]
-        public struct MinMaxGradient
-        {
-            public Color color { get; set; }
-            public Color colorMin { get; set; }
-            public Color colorMax { get; set; }
-        }
-
         public struct MainModule
         {
             private readonly ParticleSystem m_Owner;
