@@ -10,7 +10,6 @@ namespace UnityEngine.UI
         public enum InputType
         {
             Standard,
-            AutoCorrect,
             Password
         }
 
@@ -27,7 +26,6 @@ namespace UnityEngine.UI
         public enum LineType
         {
             SingleLine,
-            MultiLineSubmit,
             MultiLineNewline
         }
 

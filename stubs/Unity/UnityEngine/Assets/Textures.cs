@@ -9,7 +9,7 @@ namespace UnityEngine
         RGBA32 = 4,
     }
     public enum RenderTextureFormat { Default = 7 }
-    public enum SpriteMeshType { FullRect, Tight }
+    public enum SpriteMeshType { Tight }
 
     public class Texture : Object
     {

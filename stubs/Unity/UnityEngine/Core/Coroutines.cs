@@ -9,7 +9,7 @@ namespace UnityEngine
 
     public sealed class Coroutine : YieldInstruction
     {
-        internal enum WaitKind { None, Frame, Seconds, Realtime, EndOfFrame, Coroutine, Async }
+        internal enum WaitKind { None, Frame, Seconds, EndOfFrame, Coroutine, Async }
 
         internal readonly MonoBehaviour m_Owner;
         internal readonly IEnumerator m_Root;

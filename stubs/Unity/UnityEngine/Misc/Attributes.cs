@@ -108,11 +108,3 @@ namespace UnityEngine.Serialization
     {
     }
 }
-
-namespace UnityEngine.Scripting
-{
-}
-
-namespace AOT
-{
-}

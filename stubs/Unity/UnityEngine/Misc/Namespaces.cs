@@ -17,10 +17,6 @@ namespace UnityEngine.Experimental.Audio
     internal static class ExperimentalAudioNamespace { }
 }
 
-namespace UnityEngine.Assertions
-{
-}
-
 namespace UnityEngine.Assertions.Must
 {
     internal static class MustNamespace { }

@@ -324,7 +324,3 @@ namespace UnityEngine.Networking
         }
     }
 }
-
-namespace UnityEngine
-{
-}

@@ -1,6 +1,0 @@
-// Stand-in for TextMesh Pro's TMPro.FontStyles and TMPro.TextAlignmentOptions enums.
-using System;
-
-namespace TMPro
-{
-}
