@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
+    public enum ParticleSystemStopBehavior { StopEmitting }
 
     public class Renderer : Component
     {
@@ -98,23 +98,6 @@ namespace UnityEngine
                     var ps = g.FindComponent(typeof(ParticleSystem)) as ParticleSystem;
                     if (ps != null) yield return ps;
                 }
-        }
-
-        [Serializable]
-        public struct MinMaxCurve
-        {
-            public float constant { get; set; }
-            public float constantMin { get; set; }
-            public float constantMax { get; set; }
-            public float curveMultiplier { get; set; }
-        }
-
-        [Serializable]
-        public struct MinMaxGradient
-        {
-            public Color color { get; set; }
-            public Color colorMin { get; set; }
-            public Color colorMax { get; set; }
         }
 
         public struct MainModule
