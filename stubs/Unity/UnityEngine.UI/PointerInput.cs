@@ -1,5 +1,4 @@
 // Stand-in-only: plays a pointer click or drag on a UI object through the EventSystems handlers, as Unity's input module would (no mouse or raycaster here).
-using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
 {

@@ -1,5 +1,4 @@
 // Stand-in for Unity's UnityEngine.Material, Shader and MaterialPropertyBlock (engine not available here).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -1,6 +1,5 @@
 // Stand-in for Unity's UnityEngine.Texture, Texture2D, RenderTexture, Sprite and ImageConversion (engine not available here).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

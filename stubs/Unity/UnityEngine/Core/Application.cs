@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.Application, Screen, Cursor, QualitySettings and SystemInfo (engine not available here).
 using System;
 using System.IO;
-using System.Runtime.InteropServices;
 
 namespace UnityEngine
 {

@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.Events (UnityAction, UnityEvent and generic variants) (engine not available here).
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine.Events
 {

@@ -1,5 +1,4 @@
 // Stand-in for Unity's immediate-mode GUI types (GUI, GUILayout, GUIStyle, GUIContent, GUILayoutOption, Event, Gizmos); nothing is drawn and OnGUI is never called.
-using System;
 
 namespace UnityEngine
 {

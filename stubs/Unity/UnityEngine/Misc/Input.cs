@@ -1,5 +1,4 @@
 // Stand-in for Unity's UnityEngine.Input and KeyCode (engine not available here).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -1,8 +1,6 @@
 // Stand-in for Unity's UnityEngine.WWW and WWWForm (engine not available here).
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Text;
 using UnityEngine.Networking;
 
 namespace UnityEngine

@@ -1,5 +1,4 @@
 // Stand-in for Unity's UnityEngine.Camera, Canvas, CanvasGroup, CanvasRenderer, RectTransformUtility, Ray and Animator (state only, nothing is drawn).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
