@@ -12,15 +12,6 @@ namespace UnityEngine
     {
     }
 
-    public struct Hash128 : IEquatable<Hash128>
-    {
-        private readonly string m_Value;
-        public bool Equals(Hash128 other) => m_Value == other.m_Value;
-        public override bool Equals(object obj) => obj is Hash128 h && Equals(h);
-        public override int GetHashCode() => m_Value?.GetHashCode() ?? 0;
-        public override string ToString() => m_Value ?? "00000000000000000000000000000000";
-    }
-
     /// <summary>A stand-in manifest: no bundle has dependencies.</summary>
     public sealed class AssetBundleManifest : Object
     {

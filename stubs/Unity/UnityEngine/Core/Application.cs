@@ -89,14 +89,6 @@ namespace UnityEngine
         }
     }
 
-    public struct Resolution
-    {
-        public int width { get; set; }
-        public int height { get; set; }
-        public int refreshRate { get; set; }
-        public override string ToString() => width + " x " + height + " @ " + refreshRate + "Hz";
-    }
-
     /// <summary>A 1920x1080 screen (SetResolution changes the reported size).</summary>
     public static class Screen
     {

@@ -47,36 +47,6 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    /// <summary>Waits in unscaled time (the loop's virtual clock, see Time.realtimeSinceStartup).</summary>
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private double m_WaitUntil = -1;
-        public float waitTime { get; set; }
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_WaitUntil < 0) m_WaitUntil = Time.s_UnscaledTime + waitTime;
-                bool wait = Time.s_UnscaledTime < m_WaitUntil;
-                if (!wait) m_WaitUntil = -1;
-                return wait;
-            }
-        }
-        public override void Reset() { m_WaitUntil = -1; }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-        public override bool keepWaiting => !m_Predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-        public override bool keepWaiting => m_Predicate();
-    }
-
     /// <summary>Base of the asynchronous operations; `completed` handlers run on the loop (at once if already done).</summary>
     public class AsyncOperation : YieldInstruction
     {

@@ -278,27 +278,6 @@ namespace UnityEngine.Networking
         }
     }
 
-    public sealed class DownloadHandlerFile : DownloadHandler
-    {
-        private readonly string m_Path;
-
-        internal override string Receive(byte[] body, UnityWebRequest request)
-        {
-            base.Receive(body, request);
-            try
-            {
-                var dir = Path.GetDirectoryName(m_Path);
-                if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
-                File.WriteAllBytes(m_Path, body);
-            }
-            catch (Exception e)
-            {
-                return e.Message;
-            }
-            return null;
-        }
-    }
-
     public class UploadHandler : IDisposable
     {
         internal byte[] m_Data;
@@ -310,16 +289,5 @@ namespace UnityEngine.Networking
     public static class UnityWebRequestTexture
     {
         public static UnityWebRequest GetTexture(string uri) => new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerTexture(), null);
-    }
-
-    public sealed class DownloadHandlerAssetBundle : DownloadHandler
-    {
-        private AssetBundle m_Bundle;
-        internal override string Receive(byte[] body, UnityWebRequest request)
-        {
-            base.Receive(body, request);
-            if (request.result == UnityWebRequest.Result.Success) m_Bundle = AssetBundle.LoadFromMemory(body);
-            return null;
-        }
     }
 }

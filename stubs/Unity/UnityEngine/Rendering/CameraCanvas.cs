@@ -68,12 +68,4 @@ namespace UnityEngine
     public sealed class AnimationClip : Object
     {
     }
-
-    /// <summary>Legacy Animation: play state only; a non-looping clip stops after its length.</summary>
-    public sealed class Animation : Behaviour, System.Collections.IEnumerable
-    {
-        private readonly Dictionary<string, AnimationClip> m_Clips = new Dictionary<string, AnimationClip>();
-
-        public System.Collections.IEnumerator GetEnumerator() => m_Clips.Values.GetEnumerator();
-    }
 }
