@@ -59,8 +59,6 @@ namespace UnityEngine
             return FromBytes(File.ReadAllBytes(full), full);
         }
 
-        public static AssetBundle LoadFromMemory(byte[] binary) => FromBytes(binary, null);
-
         private static AssetBundle FromBytes(byte[] bytes, string path)
         {
             JObject data;

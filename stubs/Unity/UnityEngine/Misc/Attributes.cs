@@ -61,8 +61,6 @@ namespace UnityEngine
         public string menuName { get; set; }
     }
 
-    public enum RuntimeInitializeLoadType { AfterSceneLoad = 0 }
-
     /// <summary>Receives serialization callbacks (called by JsonUtility here).</summary>
     public interface ISerializationCallbackReceiver
     {

@@ -64,8 +64,4 @@ namespace UnityEngine
             return true;
         }
     }
-
-    public sealed class AnimationClip : Object
-    {
-    }
 }
