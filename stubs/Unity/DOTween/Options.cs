@@ -6,10 +6,4 @@ namespace DG.Tweening.Plugins.Options
     {
         public bool snapping;
     }
-
-    /// <summary>Options of a path tween.</summary>
-    public struct PathOptions
-    {
-        public PathMode mode;
-    }
 }

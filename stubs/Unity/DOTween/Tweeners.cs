@@ -134,7 +134,6 @@ namespace DG.Tweening
         readonly DOGetter<Vector3> getter;
         readonly DOSetter<Vector3> setter;
         readonly Vector3[] waypoints;
-        PathOptions options;
         Vector3[] points;
         float[] lengths;
         float totalLength;
@@ -147,7 +146,6 @@ namespace DG.Tweening
             this.setter = setter;
             this.waypoints = waypoints ?? new Vector3[0];
             this.duration = duration;
-            options.mode = mode;
         }
 
         internal override void Startup()

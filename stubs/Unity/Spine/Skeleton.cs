@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Spine
 {
-    /// <summary>Keeps the skin that is set; there is no art, so poses are nothing to reset.</summary>
+    /// <summary>There is no art: a skin has nothing to change and poses are nothing to reset.</summary>
     public class Skeleton
     {
         internal Skeleton(SkeletonData data)
@@ -13,8 +13,6 @@ namespace Spine
 
         public SkeletonData Data { get; }
 
-        internal Skin skin;
-
         public void SetSkin(string skinName)
         {
             SetSkin(Data.FindSkin(skinName));
@@ -22,7 +20,6 @@ namespace Spine
 
         public void SetSkin(Skin newSkin)
         {
-            skin = newSkin;
         }
 
         public void SetSlotsToSetupPose()
@@ -53,24 +50,15 @@ namespace Spine
         }
     }
 
-    /// <summary>A named skin; AddSkin keeps the skins it was composed from.</summary>
+    /// <summary>A named skin (no art to compose, so AddSkin keeps nothing).</summary>
     public class Skin
     {
-        internal readonly List<Skin> added = new List<Skin>();
-
         public Skin(string name)
         {
-            Name = name;
         }
-
-        internal string Name { get; }
 
         public void AddSkin(Skin skin)
         {
-            if (skin != null)
-            {
-                added.Add(skin);
-            }
         }
     }
 }

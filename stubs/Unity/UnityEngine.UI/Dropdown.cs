@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Dropdown : Selectable, IPointerClickHandler, ISubmitHandler, ICancelHandler
+    public class Dropdown : Selectable, IPointerClickHandler
     {
         [Serializable]
         public class OptionData
@@ -55,7 +55,6 @@ namespace UnityEngine.UI
         private int m_Value;
         private OptionDataList m_Options = new OptionDataList();
         private DropdownEvent m_OnValueChanged = new DropdownEvent();
-        private bool m_Shown;
 
         public List<OptionData> options
         {
@@ -100,8 +99,6 @@ namespace UnityEngine.UI
 
         public void Show()
         {
-            if (!IsActive() || !IsInteractable()) return;
-            m_Shown = true;
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
@@ -113,12 +110,6 @@ namespace UnityEngine.UI
         {
             base.Start();
             RefreshShownValue();
-        }
-
-        protected override void OnDisable()
-        {
-            m_Shown = false;
-            base.OnDisable();
         }
     }
 }

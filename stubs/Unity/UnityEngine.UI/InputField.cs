@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class InputField : Selectable, IPointerClickHandler, ISubmitHandler, IUpdateSelectedHandler
+    public class InputField : Selectable, IPointerClickHandler
     {
         public enum InputType
         {
@@ -71,8 +71,6 @@ namespace UnityEngine.UI
             if (sendCallback) SendOnValueChanged();
         }
 
-        public int caretPosition { get; set; }
-
         public OnChangeEvent onValueChanged
         {
             get => m_OnValueChanged;
@@ -109,7 +107,6 @@ namespace UnityEngine.UI
                     : Validate(m_Text, m_Text.Length, ch);
                 if (c == '\0') continue;
                 m_Text += c;
-                caretPosition = m_Text.Length;
                 UpdateLabel();
                 SendOnValueChanged();
             }

@@ -4,8 +4,6 @@ namespace UnityEngine.EventSystems
 {
     public static class PointerInput
     {
-        internal static bool IsPressing;
-
         /// <summary>Why the last Click/Drag reached no handler ("" when it did).</summary>
         public static string LastRefusal { get; private set; } = "";
 
@@ -58,14 +56,8 @@ namespace UnityEngine.EventSystems
             {
                 button = PointerEventData.InputButton.Left,
                 position = position,
-                pressPosition = position,
                 delta = Vector2.zero,
-                clickCount = 1,
-                clickTime = Time.unscaledTime,
             };
-            var hit = new RaycastResult { gameObject = target, screenPosition = position, worldPosition = target.transform.position };
-            data.pointerCurrentRaycast = hit;
-            data.pointerPressRaycast = hit;
             return data;
         }
 
@@ -106,7 +98,6 @@ namespace UnityEngine.EventSystems
             var data = NewData(target, screenPosition);
             Enter(target, data);
 
-            IsPressing = true;
             try
             {
                 data.eligibleForClick = true;
@@ -114,8 +105,6 @@ namespace UnityEngine.EventSystems
                 GameObject clickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(target);
                 if (pressed == null) pressed = clickHandler;
                 data.pointerPress = pressed;
-                data.rawPointerPress = target;
-                data.pointerClick = clickHandler;
 
                 if (data.pointerPress != null) ExecuteEvents.Execute(data.pointerPress, data, ExecuteEvents.pointerUpHandler);
                 bool clicked = false;
@@ -125,13 +114,11 @@ namespace UnityEngine.EventSystems
                 }
                 data.eligibleForClick = false;
                 data.pointerPress = null;
-                data.rawPointerPress = null;
                 if (pressed == null && !clicked) LastRefusal = target.name + " has no pointer down/click handler";
                 return pressed != null || clicked;
             }
             finally
             {
-                IsPressing = false;
                 Exit(data);
             }
         }

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class ScrollRect : UIBehaviour, IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IScrollHandler
+    public class ScrollRect : UIBehaviour
     {
         [Serializable]
         public class ScrollRectEvent : UnityEvent<Vector2> { }
@@ -13,8 +13,6 @@ namespace UnityEngine.UI
         private RectTransform m_Content;
         private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
         private Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
-        private Vector2 m_Velocity;
-        private bool m_Dragging;
 
         /// <summary>The scrolled content. When none was set, the child "Viewport/Content" (found or made, as the
         /// default scroll view prefab has it).</summary>
@@ -39,13 +37,6 @@ namespace UnityEngine.UI
             if (m_NormalizedPosition == value) return;
             m_NormalizedPosition = value;
             m_OnValueChanged.Invoke(m_NormalizedPosition);
-        }
-
-        protected override void OnDisable()
-        {
-            m_Dragging = false;
-            m_Velocity = Vector2.zero;
-            base.OnDisable();
         }
     }
 }

@@ -10,10 +10,6 @@ namespace UnityEngine.UI
         private bool m_Interactable = true;
         private Graphic m_TargetGraphic;
 
-        protected bool isPointerInside { get; set; }
-        protected bool isPointerDown { get; set; }
-        protected bool hasSelection { get; set; }
-
         /// <summary>Whether the control takes input.</summary>
         public bool interactable
         {
@@ -88,41 +84,26 @@ namespace UnityEngine.UI
         {
             if (eventData.button != PointerEventData.InputButton.Left) return;
             if (IsInteractable() && EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject, eventData);
-            isPointerDown = true;
         }
 
         public virtual void OnPointerUp(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left) return;
-            isPointerDown = false;
         }
 
         public virtual void OnPointerEnter(PointerEventData eventData)
         {
-            isPointerInside = true;
         }
 
         public virtual void OnPointerExit(PointerEventData eventData)
         {
-            isPointerInside = false;
         }
 
         public virtual void OnSelect(BaseEventData eventData)
         {
-            hasSelection = true;
         }
 
         public virtual void OnDeselect(BaseEventData eventData)
         {
-            hasSelection = false;
-        }
-
-        protected override void OnDisable()
-        {
-            isPointerDown = false;
-            isPointerInside = false;
-            hasSelection = false;
-            base.OnDisable();
         }
     }
 }

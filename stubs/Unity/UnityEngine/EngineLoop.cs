@@ -22,7 +22,6 @@ namespace UnityEngine
         private static readonly List<string> s_SceneOrder = new List<string>();
         private static int s_Generation;
         private static bool s_InStep;
-        private static int s_LoopThreadId = -1;
 
         /// <summary>Exceptions thrown by game code run from the loop (messages, coroutines, invokes, tweens, callbacks).</summary>
         public static List<Exception> Exceptions = new List<Exception>();
@@ -51,7 +50,6 @@ namespace UnityEngine
         {
             if (s_InStep) throw new InvalidOperationException("EngineLoop.Step called from inside a frame.");
             s_InStep = true;
-            s_LoopThreadId = Environment.CurrentManagedThreadId;
             try
             {
                 Time.Advance();

@@ -25,28 +25,14 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Properties kept by name; nothing is drawn.</summary>
+    /// <summary>No properties are kept; nothing is drawn.</summary>
     public class Material : Object
     {
-        private Dictionary<string, object> m_Props = new Dictionary<string, object>();
-        private HashSet<string> m_Keywords = new HashSet<string>();
-
-        internal Material() { m_Name = ""; shader = Shader.Find("Standard"); }
+        internal Material() { m_Name = ""; }
 
         public Material(Shader shader)
         {
-            this.shader = shader;
             m_Name = "";
-        }
-
-        public Shader shader { get; set; }
-
-        internal override Object CloneAsset()
-        {
-            var m = (Material)base.CloneAsset();
-            m.m_Props = new Dictionary<string, object>(m_Props);
-            m.m_Keywords = new HashSet<string>(m_Keywords);
-            return m;
         }
     }
 

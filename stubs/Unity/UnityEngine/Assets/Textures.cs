@@ -20,24 +20,16 @@ namespace UnityEngine
         public uint updateCount { get; internal set; }
     }
 
-    /// <summary>Pixel data kept only as the encoded bytes it was loaded from (and a pixel buffer once pixels are set).</summary>
+    /// <summary>No pixel data is kept: LoadImage takes the size from the image's header.</summary>
     public sealed class Texture2D : Texture
     {
-        internal byte[] m_Encoded;
-        private Color32[] m_Pixels;
-
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height, textureFormat, mipChain, false) { }
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear)
         {
             m_Width = Math.Max(0, width);
             m_Height = Math.Max(0, height);
-            format = textureFormat;
-            mipmapCount = mipChain ? 1 + (int)Math.Floor(Math.Log(Math.Max(1, Math.Max(m_Width, m_Height)), 2)) : 1;
         }
-
-        public TextureFormat format { get; private set; }
-        public int mipmapCount { get; private set; }
 
         /// <summary>True for non-empty bytes; the size is read from a PNG/JPEG/GIF/BMP header when there is one.</summary>
         public bool LoadImage(byte[] data) => LoadImage(data, false);
@@ -45,23 +37,13 @@ namespace UnityEngine
         public bool LoadImage(byte[] data, bool markNonReadable)
         {
             if (data == null || data.Length == 0) return false;
-            m_Encoded = (byte[])data.Clone();
-            m_Pixels = null;
             if (ImageHeader.TryGetSize(data, out int w, out int h))
             {
                 m_Width = w;
                 m_Height = h;
             }
-            format = TextureFormat.RGBA32;
             updateCount++;
             return true;
-        }
-
-        internal override Object CloneAsset()
-        {
-            var t = (Texture2D)base.CloneAsset();
-            t.m_Pixels = m_Pixels == null ? null : (Color32[])m_Pixels.Clone();
-            return t;
         }
     }
 
@@ -125,21 +107,14 @@ namespace UnityEngine
         {
             m_Width = width;
             m_Height = height;
-            this.depth = depth;
-            this.format = format;
         }
-
-        public int depth { get; set; }
-        public RenderTextureFormat format { get; set; }
     }
 
     public sealed class Sprite : Object
     {
         private Texture2D m_Texture;
         private Rect m_Rect;
-        private Vector2 m_Pivot;
         private float m_PixelsPerUnit = 100f;
-        private Vector4 m_Border;
 
         private Sprite() { }
 
@@ -166,9 +141,7 @@ namespace UnityEngine
             {
                 m_Texture = texture,
                 m_Rect = rect,
-                m_Pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height),
                 m_PixelsPerUnit = pixelsPerUnit,
-                m_Border = border,
                 m_Name = "",
             };
         }

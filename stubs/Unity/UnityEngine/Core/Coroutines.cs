@@ -13,7 +13,6 @@ namespace UnityEngine
 
         internal readonly MonoBehaviour m_Owner;
         internal readonly IEnumerator m_Root;
-        internal readonly string m_MethodName;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;
         internal WaitKind m_Kind;
@@ -21,11 +20,10 @@ namespace UnityEngine
         internal double m_Until;
         internal int m_YieldFrame;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator root, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator root)
         {
             m_Owner = owner;
             m_Root = root;
-            m_MethodName = methodName;
             m_Stack.Push(root);
         }
     }
@@ -87,7 +85,7 @@ namespace UnityEngine
     {
         private static readonly List<Coroutine> s_Running = new List<Coroutine>();
 
-        internal static Coroutine Start(MonoBehaviour mb, IEnumerator routine, string methodName)
+        internal static Coroutine Start(MonoBehaviour mb, IEnumerator routine)
         {
             if (mb.m_Destroyed)
             {
@@ -99,7 +97,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + (mb.m_GameObject != null ? mb.m_GameObject.m_Name : "") + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine(mb, routine, methodName);
+            var co = new Coroutine(mb, routine);
             s_Running.Add(co);
             Advance(co);
             return co;

@@ -92,7 +92,7 @@ namespace UnityEngine
             try
             {
                 var r = Invoke(m, b, null);
-                if (msg == Msg.Start && r is IEnumerator e && b is MonoBehaviour mb) CoroutineRunner.Start(mb, e, null);
+                if (msg == Msg.Start && r is IEnumerator e && b is MonoBehaviour mb) CoroutineRunner.Start(mb, e);
             }
             catch (Exception e)
             {
@@ -316,7 +316,6 @@ namespace UnityEngine
                 Vector3 ps = parent == null ? Vector3.one : parent.lossyScale;
                 t.localScale = new Vector3(Transform.SafeDiv(ws.x, ps.x), Transform.SafeDiv(ws.y, ps.y), Transform.SafeDiv(ws.z, ps.z));
             }
-            t.hasChanged = true;
 
             bool now = go.IsActiveInHierarchy;
             if (!was && now) Activate(go);

@@ -43,12 +43,12 @@ namespace UnityEngine
         public Vector2 anchoredPosition
         {
             get => m_AnchoredPosition;
-            set { m_AnchoredPosition = value; hasChanged = true; }
+            set { m_AnchoredPosition = value; }
         }
 
-        public Vector2 anchorMin { get => m_AnchorMin; set { m_AnchorMin = value; hasChanged = true; } }
-        public Vector2 anchorMax { get => m_AnchorMax; set { m_AnchorMax = value; hasChanged = true; } }
-        public Vector2 sizeDelta { get => m_SizeDelta; set { m_SizeDelta = value; hasChanged = true; } }
+        public Vector2 anchorMin { get => m_AnchorMin; set { m_AnchorMin = value; } }
+        public Vector2 anchorMax { get => m_AnchorMax; set { m_AnchorMax = value; } }
+        public Vector2 sizeDelta { get => m_SizeDelta; set { m_SizeDelta = value; } }
 
         public Rect rect
         {

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// Virtual clock advanced by EngineLoop.Step: each frame lasts 1/Application.targetFrameRate seconds
-    /// (30 when that is &lt;= 0); deltaTime is that times timeScale. realtimeSinceStartup is the unscaled
+    /// (30 when that is &lt;= 0); deltaTime is that times timeScale. unscaledTime is the unscaled
     /// virtual clock too, so the loop can run ahead of the wall clock.
     /// </summary>
     public static class Time
@@ -13,9 +13,7 @@ namespace UnityEngine
         internal static double s_Time;
         internal static double s_UnscaledTime;
         internal static float s_DeltaTime = 1f / 30f;
-        internal static float s_UnscaledDeltaTime = 1f / 30f;
         internal static int s_FrameCount;
-        internal static double s_LevelLoadTime;
         private static float s_TimeScale = 1f;
 
         public static float time => (float)s_Time;
@@ -44,7 +42,6 @@ namespace UnityEngine
         internal static void Advance()
         {
             float frame = FrameSeconds;
-            s_UnscaledDeltaTime = frame;
             s_DeltaTime = frame * s_TimeScale;
             s_Time += s_DeltaTime;
             s_UnscaledTime += frame;
@@ -55,10 +52,9 @@ namespace UnityEngine
         {
             s_Time = 0;
             s_UnscaledTime = 0;
-            s_LevelLoadTime = 0;
             s_FrameCount = 0;
             s_TimeScale = 1f;
-            s_DeltaTime = s_UnscaledDeltaTime = FrameSeconds;
+            s_DeltaTime = FrameSeconds;
         }
     }
 }

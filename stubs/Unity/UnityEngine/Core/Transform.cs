@@ -27,7 +27,7 @@ namespace UnityEngine
         public Vector3 localPosition
         {
             get => GetLocalPosition();
-            set { SetLocalPosition(value); hasChanged = true; }
+            set { SetLocalPosition(value); }
         }
 
         public Vector3 position
@@ -39,7 +39,7 @@ namespace UnityEngine
         public Quaternion localRotation
         {
             get => m_LocalRotation;
-            set { m_LocalRotation = value; hasChanged = true; }
+            set { m_LocalRotation = value; }
         }
 
         public Quaternion rotation
@@ -57,12 +57,10 @@ namespace UnityEngine
         public Vector3 localScale
         {
             get => m_LocalScale;
-            set { m_LocalScale = value; hasChanged = true; }
+            set { m_LocalScale = value; }
         }
 
         public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
-
-        public bool hasChanged { get; set; }
 
         // ---- hierarchy ----
 

@@ -12,16 +12,13 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Keyboard only through EngineLoop.PressKey: the key is down (GetKeyDown/GetKey) for exactly the next
-    /// frame and up (GetKeyUp) the frame after. Mouse buttons are never pressed, the pointer stays at zero,
-    /// axes are 0, there are no touches.
+    /// Keyboard only through EngineLoop.PressKey: the key is down (GetKeyDown) for exactly the next frame.
     /// </summary>
     public static class Input
     {
         private static readonly object s_Lock = new object();
         private static readonly HashSet<KeyCode> s_Pending = new HashSet<KeyCode>();
         private static HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
-        private static HashSet<KeyCode> s_Up = new HashSet<KeyCode>();
 
         internal static void Press(KeyCode key)
         {
@@ -32,7 +29,6 @@ namespace UnityEngine
         {
             lock (s_Lock)
             {
-                s_Up = s_Down;
                 s_Down = new HashSet<KeyCode>(s_Pending);
                 s_Pending.Clear();
             }
@@ -44,7 +40,6 @@ namespace UnityEngine
             {
                 s_Pending.Clear();
                 s_Down = new HashSet<KeyCode>();
-                s_Up = new HashSet<KeyCode>();
             }
         }
 

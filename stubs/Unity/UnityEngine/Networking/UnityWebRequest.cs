@@ -140,7 +140,6 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        public UnityWebRequest webRequest { get; internal set; }
     }
 
     public class UnityWebRequest : IDisposable
@@ -175,14 +174,13 @@ namespace UnityEngine.Networking
         public bool isDone { get; private set; }
         public Result result { get; private set; } = Result.InProgress;
         public string error { get; private set; }
-        public long responseCode { get; private set; }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             if (m_Disposed) throw new ObjectDisposedException(nameof(UnityWebRequest));
             if (m_Sent) throw new InvalidOperationException("UnityWebRequest has already been sent; cannot begin sending the request again");
             m_Sent = true;
-            m_Op = new UnityWebRequestAsyncOperation { webRequest = this };
+            m_Op = new UnityWebRequestAsyncOperation();
             m_Transfer = new WebTransfer();
             string ct = uploadHandler?.contentType;
             if (m_Headers.TryGetValue("Content-Type", out var h)) ct = h;
@@ -194,7 +192,6 @@ namespace UnityEngine.Networking
         {
             var t = m_Transfer;
             if (isDone) return;
-            responseCode = t.StatusCode;
             if (t.ConnectionError)
             {
                 result = Result.ConnectionError;
@@ -230,20 +227,13 @@ namespace UnityEngine.Networking
             if (disposeDownloadHandlerOnDispose) downloadHandler?.Dispose();
             if (disposeUploadHandlerOnDispose) uploadHandler?.Dispose();
         }
-
-        // ---- factories ----
     }
 
     public class DownloadHandler : IDisposable
     {
-        internal byte[] m_Data;
-        public bool isDone { get; internal set; }
-
         /// <summary>Takes the body; returns an error text when the data can't be used.</summary>
         internal virtual string Receive(byte[] body, UnityWebRequest request)
         {
-            m_Data = body;
-            isDone = true;
             return null;
         }
 

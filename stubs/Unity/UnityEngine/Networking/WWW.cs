@@ -20,7 +20,6 @@ namespace UnityEngine
 
         private WWW(string url, byte[] postData, Dictionary<string, string> headers, string method)
         {
-            this.url = url;
             string ct = null;
             if (headers != null && headers.TryGetValue("Content-Type", out var h)) ct = h;
             else if (postData != null) ct = "application/x-www-form-urlencoded";
@@ -32,7 +31,6 @@ namespace UnityEngine
             });
         }
 
-        public string url { get; }
         public bool isDone => m_Done;
         public string error { get; private set; }
         public override bool keepWaiting => !m_Done;

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ParticleSystemStopBehavior { StopEmitting }
-
     public class Renderer : Component
     {
         public int sortingOrder { get; set; }
@@ -14,7 +12,6 @@ namespace UnityEngine
     public sealed class SpriteRenderer : Renderer
     {
         private Sprite m_Sprite;
-        private Vector2 m_Size = Vector2.one;
 
         public Sprite sprite
         {
@@ -22,7 +19,6 @@ namespace UnityEngine
             set
             {
                 m_Sprite = value;
-                if (value != null) m_Size = new Vector2(value.rect.width / value.pixelsPerUnit, value.rect.height / value.pixelsPerUnit);
             }
         }
     }
@@ -61,44 +57,16 @@ namespace UnityEngine
         public float endWidth { get; set; } = 1f;
     }
 
-    /// <summary>Play state only (no particles, no automatic stop).</summary>
+    /// <summary>No particles: Play and Stop do nothing; main.simulationSpeed is kept.</summary>
     public sealed class ParticleSystem : Component
     {
-        private bool m_Playing;
-        private bool m_Paused;
-        private bool m_Emitting;
         internal float m_SimulationSpeed = 1f;
 
         public MainModule main => new MainModule(this);
 
-        public void Play() => Play(true);
-        public void Play(bool withChildren)
-        {
-            m_Playing = true;
-            m_Paused = false;
-            m_Emitting = true;
-            if (withChildren) foreach (var ps in ChildSystems()) ps.Play(false);
-        }
+        public void Play() { }
 
-        public void Stop() => Stop(true, ParticleSystemStopBehavior.StopEmitting);
-        public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior)
-        {
-            m_Playing = false;
-            m_Paused = false;
-            m_Emitting = false;
-            if (withChildren) foreach (var ps in ChildSystems()) ps.Stop(false, stopBehavior);
-        }
-
-        private IEnumerable<ParticleSystem> ChildSystems()
-        {
-            if (m_GameObject == null) yield break;
-            foreach (var c in m_GameObject.m_Transform.m_Children.ToArray())
-                foreach (var g in Lifecycle.Hierarchy(c.m_GameObject))
-                {
-                    var ps = g.FindComponent(typeof(ParticleSystem)) as ParticleSystem;
-                    if (ps != null) yield return ps;
-                }
-        }
+        public void Stop() { }
 
         public struct MainModule
         {

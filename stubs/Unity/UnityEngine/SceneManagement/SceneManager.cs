@@ -109,7 +109,6 @@ namespace UnityEngine.SceneManagement
                 if (p.Mode == LoadSceneMode.Single)
                 {
                     s_ActiveHandle = handle;
-                    Time.s_LevelLoadTime = Time.s_Time;
                 }
                 int prevActive = s_ActiveHandle;
                 s_ActiveHandle = handle; // objects the builder creates belong to the new scene
