@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.Application, Screen, Cursor, QualitySettings and SystemInfo (engine not available here).
 using System;
 using System.IO;
-using System.Runtime.InteropServices;
 
 namespace UnityEngine
 {
@@ -88,14 +87,6 @@ namespace UnityEngine
             s_QuitRequested = false;
             s_ExitCode = 0;
         }
-    }
-
-    public struct Resolution
-    {
-        public int width { get; set; }
-        public int height { get; set; }
-        public int refreshRate { get; set; }
-        public override string ToString() => width + " x " + height + " @ " + refreshRate + "Hz";
     }
 
     /// <summary>A 1920x1080 screen (SetResolution changes the reported size).</summary>

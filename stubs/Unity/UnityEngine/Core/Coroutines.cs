@@ -13,7 +13,6 @@ namespace UnityEngine
 
         internal readonly MonoBehaviour m_Owner;
         internal readonly IEnumerator m_Root;
-        internal readonly string m_MethodName;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;
         internal WaitKind m_Kind;
@@ -21,11 +20,10 @@ namespace UnityEngine
         internal double m_Until;
         internal int m_YieldFrame;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator root, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator root)
         {
             m_Owner = owner;
             m_Root = root;
-            m_MethodName = methodName;
             m_Stack.Push(root);
         }
     }
@@ -45,36 +43,6 @@ namespace UnityEngine
         public object Current => null;
         public bool MoveNext() => keepWaiting;
         public virtual void Reset() { }
-    }
-
-    /// <summary>Waits in unscaled time (the loop's virtual clock, see Time.realtimeSinceStartup).</summary>
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private double m_WaitUntil = -1;
-        public float waitTime { get; set; }
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_WaitUntil < 0) m_WaitUntil = Time.s_UnscaledTime + waitTime;
-                bool wait = Time.s_UnscaledTime < m_WaitUntil;
-                if (!wait) m_WaitUntil = -1;
-                return wait;
-            }
-        }
-        public override void Reset() { m_WaitUntil = -1; }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-        public override bool keepWaiting => !m_Predicate();
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-        public override bool keepWaiting => m_Predicate();
     }
 
     /// <summary>Base of the asynchronous operations; `completed` handlers run on the loop (at once if already done).</summary>
@@ -117,7 +85,7 @@ namespace UnityEngine
     {
         private static readonly List<Coroutine> s_Running = new List<Coroutine>();
 
-        internal static Coroutine Start(MonoBehaviour mb, IEnumerator routine, string methodName)
+        internal static Coroutine Start(MonoBehaviour mb, IEnumerator routine)
         {
             if (mb.m_Destroyed)
             {
@@ -129,7 +97,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + (mb.m_GameObject != null ? mb.m_GameObject.m_Name : "") + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine(mb, routine, methodName);
+            var co = new Coroutine(mb, routine);
             s_Running.Add(co);
             Advance(co);
             return co;

@@ -1,5 +1,4 @@
 // Stand-in for Unity's UnityEngine.Camera, Canvas, CanvasGroup, CanvasRenderer, RectTransformUtility, Ray and Animator (state only, nothing is drawn).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -64,17 +63,5 @@ namespace UnityEngine
             localPoint = rect.InverseTransformPoint(ScreenToWorld(screenPoint, rect.position.z));
             return true;
         }
-    }
-
-    public sealed class AnimationClip : Object
-    {
-    }
-
-    /// <summary>Legacy Animation: play state only; a non-looping clip stops after its length.</summary>
-    public sealed class Animation : Behaviour, System.Collections.IEnumerable
-    {
-        private readonly Dictionary<string, AnimationClip> m_Clips = new Dictionary<string, AnimationClip>();
-
-        public System.Collections.IEnumerator GetEnumerator() => m_Clips.Values.GetEnumerator();
     }
 }
