@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Object (engine not available here).
 using System;
+using System.Collections.Generic;
 using System.Threading;
 
 namespace UnityEngine
