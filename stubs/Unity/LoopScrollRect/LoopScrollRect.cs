@@ -48,7 +48,6 @@ namespace UnityEngine.UI
         private Delegate m_RefreshHandler;
         private IDataSource m_DataSource;
         private readonly List<GameObject> m_Cells = new List<GameObject>();
-        private int m_ItemTypeStart;
 
         /// <summary>Number of items in the controller.</summary>
         public int totalCount => m_DataSource != null ? m_DataSource.Count : 0;
@@ -91,8 +90,8 @@ namespace UnityEngine.UI
         }
 
         /// <summary>Rebuilds the list: every cell goes back to the pool (deactivated), then one active cell per
-        /// item is taken from it (or cloned) in order and filled by the handler. startItem is the item scrolled
-        /// to first.</summary>
+        /// item is taken from it (or cloned) in order and filled by the handler. Nothing scrolls here, so startItem
+        /// changes nothing.</summary>
         public void RefillCells(int startItem = 0)
         {
             m_Cells.RemoveAll(c => c == null);
@@ -101,8 +100,6 @@ namespace UnityEngine.UI
                 if (cell.activeSelf) cell.SetActive(false);
             }
             int count = totalCount;
-            m_ItemTypeStart = count == 0 ? 0 : Mathf.Clamp(startItem, 0, count - 1);
-            verticalNormalizedPosition = count <= 1 ? 1f : 1f - (float)m_ItemTypeStart / (count - 1);
             Fill(count);
         }
 

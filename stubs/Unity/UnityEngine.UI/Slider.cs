@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.UI.Slider (value clamped to min..max, rounded when wholeNumbers; onValueChanged on change).
 using System;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {

@@ -113,14 +113,10 @@ namespace UnityEngine
     public sealed class Sprite : Object
     {
         private Texture2D m_Texture;
-        private Rect m_Rect;
-        private float m_PixelsPerUnit = 100f;
 
         private Sprite() { }
 
         public Texture2D texture => m_Texture;
-        public Rect rect => m_Rect;
-        public float pixelsPerUnit => m_PixelsPerUnit;
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100f, 0u, SpriteMeshType.Tight, Vector4.zero);
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border) => Create(texture, rect, pivot, pixelsPerUnit, extrude, meshType, border, false);
@@ -140,8 +136,6 @@ namespace UnityEngine
             return new Sprite
             {
                 m_Texture = texture,
-                m_Rect = rect,
-                m_PixelsPerUnit = pixelsPerUnit,
                 m_Name = "",
             };
         }

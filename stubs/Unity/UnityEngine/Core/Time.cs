@@ -17,7 +17,6 @@ namespace UnityEngine
         private static float s_TimeScale = 1f;
 
         public static float time => (float)s_Time;
-        public static float unscaledTime => (float)s_UnscaledTime;
         public static float deltaTime => s_DeltaTime;
 
         public static float timeScale

@@ -1,6 +1,5 @@
 // Stand-in for Unity's UnityEngine.Renderer, SpriteRenderer, MeshRenderer, MeshFilter, Mesh, LineRenderer, TrailRenderer and ParticleSystem (state only, nothing is drawn).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
