@@ -51,7 +51,6 @@ namespace UnityEngine.UI
 
         /// <summary>The cells in item order (active ones carry items 0..totalCount-1).</summary>
         public IReadOnlyList<GameObject> cells => m_Cells;
-        private int m_ItemTypeStart;
 
         /// <summary>Number of items in the controller.</summary>
         public int totalCount => m_DataSource != null ? m_DataSource.Count : 0;
@@ -94,8 +93,8 @@ namespace UnityEngine.UI
         }
 
         /// <summary>Rebuilds the list: every cell goes back to the pool (deactivated), then one active cell per
-        /// item is taken from it (or cloned) in order and filled by the handler. startItem is the item scrolled
-        /// to first.</summary>
+        /// item is taken from it (or cloned) in order and filled by the handler. Nothing scrolls here, so startItem
+        /// changes nothing.</summary>
         public void RefillCells(int startItem = 0)
         {
             m_Cells.RemoveAll(c => c == null);
@@ -104,8 +103,6 @@ namespace UnityEngine.UI
                 if (cell.activeSelf) cell.SetActive(false);
             }
             int count = totalCount;
-            m_ItemTypeStart = count == 0 ? 0 : Mathf.Clamp(startItem, 0, count - 1);
-            verticalNormalizedPosition = count <= 1 ? 1f : 1f - (float)m_ItemTypeStart / (count - 1);
             Fill(count);
         }
 
