@@ -2,6 +2,7 @@
 using System.Globalization;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -64,13 +65,13 @@ public static class Commands
             switch (verb)
             {
                 case "click": Click(Find(path), o); break;
-                case "call": Call(path, arg, o); break;
-                case "type": var f = Get<InputField>(Find(path)); f.Type(arg); o.WriteLine($"{path} = {Q(f.text)}"); break;
+                case "call": if (path.Contains('/')) { var (m, a) = Split(arg); Call(m, a, o, Find(path)); } else Call(path, arg, o); break;
+                case "type": var f = Get<InputField>(Find(path)); f.Type(arg, true); o.WriteLine($"{path} = {Q(f.text)}"); break;
                 case "set": Set(Find(path), arg, o); break;
                 case "key": EngineLoop.PressKey((KeyCode)Convert(rest, typeof(KeyCode))); o.WriteLine($"key {rest}"); break;
                 case "wait": return (float)Convert(rest, typeof(float));
                 case "dump": Dump(rest, o); break;
-                default: o.WriteLine("commands: click PATH | call Type.Method [ARG] | type PATH TEXT | set PATH VALUE | key KEYCODE | wait SECONDS | dump [PATH] | quit"); break;
+                default: o.WriteLine("commands: click PATH | call [PATH] Type.Method [ARG] | type PATH TEXT | set PATH VALUE | key KEYCODE | wait SECONDS | dump [PATH] | quit"); break;
             }
         }
         catch (UsageError e) { o.WriteLine("error: " + e.Message); }
@@ -103,7 +104,9 @@ public static class Commands
         o.WriteLine($"clicked {go.name}");
     }
 
-    static void Call(string target, string arg, TextWriter o)
+    /// <summary>Runs a game method: a static one, or on the instance on the object at `at` (a PATH, which holds a
+    /// `/`), else on the first live instance.</summary>
+    static void Call(string target, string arg, TextWriter o, GameObject at = null)
     {
         int dot = target.LastIndexOf('.');
         if (dot < 0) throw new UsageError("call Type.Method [ARG]");
@@ -120,9 +123,10 @@ public static class Commands
         object self = null;
         if (!method.IsStatic)
         {
-            var all = All().SelectMany(go => go.GetComponents<Component>()).Where(type.IsInstanceOfType).ToList();
+            var all = (at != null ? at.GetComponents<Component>() : All().SelectMany(go => go.GetComponents<Component>()))
+                .Where(type.IsInstanceOfType).ToList();
             self = all.FirstOrDefault(c => c.gameObject.activeInHierarchy) ?? all.FirstOrDefault()
-                   ?? throw new UsageError($"no live {type.Name}");
+                   ?? throw new UsageError(at != null ? $"{at.name}: no {type.Name}" : $"no live {type.Name}");
         }
         var args = method.GetParameters().Select((p, i) => i < given ? Convert(arg, p.ParameterType) : p.DefaultValue).ToArray();
         var result = method.Invoke(self, args);
@@ -165,7 +169,9 @@ public static class Commands
     /// are left out, unless the dump starts at a hidden object (then its whole subtree is shown).</summary>
     static void Write(GameObject go, int depth, bool all, TextWriter o)
     {
+        var same = Siblings(go.transform.parent).Where(g => g.name == go.name).ToList();
         var sb = new StringBuilder(new string(' ', depth * 2)).Append(go.name);
+        if (same.Count > 1) sb.Append('[').Append(same.IndexOf(go)).Append(']');
         if (!go.activeSelf) sb.Append(" (inactive)");
         foreach (var c in go.GetComponents<Component>())
         {
@@ -214,20 +220,23 @@ public static class Commands
         }
     }
 
-    /// <summary>The object at a `/`-separated path from a root's name; among same-named objects an active one wins.</summary>
+    static IEnumerable<GameObject> Siblings(Transform parent) => parent == null
+        ? EngineLoop.Roots()
+        : Enumerable.Range(0, parent.childCount).Select(i => parent.GetChild(i).gameObject);
+
+    /// <summary>The object at a `/`-separated path from a root's name; among same-named objects an active one wins,
+    /// or `name[N]` takes the Nth of them from 0 (as dump numbers them).</summary>
     static GameObject Find(string path)
     {
         if (path.Length == 0) throw new UsageError("missing PATH");
-        var parts = path.Split('/', StringSplitOptions.RemoveEmptyEntries);
-        var level = EngineLoop.Roots().AsEnumerable();
         GameObject go = null;
-        foreach (var part in parts)
+        foreach (var part in path.Split('/', StringSplitOptions.RemoveEmptyEntries))
         {
-            var named = level.Where(g => g.name == part).ToList();
-            go = named.FirstOrDefault(g => g.activeSelf) ?? named.FirstOrDefault()
+            var m = Regex.Match(part, @"^(.*)\[(\d+)\]$");
+            var named = Siblings(go?.transform).Where(g => g.name == (m.Success ? m.Groups[1].Value : part)).ToList();
+            go = (m.Success ? named.ElementAtOrDefault(int.Parse(m.Groups[2].Value))
+                     : named.FirstOrDefault(g => g.activeSelf) ?? named.FirstOrDefault())
                  ?? throw new UsageError($"no object {part} in {path} (try dump)");
-            var t = go.transform;
-            level = Enumerable.Range(0, t.childCount).Select(i => t.GetChild(i).gameObject).ToList();
         }
         return go;
     }

@@ -54,6 +54,8 @@ public static class GameStart
         Scene("ParpareScenePK", () => Add<CmpPKParpare>(p =>
         {
             p.LoopRoom.cellPrefab = Prefab<CmpPkRoomInfo>(new GameObject("RoomCell")).gameObject;  // one cell per room
+            p.CmpPreview.gameObject.SetActive(false);     // the previews a theme card opens
+            p.CmpThemePreviewVertival.gameObject.SetActive(false);
             p.CmpPreview.TimeModeBtnList = TimeModes(p.CmpPreview);
             p.CmpThemePreviewVertival.TimeModeBtnList = TimeModes(p.CmpThemePreviewVertival);
         }));
@@ -72,7 +74,10 @@ public static class GameStart
         });
         Battle<BattleVertival>("BattleSceneVertival", b =>
         {
-            Avatars(Prefab<BattleItemVertival>(b.BattleItemHorizontalPrefab).AvararPrefab);
+            var lane = Prefab<BattleItemVertival>(b.BattleItemHorizontalPrefab);
+            Avatars(lane.AvararPrefab);
+            lane.Skill_DianZan.SetActive(false);
+            b.Double.SetActive(false);
             b.NumProgressList = Objs(b, "NumProgress", 5);
             BattleParts(b.joinItem, b.GiftTipsMgrCmp, b.BattleRankPrefab);
         });
@@ -80,6 +85,7 @@ public static class GameStart
         {
             var item = Prefab<BattleItemPK>(b.BattleItemPrefab);
             Avatars(item.AvararPrefab);
+            item.Skill_DianZan.SetActive(false);
             Nest(item.TipText, "Tip");                  // the join tip (TipText's parent) that Init hides
             Nest(item.TipHeadImg, "Tip");
             b.NumProgressList = Objs(b, "NumProgress", 5);
@@ -87,8 +93,12 @@ public static class GameStart
         });
         Battle<BattleBase>("BattleSceneVertivalPK", b =>
         {
-            Avatars(Prefab<BattleBaseItem>(b.BattleItemH).AvararPrefab);
-            Avatars(Prefab<BattleBaseItemVertival>(b.BattleItemV).AvararPrefab);
+            var h = Prefab<BattleBaseItem>(b.BattleItemH);
+            var v = Prefab<BattleBaseItemVertival>(b.BattleItemV);
+            Avatars(h.AvararPrefab);
+            Avatars(v.AvararPrefab);
+            h.Skill_DianZan.SetActive(false);
+            v.Skill_DianZan.SetActive(false);
             b.NumProgressListH = Objs(b, "NumProgressH", 5);
             b.NumProgressListV = Objs(b, "NumProgressV", 5);
             BattleParts(b.joinItem, b.GiftTipsMgrCmp, b.BattleRankPrefab);

@@ -89,8 +89,9 @@ namespace UnityEngine.UI
         /// character (while under characterLimit): onValidateInput if set, else the content type's validation,
         /// decides the character to add; '\0' drops it; each added character raises onValueChanged. A
         /// submit/newline character in a single-line field ends the edit instead (onSubmit, onEndEdit).
-        /// Does nothing on a read-only or inactive field.</summary>
-        public void Type(string chars)
+        /// Does nothing on a read-only or inactive field. With selectAll the text is selected first, as by
+        /// Ctrl+A, so the first added character replaces it.</summary>
+        public void Type(string chars, bool selectAll = false)
         {
             if (string.IsNullOrEmpty(chars) || m_ReadOnly || !IsActive() || !IsInteractable()) return;
             ActivateInputField();
@@ -101,12 +102,14 @@ namespace UnityEngine.UI
                     Submit();
                     return;
                 }
-                if (m_CharacterLimit > 0 && m_Text.Length >= m_CharacterLimit) break;
+                string before = selectAll ? "" : m_Text;
+                if (m_CharacterLimit > 0 && before.Length >= m_CharacterLimit) break;
                 char c = m_OnValidateInput != null
-                    ? m_OnValidateInput(m_Text, m_Text.Length, ch)
-                    : Validate(m_Text, m_Text.Length, ch);
+                    ? m_OnValidateInput(before, before.Length, ch)
+                    : Validate(before, before.Length, ch);
                 if (c == '\0') continue;
-                m_Text += c;
+                m_Text = before + c;
+                selectAll = false;
                 UpdateLabel();
                 SendOnValueChanged();
             }
