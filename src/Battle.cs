@@ -203,8 +203,8 @@ public class Battle : MonoBehaviour
             //超过当前局已处理
             if (Id != id)
             {
-                // Once the round Id has changed, this loop only keeps waiting and sends nothing.
-                continue;
+                // Once the round Id has changed, this loop ends and sends nothing more.
+                yield break;
             }
             //未超过配置次数重新请求
             if (retry < GlobalConfig.SettleTimes)
@@ -436,9 +436,9 @@ public class Battle : MonoBehaviour
     private void UpdateItemY()
     {
         // Camps are sorted by score, highest first. Scores within 0.1 of each other count as tied,
-        // and the lower Index goes first. The comparer never returns 0.
+        // and the lower Index goes first.
         this.CampList.Sort((a, b) => {
-            return Mathf.Abs(a.GetScore() - b.GetScore()) < 0.1 ? (a.Index > b.Index ? 1 : -1) : (a.GetScore() < b.GetScore() ? 1 : -1);
+            return Mathf.Abs(a.GetScore() - b.GetScore()) < 0.1 ? a.Index.CompareTo(b.Index) : (a.GetScore() < b.GetScore() ? 1 : -1);
         });
         for (int i = 0; i < CampList.Count; i++)
         {

@@ -574,7 +574,7 @@ public class BattleBase : MonoBehaviour
     /// </summary>
     private void OnUserJoin(UserInfoBase userInfo, int index, bool inMiddle = false)
     {
-        if (UserJoinMap.ContainsKey(userInfo.userId) || index < 0 || index > ThemeCfg.OptList.Count)
+        if (UserJoinMap.ContainsKey(userInfo.userId) || index < 0 || index >= (Is_V ? CampListV.Count : CampList.Count))
         {
             return;
         }
@@ -604,8 +604,8 @@ public class BattleBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the user's existing camp. Otherwise it puts the user into a random camp in [0,
-    /// OptList.Count).
+    /// Returns the user's existing camp. Otherwise it puts the user into a random camp among those
+    /// built.
     /// </summary>
     private int GetOrCreateUserCampIndexByUserId(UserInfoBase userInfo)
     {
@@ -616,7 +616,7 @@ public class BattleBase : MonoBehaviour
             return userGameInfo.campIndex;
         }
 
-        int index = UnityEngine.Random.Range(0, ThemeCfg.OptList.Count);
+        int index = UnityEngine.Random.Range(0, Is_V ? CampListV.Count : CampList.Count);
         OnUserJoin(userInfo, index);
         return index;
     }
@@ -841,7 +841,7 @@ public class BattleBase : MonoBehaviour
         {
             if (Mathf.Abs(a.GetScore() - b.GetScore()) < 0.1)
             {
-                return a.Index > b.Index ? 1 : -1;
+                return a.Index.CompareTo(b.Index);
             }
             return a.GetScore() < b.GetScore() ? 1 : -1;
         });
@@ -867,7 +867,7 @@ public class BattleBase : MonoBehaviour
         {
             if (Mathf.Abs(a.GetScore() - b.GetScore()) < 0.1)
             {
-                return a.Index > b.Index ? 1 : -1;
+                return a.Index.CompareTo(b.Index);
             }
             return a.GetScore() < b.GetScore() ? 1 : -1;
         });
@@ -1001,7 +1001,7 @@ public class BattleBase : MonoBehaviour
 
     private void UpdateRemainTimeText()
     {
-        int sec = RemainSecond;
+        int sec = RemainFrame / Application.targetFrameRate;
         int min = sec / 60;
         // Formats as mm:ss with zero padding. For example, 75 seconds shows "01:15".
         sec = sec % 60;

@@ -273,9 +273,8 @@ public class BattleBaseItem : MonoBehaviour
         {
             users.Add(value);
         }
-        // Sorts by descending score. Entries with equal scores compare as -1 both ways, so their
-        // order is not stable.
-        users.Sort((a, b) => { return a.GetScore() < b.GetScore() ? 1 : -1; });
+        // Sorts by descending score.
+        users.Sort((a, b) => { return b.GetScore().CompareTo(a.GetScore()); });
 
         // Avatar slots are reassigned by rank, so slot 0 always shows the top scorer.
         for (int i = 0; i < users.Count; i++)
@@ -345,15 +344,17 @@ public class BattleBaseItem : MonoBehaviour
         var an = "idle";
         spine.AnimationState.SetAnimation(0, an, false);
 
-        // A new Complete handler is added on every like and never removed, so handlers build up on
-        // this skeleton.
-        spine.AnimationState.Complete += trackEntry =>
+        // Hides the like effect when "idle" completes; the handler then removes itself.
+        Spine.AnimationState.TrackEntryDelegate complete = null;
+        complete = trackEntry =>
         {
             if (trackEntry.Animation.Name == an)
             {
                 Skill_DianZan.SetActive(false);
+                spine.AnimationState.Complete -= complete;
             }
         };
+        spine.AnimationState.Complete += complete;
         
         
         var avatarGo = GameObject.Instantiate(AvararDianZanPrefab, AvararDianZanParent.transform);

@@ -285,7 +285,7 @@ public class BattleBaseItemVertival : MonoBehaviour
         list.Sort((a, b) =>
         {
             // Sorts highest score first.
-            return a.GetScore() < b.GetScore() ? 1 : -1;
+            return b.GetScore().CompareTo(a.GetScore());
         });
 
         for (int i = 0; i < list.Count; i++)
@@ -376,12 +376,13 @@ public class BattleBaseItemVertival : MonoBehaviour
         string animationName = "idle";
         skeletonGraphic.AnimationState.SetAnimation(0, animationName, loop: false);
 
-        // Hides the like effect when the one-shot "idle" animation ends.
+        // Hides the like effect when the one-shot "idle" animation ends, and removes itself.
         void Complete(Spine.TrackEntry trackEntry)
         {
             if (trackEntry.Animation.Name == animationName)
             {
                 Skill_DianZan.SetActive(false);
+                skeletonGraphic.AnimationState.Complete -= Complete;
             }
         }
 
@@ -459,7 +460,7 @@ public class BattleBaseItemVertival : MonoBehaviour
                 time = Mathf.Min(time, 900f);
                 // 抛射物
                 float Xoffset = endPos.x > startPos.x ? endPos.x - 200 : endPos.x + 200;
-                Vector3 centerPos = new Vector3(Xoffset, startPos.x + time);
+                Vector3 centerPos = new Vector3(Xoffset, startPos.y + time);
                 // 增加随机偏移
                 startPos = new Vector3(startPos.x + random.Next(-10, 10), startPos.y + random.Next(-10, 10));
                 endPos = new Vector3(endPos.x + random.Next(-10, 10), endPos.y + random.Next(-10, 10));

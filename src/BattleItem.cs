@@ -284,7 +284,7 @@ public class BattleItem : MonoBehaviour
         }
 
         // Sorts by score, highest first.
-        list.Sort((a, b) => a.GetScore() < b.GetScore() ? 1 : -1);
+        list.Sort((a, b) => b.GetScore().CompareTo(a.GetScore()));
         for (var i = 0; i < list.Count; i++)
         {
             // Avatars stay in their join slots, but each slot is re-initialised with the user of
@@ -377,14 +377,17 @@ public class BattleItem : MonoBehaviour
         var skeletonGraphic = Skill_DianZan.GetComponent<SkeletonGraphic>();
         var animationName = "idle";
         skeletonGraphic.AnimationState.SetAnimation(0, animationName, false);
-        // Hides the like effect when its idle animation completes.
-        skeletonGraphic.AnimationState.Complete += trackEntry =>
+        // Hides the like effect when its idle animation completes; the handler then removes itself.
+        Spine.AnimationState.TrackEntryDelegate complete = null;
+        complete = trackEntry =>
         {
             if (trackEntry.Animation.Name == animationName)
             {
                 Skill_DianZan.SetActive(false);
+                skeletonGraphic.AnimationState.Complete -= complete;
             }
         };
+        skeletonGraphic.AnimationState.Complete += complete;
 
         //头像弹出动效
         var avatarGo = Instantiate(AvararDianZanPrefab, AvararDianZanParent.transform);

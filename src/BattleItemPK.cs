@@ -281,12 +281,13 @@ public class BattleItemPK : MonoBehaviour
         var skeletonGraphic = Skill_DianZan.GetComponent<SkeletonGraphic>();
         var animationName = "idle";
         skeletonGraphic.AnimationState.SetAnimation(0, animationName, false);
-        // A new Complete handler is added on every call and never removed. Each one hides the
-        // object when "idle" completes.
-        skeletonGraphic.AnimationState.Complete += trackEntry =>
+        // Hides the object when "idle" completes, and removes itself then.
+        Spine.AnimationState.TrackEntryDelegate complete = null;
+        complete = trackEntry =>
         {
-            if (trackEntry.Animation.Name == animationName) Skill_DianZan.SetActive(false);
+            if (trackEntry.Animation.Name == animationName) { Skill_DianZan.SetActive(false); skeletonGraphic.AnimationState.Complete -= complete; }
         };
+        skeletonGraphic.AnimationState.Complete += complete;
         //点赞头像
         var avatarGo = Instantiate(AvararDianZanPrefab, AvararDianZanParent.transform);
         var userAvatar = avatarGo.GetComponent<UserAvatar>();

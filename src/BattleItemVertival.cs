@@ -223,9 +223,8 @@ public class BattleItemVertival : MonoBehaviour
             userInfoGames.Add(userInfoGame);
         }
 
-        // Sorts highest score first; the comparer never returns 0, so order among equal scores is
-        // unstable.
-        userInfoGames.Sort((a, b) => a.GetScore() < b.GetScore() ? 1 : -1);
+        // Sorts highest score first.
+        userInfoGames.Sort((a, b) => b.GetScore().CompareTo(a.GetScore()));
 
 
         for (var i = 0; i < userInfoGames.Count; i++)
@@ -302,15 +301,17 @@ public class BattleItemVertival : MonoBehaviour
         var skeletonGraphic = Skill_DianZan.GetComponent<Spine.Unity.SkeletonGraphic>();
         string animationName = "idle";
         skeletonGraphic.AnimationState.SetAnimation(0, animationName, false);
-        // A new Complete handler is added on every like and never removed, so handlers accumulate;
-        // each hides the effect when the idle animation ends.
-        skeletonGraphic.AnimationState.Complete += (trackEntry) =>
+        // Hides the effect when the idle animation ends; the handler then removes itself.
+        Spine.AnimationState.TrackEntryDelegate complete = null;
+        complete = (trackEntry) =>
         {
             if (trackEntry.Animation.Name == animationName)
             {
                 Skill_DianZan.SetActive(false);
+                skeletonGraphic.AnimationState.Complete -= complete;
             }
         };
+        skeletonGraphic.AnimationState.Complete += complete;
 
         GameObject avatarGo = Instantiate(AvararDianZanPrefab, AvararDianZanParent.transform);
 

@@ -164,9 +164,9 @@ public class BattleItemVertivalPK : MonoBehaviour
     public void SetTargetBarHeight(float percent)
     {
         // 760 is the full bar height and 140 the minimum. Example: 0.5 gives 380, and 0.1 gives
-        // 76, which is raised to 140.
+        // 76, which is raised to 140. NaN (every score 0) is raised too.
         BarTargetHeight = 760 * percent;
-        if (BarTargetHeight < 140)
+        if (!(BarTargetHeight >= 140))
         {
             BarTargetHeight = 140;
         }
@@ -231,8 +231,8 @@ public class BattleItemVertivalPK : MonoBehaviour
         }
         sortList.Sort((UserInfoGame a, UserInfoGame b) =>
         {
-            // The comparer never returns 0, so equal scores are ordered arbitrarily.
-            return a.GetScore() < b.GetScore() ? 1 : -1;
+            // Highest score first.
+            return b.GetScore().CompareTo(a.GetScore());
         });
         // Avatar slots are reused in score order, so slot 0 always shows the current leader. Slots
         // are created in OnUserJoin, one per new user.
@@ -303,15 +303,17 @@ public class BattleItemVertivalPK : MonoBehaviour
         var skeleton = this.Skill_DianZan.GetComponent<SkeletonGraphic>();
         var animationName = "idle";
         skeleton.AnimationState.SetAnimation(0, animationName, false);
-        // A handler is added on every like and never removed. Each one only hides the effect when
-        // the "idle" animation completes.
-        skeleton.AnimationState.Complete += delegate (Spine.TrackEntry trackEntry)
+        // Each handler hides the effect when the "idle" animation completes, then removes itself.
+        Spine.AnimationState.TrackEntryDelegate complete = null;
+        complete = delegate (Spine.TrackEntry trackEntry)
         {
             if (trackEntry.Animation.Name == animationName)
             {
                 Skill_DianZan.SetActive(false);
+                skeleton.AnimationState.Complete -= complete;
             }
         };
+        skeleton.AnimationState.Complete += complete;
 
         var avatarGo = GameObject.Instantiate<GameObject>(this.AvararDianZanPrefab, this.AvararDianZanParent.transform);
         var avatarCmp = avatarGo.GetComponent<UserAvatar>();
@@ -383,7 +385,7 @@ public class BattleItemVertivalPK : MonoBehaviour
                 // The control point sits 200 units short of the target on the near side, so the
                 // missile curves in toward it.
                 var outX = endPos.x > startPos.x ? endPos.x - 200 : endPos.x + 200;
-                var middlePos = new Vector3(outX, startPos.x + middleY, 0);
+                var middlePos = new Vector3(outX, startPos.y + middleY, 0);
 
                 // Random.Next's upper bound is exclusive, so the jitter runs from -10 to 9, and
                 // from -50 to 49 for the middle point.

@@ -305,7 +305,7 @@ public class BattlePK : MonoBehaviour
             // keeps tied camps from swapping places every frame.
             if (Mathf.Abs(a.GetScore() - b.GetScore()) < 0.1)
             {
-                return a.Index > b.Index ? 1 : -1;
+                return a.Index.CompareTo(b.Index);
             }
             // Higher scores sort first; rank 0 is the top camp.
             return a.GetScore() < b.GetScore() ? 1 : -1;

@@ -253,11 +253,11 @@ public class BattleVertival : MonoBehaviour
         while (true)
         {
             yield return wait;
-            // Once AfterSettle has cleared Id, or a newer battle has set it, this loop does not
-            // send again for the old battle.
+            // Once AfterSettle has cleared Id, or a newer battle has set it, this loop ends without
+            // sending again for the old battle.
             if (Id != id)
             {
-                continue;
+                yield break;
             }
 
             if (time < GlobalConfig.SettleTimes)
@@ -521,7 +521,7 @@ public class BattleVertival : MonoBehaviour
                     return 1;
                 }
 
-                return -1;
+                return a.Index < b.Index ? -1 : 0;
             }
 
             if (a.GetScore() < b.GetScore())

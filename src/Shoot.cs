@@ -169,7 +169,7 @@ public class Shoot : MonoBehaviour
 
         System.Random random = new System.Random();
         Quaternion rotation = BaoZha.transform.localRotation;
-        BaoZha.transform.localRotation = Quaternion.Euler(0, 0, rotation.x + random.Next(-180, 180));
+        BaoZha.transform.localRotation = Quaternion.Euler(0, 0, rotation.eulerAngles.z + random.Next(-180, 180));
         BaoZha.GetComponent<SkeletonGraphic>().PlayAnim("idle", false);
         // The handler is added on every explosion and removes itself in OnAnimationComplete, so it
         // must run once per play to avoid piling up.

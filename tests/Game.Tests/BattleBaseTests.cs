@@ -56,6 +56,9 @@ public class BattleBaseTests
         Assert.True(col0.Skill_1_Obj.activeSelf);               // the skill timers tick once a frame
         EngineLoop.RunFor(5);
         Assert.False(col0.Skill_1_Obj.activeSelf);
+        GameRun.Crowd(1);                                        // 17 equal scores for the column's avatar sort, 17 likes
+        EngineLoop.RunFor(2);
+        Assert.Equal(0, GameRun.CompleteHandlers(b.GetCampCmpByIndexV(1).Skill_DianZan));
 
         string pk = GlobalConfig.PKRoom.PkId;
         GameRun.Push("pk_frame", Frame(pk, 100, 12000, 30000));

@@ -132,6 +132,10 @@ public class BattleTests
         GlobalConfig.SupportKeyCode = false;
         Assert.Equal(joined + 1, lanes.Sum(l => Avatars(b, l.Index).Length));
         Assert.Contains(lanes, l => l.Skill_1_Obj.activeSelf && Avatars(b, l.Index).Contains(GlobalConfig.MockUser[0].userId));
+
+        GameRun.Crowd(3);                                              // 17 equal scores for the lane's avatar sort, 17 likes
+        EngineLoop.RunFor(2);
+        Assert.Equal(0, GameRun.CompleteHandlers(lanes[3].Skill_DianZan));   // each like's hide handler goes once the effect has played
         Assert.Empty(EngineLoop.Exceptions);
     }
 

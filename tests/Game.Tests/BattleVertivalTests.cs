@@ -80,6 +80,11 @@ public class BattleVertivalTests
             float arc = Mathf.Min(600 + Mathf.Abs(start.x - end.x), 900);   // over the start's y; ±80 for the jitter
             Assert.InRange(s.ControlPos.transform.localPosition.y - start.y, arc - 80, arc + 80);
         }
+
+        GameRun.Crowd(1);   // 17 equal scores for the lane's avatar sort, 17 likes
+        EngineLoop.RunFor(2);
+        Assert.Equal(0, GameRun.CompleteHandlers(b.GetCampCmpByIndex(1).Skill_DianZan));   // each like's hide handler goes once the effect has played
+        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]

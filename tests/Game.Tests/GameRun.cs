@@ -1,3 +1,4 @@
+using System.Reflection;
 using System.Text;
 using GameServer;
 using UnityEngine;
@@ -51,6 +52,14 @@ public static class GameRun
         login.PasswordInput.Type(password);
         login.OnClickLogin();
     }
+
+    /// <summary>Seventeen viewers (more than List.Sort sorts by insertion) joining camp `camp` by comment, all with equal scores.</summary>
+    public static void Crowd(int camp) => Push("live_comment", "{\"Data\":{\"List\":[" + string.Join(",", Enumerable.Range(0, 17).Select(i =>
+        $"{{\"UserId\":\"c{i}\",\"Nickname\":\"c{i}\",\"AvatarUrl\":\"\",\"Camp\":{camp},\"Content\":\"{camp + 1}\"}}")) + "]}}");
+
+    /// <summary>The handlers left on the Complete event of the like effect's skeleton.</summary>
+    public static int CompleteHandlers(GameObject effect) => ((Delegate)typeof(Spine.AnimationState).GetField("Complete", BindingFlags.NonPublic | BindingFlags.Instance)
+        .GetValue(effect.GetComponent<Spine.Unity.SkeletonGraphic>().AnimationState))?.GetInvocationList().Length ?? 0;
 
     /// <summary>Sends a live-stream message to every connected client through the stand-in's door.</summary>
     public static void Push(string evt, string payloadJson)

@@ -79,6 +79,7 @@ public class PkTests
         Assert.InRange(Lane(1).transform.localPosition.y, 549, 551);   // the leader moves to the top row
         Assert.InRange(Lane(0).transform.localPosition.y, 429, 431);
         Assert.True(BarWidth(1) > BarWidth(2) && BarWidth(2) > BarWidth(0));
+        Assert.Equal(0, GameRun.CompleteHandlers(Lane(1).Skill_DianZan));   // the like's hide handler goes once the effect has played
 
         GameRun.Push("pk_frame", "{\"Data\":{\"PkId\":\"" + pk + "\",\"Countdown\":0,\"ScorePool\":25000000,\"AuthorNum\":2,\"UserNum\":3,\"IsWinningMoment\":false,\"List\":[]}}");
         GameRun.Push("pk_end", "{\"Data\":{\"PkId\":\"" + pk + "\",\"Id\":1,\"WinCamp\":1,\"ScorePool\":25000000,\"List\":[" +
