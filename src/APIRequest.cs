@@ -285,7 +285,7 @@ public class APIRequest
             UseUploadStreamLength = true,
             StreamFragmentSize = 1024 * 1024 * 10,
             DisableCache = true,
-            ConnectTimeout = requestTimeOut,
+            ConnectTimeout = this.ConnectTimeout,
             Timeout = requestTimeOut,
             OnDownloadProgress = OnDownLoadProgress
         };

@@ -44,6 +44,7 @@ public class AccountModel : Singleton<AccountModel>
                 else
                 {
                     MyDebug.LogError("没用可用的websocket链接");
+                    fail("没用可用的websocket链接");
                 }
             }
             else

@@ -40,6 +40,8 @@ public class AudioBgPlayer : MonoBehaviour
         var processes = System.Diagnostics.Process.GetProcessesByName(processName);
         foreach (var process in processes)
         {
+            // 只结束本进程：同名的其他进程（例如另开的一份游戏）不动
+            if (process.Id != System.Diagnostics.Process.GetCurrentProcess().Id) continue;
             try
             {
                 process.Kill();
@@ -56,7 +58,8 @@ public class AudioBgPlayer : MonoBehaviour
     {
         audioSource.Stop();
         MyDebug.LogWarning("OnApplicationQuit Application is quitting. Cleaning up...");
-        // 结束当前游戏进程
+        // 结束当前游戏进程；先写入 PlayerPrefs，免得强杀丢掉本次的设置
+        PlayerPrefs.Save();
         KillProcess(System.Diagnostics.Process.GetCurrentProcess().ProcessName);        
     }
 }

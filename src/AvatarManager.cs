@@ -89,6 +89,7 @@ public class AvatarManager : MonoBehaviour
             {
                 Debug.LogError("Failed to load avatar image: " + request.error);
             }
+            request.Dispose();
 
             // 存储头像信息
             AvatarInfo avatarInfo = new AvatarInfo
@@ -107,13 +108,13 @@ public class AvatarManager : MonoBehaviour
     void SetAvatarPositions()
     {
         // Example: 10 avatars with overlapRatio 0.5 give startX = -225, so x runs -225 to 225 in
-        // steps of 50 and the row is centred. Other ratios change only startX, not the step.
+        // steps of 50 and the row is centred. The step is overlapRatio * 100, as startX assumes.
         float startX = -((avatars.Count - 1) * overlapRatio) * 50f;
 
         for (int i = 0; i < avatars.Count; i++)
         {
-            // A 50 step on 100-wide images makes each avatar cover half of its neighbour.
-            avatars[i].avatarRectTransform.anchoredPosition = new Vector2(startX + i * 50, 0);
+            // At 0.5, a 50 step on 100-wide images makes each avatar cover half of its neighbour.
+            avatars[i].avatarRectTransform.anchoredPosition = new Vector2(startX + i * overlapRatio * 100f, 0);
         }
     }
 

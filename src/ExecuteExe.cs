@@ -142,6 +142,9 @@ public class ExecuteExe
             return isExceptionOccurrence;
 
         try {
+            // Close/Dispose only release the handle; the started process has to be killed itself.
+            if (!process.HasExited)
+                process.Kill();
             process.Close();
             process.Dispose();
         }

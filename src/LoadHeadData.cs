@@ -15,9 +15,9 @@ public class LoadHeadData
     int Type;
     bool IsAgain;
     /// <summary>
-    /// Shared by every instance and both kinds; holds the last download started by any of them.
+    /// This instance's own download, so a retry stops only its own url's earlier attempt.
     /// </summary>
-    static Coroutine LoadUrlCoroutine;
+    Coroutine LoadUrlCoroutine;
     /// <summary>
     /// Measured against Time.time, so it counts scaled game time.
     /// </summary>
@@ -126,6 +126,7 @@ public class LoadHeadData
         {
             if (Time.time - timeout >= downTimeOut)
             {
+                www.Dispose();
                 // Retries reuse this instance, so loadHeadNm carries over and a url gets at most
                 // LoadTimeLimit + 1 attempts.
                 if (loadHeadNm < GlobalConfig.LoadTimeLimit && IsAgain == true)
@@ -156,6 +157,7 @@ public class LoadHeadData
             }
             else
             {
+                www.Dispose();
                 MyTools.Dic_loadHead.Remove(url);
             }
         }
@@ -168,10 +170,15 @@ public class LoadHeadData
                 Texture2D texture = new Texture2D(size, size);
                 www.LoadImageIntoTexture(texture);
                 Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-                // The first sprite stored for a url is kept; a later download of it is not cached.
+                // The first sprite stored for a url is kept; a later download of it is destroyed.
                 if (!MyTools.Dic_GamerHead.ContainsKey(url))
                 {
                     MyTools.Dic_GamerHead.Add(url, sprite);
+                }
+                else
+                {
+                    Object.Destroy(sprite);
+                    Object.Destroy(texture);
                 }
                 // Fills every waiter, then removes the entry so the next request starts a new
                 // download.
@@ -189,6 +196,7 @@ public class LoadHeadData
         {
             if (Time.time - timeout >= downTimeOut)
             {
+                www.Dispose();
                 if (loadHeadNm < GlobalConfig.LoadTimeLimit && IsAgain == true)
                 {
                     loadHeadNm++;
@@ -214,6 +222,7 @@ public class LoadHeadData
             }
             else
             {
+                www.Dispose();
                 MyTools.Dic_loadSpriteRenderer.Remove(url);
             }
         }
@@ -227,6 +236,11 @@ public class LoadHeadData
                 if (!MyTools.Dic_GamerHead.ContainsKey(url))
                 {
                     MyTools.Dic_GamerHead.Add(url, sprite);
+                }
+                else
+                {
+                    Object.Destroy(sprite);
+                    Object.Destroy(texture);
                 }
                 creatoRendererrHead(url);
                 www.Dispose();

@@ -50,7 +50,8 @@ public class Login : MonoBehaviour
     private void RememberPassword()
     {
         PlayerPrefs.SetString(SaveKeyEnum.LoginAccount, AccountInput.text);
-        PlayerPrefs.SetString(SaveKeyEnum.LoginPassword, PasswordInput.text);
+        // 只有勾选了记住密码才保存密码，不勾选时清掉以前存的
+        PlayerPrefs.SetString(SaveKeyEnum.LoginPassword, SavePasswordTick.activeSelf ? PasswordInput.text : "");
     }
 
     public void OnClickLogin()

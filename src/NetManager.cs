@@ -364,6 +364,7 @@ public class NetManager : Singleton<NetManager>
         catch (Exception e)
         {
             var error = $"解析失败: {e.Message}, \n错误堆栈：{e.Data["StackTrace"]}";
+            MyDebug.LogError(error);
         }
     }
 }

@@ -283,15 +283,10 @@ public static class WebSocketService
             else if (ReconnectTimes > 3 && Singleton<NetManager>.Instance.list_WwsUrls != null &&
                      Singleton<NetManager>.Instance.list_WwsUrls.Count > 0)
             {
-                //重连次数>3 立即还没发挥作用 需要换地址了
-                ForceCloseSocket();
-                if (m_ReconnectCoroutine != null)
-                {
-                    CoroutineComp.Instance.StopCoroutine(m_ReconnectCoroutine);
-                    m_ReconnectCoroutine = null;
-                }
-
-                yield break;
+                //重连次数>3 立即还没发挥作用 需要换地址了：依次试备用地址，连上前一直留在本循环
+                Stop();
+                var urls = Singleton<NetManager>.Instance.list_WwsUrls;
+                Start(urls[(ReconnectTimes - 4) % urls.Count], Token, null);
             }
             else
             {
@@ -446,21 +441,23 @@ public static class WebSocketService
 
         try
         {
-            // With no Payload, reqData is null and the calls below throw. The catch then swallows
-            // the message, and Heartbeat.Receive is skipped.
+            // With no Payload, reqData is null: the message still counts for the heartbeat and
+            // reaches its listener with a null payload.
             JsonData reqData = msg.TryGetObject("Payload", null);
             if (MyDebug.IsDebugLog)
             {
-                MyDebug.Log(string.Format("{0}\n{1}\n{2}", eventName, reqData, reqData.ToJson()));
+                MyDebug.Log(string.Format("{0}\n{1}\n{2}", eventName, reqData, reqData?.ToJson()));
             }
 
             //如果是req，进行回调
             long reqId = reqData.TryGetLong("ReqId", 0);
             Callback o;
             // A reply is matched to its request through ReqId inside the payload. A non-zero Code
-            // means failure, Final runs in both cases, and the entry is removed afterwards.
+            // means failure, Final runs in both cases. The entry is removed first, so a callback
+            // that throws does not leave its request to be resent on every reconnect.
             if (reqId > 0 && callbackMap.TryGetValue(reqId, out o))
             {
+                callbackMap.Remove(reqId);
                 //失败回调处理
                 if (reqData.TryGetInt("Code", 0) != 0)
                 {
@@ -483,13 +480,11 @@ public static class WebSocketService
                 {
                     o.Final(reqData);
                 }
-
-                callbackMap.Remove(reqId);
             }
 
             // Reaching this point counts as activity for the heartbeat timeout, even for messages
             // with no listener.
-            Receive(eventName, reqData.ToJson());
+            Receive(eventName, reqData?.ToJson());
         }
         catch (Exception e)
         {

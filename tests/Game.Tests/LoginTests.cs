@@ -13,6 +13,7 @@ public class LoginTests
         Assert.True(GameRun.Until(() => GameRun.Scene == "SelectScene"));
         Assert.False(GlobalConfig.msgShowCmp.MaskGO.activeSelf);
         Assert.Equal("tester.1", PlayerPrefs.GetString(SaveKeyEnum.LoginAccount));
+        Assert.Equal("", PlayerPrefs.GetString(SaveKeyEnum.LoginPassword));   // the remember-password tick is off
         Assert.NotEmpty(DataCenter.Instance.WASToken);
         Assert.Empty(EngineLoop.Exceptions);
     }
