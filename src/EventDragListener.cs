@@ -36,6 +36,7 @@ public class EventDragListener : MonoBehaviour, IBeginDragHandler, IDragHandler,
 /// A concrete subclass, because Unity cannot serialize or show a generic UnityEvent&lt;T&gt; in the
 /// Inspector.
 /// </summary>
+[System.Serializable]
 public class PointerEvent : UnityEvent<PointerEventData>
 {
 }

@@ -10,8 +10,8 @@ public class LineChartVisual : MonoBehaviour
     public Color lineColor = Color.white;
 
     /// <summary>
-    /// These two points are kept and new ones are appended after them, so they are drawn along with
-    /// the chart.
+    /// The points of the chart last drawn; DrawChart clears the list first, so these two starting
+    /// points are never drawn.
     /// </summary>
     private List<Vector2> dataPoints = new List<Vector2>() { 
         new Vector2(-400, -600),
@@ -52,11 +52,11 @@ public class LineChartVisual : MonoBehaviour
 
         dotObjects.Clear();
         lineObjects.Clear();
+        dataPoints.Clear();
 
         float width = graphContainer.rect.width;
         float height = graphContainer.rect.height;
-        // Equal values make maxValue - minValue zero and the y division undefined; a single value
-        // makes the x division undefined.
+        // Equal values (maxValue - minValue is zero) sit at the bottom, a single value at the left.
         float maxValue = Mathf.Max(values.ToArray());
         float minValue = Mathf.Min(values.ToArray());
 
@@ -65,8 +65,8 @@ public class LineChartVisual : MonoBehaviour
         {
             // Spreads points evenly over the width: with 6 values and width 500, point 2 sits at x
             // = 200.
-            float xPosition = ((float)i / (values.Count - 1)) * width;
-            float yPosition = ((values[i] - minValue) / (maxValue - minValue)) * height;
+            float xPosition = values.Count > 1 ? ((float)i / (values.Count - 1)) * width : 0;
+            float yPosition = maxValue > minValue ? ((values[i] - minValue) / (maxValue - minValue)) * height : 0;
 
             dataPoints.Add(new Vector2(xPosition, yPosition));
         }
@@ -82,10 +82,10 @@ public class LineChartVisual : MonoBehaviour
             RectTransform dotRectTransform = dot.GetComponent<RectTransform>();
             dotRectTransform.anchoredPosition = dataPoint;
             dotRectTransform.sizeDelta = new Vector2(10, 10);
-            // Positions are measured from the container centre, while the computed x and y start
-            // at 0.
-            dotRectTransform.anchorMin = new Vector2(0.5f, 0.5f);
-            dotRectTransform.anchorMax = new Vector2(0.5f, 0.5f);
+            // Positions are measured from the container's bottom-left corner, where the computed x
+            // and y start at 0.
+            dotRectTransform.anchorMin = new Vector2(0, 0);
+            dotRectTransform.anchorMax = new Vector2(0, 0);
 
             dotObjects.Add(dot);
         }
@@ -105,6 +105,8 @@ public class LineChartVisual : MonoBehaviour
             lineRectTransform.sizeDelta = new Vector2(distance, 2f);
             lineRectTransform.anchoredPosition = dataPoints[i] + dir * distance * .5f;
             lineRectTransform.localEulerAngles = new Vector3(0, 0, Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg);
+            lineRectTransform.anchorMin = new Vector2(0, 0);
+            lineRectTransform.anchorMax = new Vector2(0, 0);
 
             lineObjects.Add(line);
         }

@@ -272,8 +272,8 @@ public class TimeTool
     {
         string hms = "";
 
-        // The day prefix appears only from 2 full days (172800 s). 90000 s shows as "25:00:00".
-        if (second / 86400 > 1) //超过一天
+        // The day prefix appears from 1 full day (86400 s). 90000 s shows as "1天01:00:00".
+        if (second / 86400 >= 1) //超过一天
         {
             var day = (int)(second / 86400);
             var sec = second - (day * 3600 * 24);
@@ -479,8 +479,9 @@ public class TimeTool
     {
         DateTime dt = ConvertToDateTime(timestamp.ToString());
         dt = dt.AddDays(target);
-        // Adds target days to the stamp and reports how many whole days remain from now.
-        return RemainDays(GetTimeStamp(dt) - GetTimeStamp());
+        // Adds target days to the stamp and reports how many whole days remain from now. dt is
+        // local time, so it goes back to UTC before GetTimeStamp, which reads it as UTC.
+        return RemainDays(GetTimeStamp(dt.ToUniversalTime()) - GetTimeStamp());
     }
 
     /// <summary>

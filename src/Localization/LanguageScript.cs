@@ -31,7 +31,7 @@ namespace Localization
 
         public List<Entry> datas = new List<Entry>();
         /// <summary>
-        /// Maps key to position in datas; built on first use and not rebuilt afterwards.
+        /// Maps key to position in datas; built on first use, then kept up to date by AddOne.
         /// </summary>
         Dictionary<string, int> dic;
 
@@ -73,8 +73,8 @@ namespace Localization
                 InitDic();
             }
             Entry display = new Entry(key, value);
-            // The new entry is added only to datas, not to dic, so key lookups cannot find it
-            // until dic is rebuilt.
+            // As in InitDic, the first entry of a key wins.
+            if (!dic.ContainsKey(key)) dic.Add(key, datas.Count);
             datas.Add(display);
         }
 

@@ -124,4 +124,18 @@ public class PersistentTests
         Settle();
         Assert.Empty(EngineLoop.Exceptions);
     }
+
+    [Fact]
+    public void ATextAddedToTheLanguageTableIsShown()
+    {
+        GameRun.Start();
+        LocalizationMng.cur.AddOne("Test/Added", "Added");   // after the table's index was built by the login texts
+        var label = new GameObject("Label");
+        label.SetActive(false);
+        label.AddComponent<Text>();
+        label.AddComponent<LocalizedText>().translationName = "Test/Added";
+        label.SetActive(true);
+        Assert.Equal("Added", label.GetComponent<Text>().text);
+        Settle();
+    }
 }

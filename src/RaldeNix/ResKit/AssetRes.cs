@@ -55,6 +55,7 @@ namespace RaldeNix.ResKit
                     else
                     {
                         MyDebug.LogError(Str_MyBundleName+"---"+Str_Name+"未找到资源，请检查");
+                        Enum_State = ResState.Finish;
                         return;
                     }
                     return;
