@@ -38,7 +38,7 @@ public abstract class BaseModel<T> where T : BaseModel<T>, new()
                 catch (Exception e)
                 {
                     //出錯冇得繼續玩
-                    MyDebug.LogError(string.Format("{0}\n{1}\n{2}", typeof(T).Name, e.Message, e.Data["StackTrace"]));
+                    MyDebug.LogError(string.Format("{0}\n{1}\n{2}", typeof(T).Name, e.Message, e.StackTrace));
                 }
 
                 // Init runs after instance is assigned, so code inside Init that reads Instance

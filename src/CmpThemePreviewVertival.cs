@@ -58,6 +58,8 @@ public class CmpThemePreviewVertival : MonoBehaviour
 			UnityEngine.Object.Destroy(item.gameObject);
 		}
 		CampParent.transform.DetachChildren();
+		//背景
+		PreBg.sprite = Resources.Load<Sprite>("GameUI/ThemeBg/" + themeCfg.Bg);
 		if (themeCfg.IsEditable)
 		{
 			PreTitle1.text = LangMng.GetData(Lang.Battle_Key12);

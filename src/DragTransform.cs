@@ -45,10 +45,10 @@ public class DragTransform : MonoBehaviour, IDragHandler, IBeginDragHandler
     // 限制图片在Canvas的范围内
     void ClampImagePosition()
     {
-        // 获取CanvasScaler的相关信息
-        var canvasScaler = canvas.GetComponent<UnityEngine.UI.CanvasScaler>();
-        float canvasWidth = canvasScaler.referenceResolution.x; // 参考分辨率的宽度
-        float canvasHeight = canvasScaler.referenceResolution.y; // 参考分辨率的高度
+        // 获取Canvas的实际大小（屏幕比例与参考分辨率不同时，它不等于参考分辨率）
+        var canvasRect = (canvas.transform as RectTransform).rect;
+        float canvasWidth = canvasRect.width; // Canvas的宽度
+        float canvasHeight = canvasRect.height; // Canvas的高度
 
         // 获取图片的宽高
         float imageWidth = rectTransform.rect.width;

@@ -230,7 +230,7 @@ public static class GlobalConfig
         new UserInfoBase { userId ="User_11", nickname="测试用户11", avatarUrl="https://avatar.example/mock/user_11.jpeg" },
         new UserInfoBase { userId ="User_12", nickname="测试用户12", avatarUrl="https://avatar.example/mock/user_12.jpeg" },
         new UserInfoBase { userId ="User_13", nickname="测试用户13", avatarUrl="https://avatar.example/mock/user_13.jpeg" },
-        new UserInfoBase { userId ="User_14", nickname="测试用户15", avatarUrl="https://avatar.example/mock/user_14.jpeg" },
+        new UserInfoBase { userId ="User_14", nickname="测试用户14", avatarUrl="https://avatar.example/mock/user_14.jpeg" },
         new UserInfoBase { userId ="User_15", nickname="测试用户15", avatarUrl="https://avatar.example/mock/user_15.jpeg" },
         new UserInfoBase { userId ="User_16", nickname="测试用户16", avatarUrl="https://avatar.example/mock/user_16.jpeg" },
         new UserInfoBase { userId ="User_17", nickname="测试用户17", avatarUrl="https://avatar.example/mock/user_17.jpeg" },

@@ -13,8 +13,8 @@ public class Setting : MonoBehaviour
     public GameObject trans_text;
     public GameObject input_text;
     /// <summary>
-    /// Listeners are added on every enable, so ShowStat shows the saved values each time the panel
-    /// opens.
+    /// Listeners are added on every enable and removed on disable, and ShowStat shows the saved
+    /// values each time the panel opens.
     /// </summary>
     void OnEnable()
     {
@@ -24,6 +24,14 @@ public class Setting : MonoBehaviour
         InputVideo.onValueChanged.AddListener(OnGapChange);
 
         ShowStat();
+    }
+
+    void OnDisable()
+    {
+        Slider_Bgm.onValueChanged.RemoveListener(OnBgmChange);
+        Slider_Music.onValueChanged.RemoveListener(OnMusicChange);
+        Slider_Trans.onValueChanged.RemoveListener(OnTransChange);
+        InputVideo.onValueChanged.RemoveListener(OnGapChange);
     }
 
     void Start()

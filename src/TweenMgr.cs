@@ -16,7 +16,9 @@ public class TweenMgr
     {
         var seq = DOTween.Sequence();
 
-        seq.onComplete += () => {
+        // onKill, not onComplete: it also runs when the sequence is killed elsewhere, and callers set
+        // their own OnComplete, which replaces onComplete.
+        seq.onKill += () => {
             seqList.Remove(seq);
         };
         seqList.Add(seq);

@@ -79,6 +79,8 @@ public class UIShake : MonoBehaviour
 
     public void Stop()
     {
+        // 停止时回到初始位置（Start之前还没有震动过）
+        if (m_IsShake && rectTransform != null) rectTransform.localPosition = originalPos;
         m_IsShake = false;
     }
 }

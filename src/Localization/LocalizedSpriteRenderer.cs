@@ -39,10 +39,12 @@ namespace Localization
                 Spr_Comp = GetComponent<SpriteRenderer>();
             }
 
+            // Nothing is shown until a language is loaded; the sprite already on the renderer stays.
+            if (LocalizationMng.cur == null) return;
+
             // Takes a loader for this one load and returns it to the cache afterwards.
             ResLoader m_ResObj = ResLoader.Allocate();
 
-            // Throws when no language is loaded, because cur is not checked here.
             var sprite = m_ResObj.LoadSync<Sprite>(Assets + "_" + LocalizationMng.cur.Language, "uiatlas_loader_" + LocalizationMng.cur.Language + ".qqby");
 
             // A failed load leaves the renderer with whatever LoadSync returned, possibly no

@@ -46,7 +46,7 @@ namespace RaldeNix.ResKit
         {
             if (ProjectData.Is_ABSimulationMode)
             {
-                return List_AssetBundleDatas.Find((data) => { return data.Str_Name == bundleName; }).Arr_StrAssetBundleNames;
+                return List_AssetBundleDatas.Find((data) => { return data.Str_Name == bundleName; })?.Arr_StrAssetBundleNames ?? new string[0];
             }
             else
             {

@@ -59,10 +59,10 @@ namespace RaldeNix.Tools{
 
             try
             {
-                FileStream file = new FileInfo(path).Create();
-                file.Write(bytes, 0, bytes.Length);
-                file.Dispose();
-                file.Close();
+                using (FileStream file = new FileInfo(path).Create())
+                {
+                    file.Write(bytes, 0, bytes.Length);
+                }
             }catch(Exception e)
             {
                 Debug.LogError(e.ToString());
@@ -84,10 +84,10 @@ namespace RaldeNix.Tools{
             }
             try
             {
-                StreamWriter file = new FileInfo(path).CreateText();
-                file.Write(data);
-                file.Dispose();
-                file.Close();
+                using (StreamWriter file = new FileInfo(path).CreateText())
+                {
+                    file.Write(data);
+                }
             }
             catch (Exception e)
             {

@@ -17,6 +17,9 @@ namespace DG.Tweening
 
         public TweenCallback onComplete;
 
+        /// <summary>Run when the tween is killed: by Kill, or after it completes (auto-kill).</summary>
+        public TweenCallback onKill;
+
         internal TweenCallback updateCallback;
         internal object target;
         internal float delay;
@@ -184,6 +187,7 @@ namespace DG.Tweening
             }
             active = false;
             playing = false;
+            Fire(onKill);
         }
 
         internal static void Fire(TweenCallback callback)
