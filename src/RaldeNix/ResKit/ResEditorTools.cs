@@ -43,17 +43,17 @@ namespace RaldeNix.ResKit
             return null;
         }
 
-        public static T FnLoadAsset<T>(string assetBundleName) where T : UnityEngine.Object
+        public static T FnLoadAsset<T>(string assetPath) where T : UnityEngine.Object
         {
 #if UNITY_EDITOR
-            return AssetDatabase.LoadAssetAtPath<T>(assetBundleName);
+            return AssetDatabase.LoadAssetAtPath<T>(assetPath);
 #endif
             return null;
         }
-        public static T[] FnLoadAllAsset<T>(string assetBundlePath) where T : UnityEngine.Object
+        public static T[] FnLoadAllAsset<T>(string assetPath) where T : UnityEngine.Object
         {
 #if UNITY_EDITOR
-            return AssetDatabase.LoadAllAssetsAtPath(assetBundlePath).OfType<T>().ToArray();
+            return AssetDatabase.LoadAllAssetsAtPath(assetPath).OfType<T>().ToArray();
 #endif
             return null;
         }
