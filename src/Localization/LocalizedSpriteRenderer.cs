@@ -43,15 +43,15 @@ namespace Localization
             if (LocalizationMng.cur == null) return;
 
             // Takes a loader for this one load and returns it to the cache afterwards.
-            ResLoader m_ResObj = ResLoader.Allocate();
+            ResLoader resLoader = ResLoader.Allocate();
 
-            var sprite = m_ResObj.LoadSync<Sprite>(Assets + "_" + LocalizationMng.cur.Language, "uiatlas_loader_" + LocalizationMng.cur.Language + ".qqby");
+            var sprite = resLoader.LoadSync<Sprite>(Assets + "_" + LocalizationMng.cur.Language, "uiatlas_loader_" + LocalizationMng.cur.Language + ".qqby");
 
             // A failed load leaves the renderer with whatever LoadSync returned, possibly no
             // sprite.
             Spr_Comp.sprite = sprite;
 
-            m_ResObj.Recycle2Cache();
+            resLoader.Recycle2Cache();
         }
 
         public override void UpdateLocalization()
