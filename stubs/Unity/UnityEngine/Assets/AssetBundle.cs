@@ -187,7 +187,7 @@ namespace UnityEngine
             }
         }
 
-        // ---- async / all ----
+        // ---- async ----
 
         public AssetBundleRequest LoadAssetAsync<T>(string name) => LoadAssetAsync(name, typeof(T));
 

@@ -145,9 +145,5 @@ namespace UnityEngine
             var c = Lifecycle.FindInParent(this, typeof(T), includeInactive);
             return c is T t ? t : default;
         }
-
-        // ---- messages ----
-
-        // ---- find ----
     }
 }

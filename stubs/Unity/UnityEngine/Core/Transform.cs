@@ -167,7 +167,5 @@ namespace UnityEngine
             Vector3 q = m_Parent == null ? position : m_Parent.InverseTransformPoint(position);
             return ParentToLocal(q);
         }
-
-        // ---- movement ----
     }
 }
