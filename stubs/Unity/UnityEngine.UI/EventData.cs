@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.EventSystems event data (BaseEventData, PointerEventData, RaycastResult).
+// Stand-in for Unity's UnityEngine.EventSystems event data (BaseEventData, PointerEventData).
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI.Image (sprite, fill and type state; nothing is drawn).
+// Stand-in for Unity's UnityEngine.UI.Image (sprite and preserveAspect state; nothing is drawn).
 namespace UnityEngine.UI
 {
     public class Image : MaskableGraphic

@@ -1,10 +1,10 @@
-// Stand-in-only: plays a pointer click or drag on a UI object through the EventSystems handlers, as Unity's input module would (no mouse or raycaster here).
+// Stand-in-only: plays a pointer click on a UI object through the EventSystems handlers, as Unity's input module would (no mouse or raycaster here).
 
 namespace UnityEngine.EventSystems
 {
     public static class PointerInput
     {
-        /// <summary>Why the last Click/Drag reached no handler ("" when it did).</summary>
+        /// <summary>Why the last Click reached no handler ("" when it did).</summary>
         public static string LastRefusal { get; private set; } = "";
 
         /// <summary>Screen position used for an object: its world position (a screen-space overlay canvas

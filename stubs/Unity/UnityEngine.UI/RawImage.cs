@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI.RawImage (texture and uvRect state; nothing is drawn).
+// Stand-in for Unity's UnityEngine.UI.RawImage (nothing is drawn).
 namespace UnityEngine.UI
 {
     public class RawImage : MaskableGraphic

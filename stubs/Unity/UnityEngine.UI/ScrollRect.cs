@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI.ScrollRect (content/viewport, scroll position and velocity as state; drags move the content; nothing is drawn).
+// Stand-in for Unity's UnityEngine.UI.ScrollRect (its content; nothing is drawn).
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI.Text (text and font settings as state; sizes are rough estimates, nothing is drawn).
+// Stand-in for Unity's UnityEngine.UI.Text (text as state; nothing is drawn).
 namespace UnityEngine.UI
 {
     public class Text : MaskableGraphic

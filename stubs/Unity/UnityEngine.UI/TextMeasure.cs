@@ -1,4 +1,4 @@
-// Stand-in-only helper: rough text size for Text/TMP_Text preferred sizes (no fonts are rendered here).
+// Stand-in-only helper: rough text size for TMP_Text's textBounds (no fonts are rendered here).
 using System.Text.RegularExpressions;
 
 namespace UnityEngine.UI

@@ -193,7 +193,7 @@ namespace UnityEngine
 
         // ------------------------------------------------------------------ input
 
-        /// <summary>Input.GetKeyDown(key) (and GetKey) is true for exactly the next frame; GetKeyUp the frame after.</summary>
+        /// <summary>Input.GetKeyDown(key) is true for exactly the next frame.</summary>
         public static void PressKey(KeyCode key) => Input.Press(key);
 
         // ------------------------------------------------------------------ reset

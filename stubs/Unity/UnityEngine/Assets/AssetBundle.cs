@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.AssetBundle, AssetBundleRequest, AssetBundleCreateRequest and AssetBundleManifest (engine not available here).
+// Stand-in for Unity's UnityEngine.AssetBundle, AssetBundleRequest and AssetBundleManifest (engine not available here).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,7 +21,7 @@ namespace UnityEngine
 
     /// <summary>
     /// A stand-in bundle file is a JSON object: asset name -> the asset's fields. LoadAsset&lt;T&gt; builds a
-    /// ScriptableObject T with CreateInstance + JsonUtility.FromJsonOverwrite (a string where an object
+    /// ScriptableObject T with CreateInstance + JsonUtility.Populate (a string where an object
     /// reference is expected names another asset of the same bundle; a nested object makes a new
     /// ScriptableObject); TextAsset gets the entry's JSON (or string) as text; other types a blank asset.
     /// Names match exactly, then ignoring case, then by file name without extension.

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Texture, Texture2D, RenderTexture, Sprite and ImageConversion (engine not available here).
+// Stand-in for Unity's UnityEngine.Texture, Texture2D, RenderTexture and Sprite (engine not available here).
 using System;
 
 namespace UnityEngine

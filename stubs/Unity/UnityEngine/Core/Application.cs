@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Application, Screen, Cursor, QualitySettings and SystemInfo (engine not available here).
+// Stand-in for Unity's UnityEngine.Application and Screen (engine not available here).
 using System;
 using System.IO;
 
@@ -89,7 +89,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A 1920x1080 screen (SetResolution changes the reported size).</summary>
+    /// <summary>A 1920x1080 screen.</summary>
     public static class Screen
     {
         private static int s_Width = 1920;

@@ -5,8 +5,8 @@ namespace UnityEngine
 {
     /// <summary>
     /// Virtual clock advanced by EngineLoop.Step: each frame lasts 1/Application.targetFrameRate seconds
-    /// (30 when that is &lt;= 0); deltaTime is that times timeScale. unscaledTime is the unscaled
-    /// virtual clock too, so the loop can run ahead of the wall clock.
+    /// (30 when that is &lt;= 0); deltaTime is that times timeScale. The unscaled clock is
+    /// virtual too, so the loop can run ahead of the wall clock.
     /// </summary>
     public static class Time
     {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Vector2/Vector3/Vector4/Vector2Int/Vector3Int (engine not available here).
+// Stand-in for Unity's UnityEngine.Vector2/Vector3/Vector4 (engine not available here).
 using System;
 using System.Globalization;
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's immediate-mode GUI types (GUI, GUILayout, GUIStyle, GUIContent, GUILayoutOption, Event, Gizmos); nothing is drawn and OnGUI is never called.
+// Stand-in for Unity's immediate-mode GUI types GUIStyle and GUILayoutOption; nothing is drawn and OnGUI is never called.
 
 namespace UnityEngine
 {

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine namespaces the game's `using` lines name but whose members it does not use (engine not available here).
 namespace UnityEngine.U2D
 {
-    /// <summary>Stand-in for Unity's UnityEngine.U2D.SpriteAtlas (sprites by name, blank when missing).</summary>
+    /// <summary>Stand-in for Unity's UnityEngine.U2D.SpriteAtlas (the type only).</summary>
     public class SpriteAtlas : Object
     {
     }

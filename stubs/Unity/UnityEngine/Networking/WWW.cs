@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.WWW and WWWForm (engine not available here).
+// Stand-in for Unity's UnityEngine.WWW (engine not available here).
 using System;
 using System.Collections.Generic;
 using UnityEngine.Networking;

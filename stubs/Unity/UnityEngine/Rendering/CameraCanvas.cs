@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Camera, Canvas, CanvasGroup, CanvasRenderer, RectTransformUtility, Ray and Animator (state only, nothing is drawn).
+// Stand-in for Unity's UnityEngine.Camera, Canvas, CanvasGroup and RectTransformUtility (state only, nothing is drawn).
 using System.Collections.Generic;
 
 namespace UnityEngine

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Renderer, SpriteRenderer, MeshRenderer, MeshFilter, Mesh, LineRenderer, TrailRenderer and ParticleSystem (state only, nothing is drawn).
+// Stand-in for Unity's UnityEngine.Renderer, SpriteRenderer, MeshRenderer, LineRenderer and ParticleSystem (state only, nothing is drawn).
 using System;
 
 namespace UnityEngine
