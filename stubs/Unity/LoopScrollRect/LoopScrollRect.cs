@@ -86,8 +86,7 @@ namespace UnityEngine.UI
         private GameObject MakeCell(int index)
         {
             HideTemplate();
-            var parent = content;
-            var cell = Object.Instantiate(cellPrefab, parent, false);
+            var cell = Object.Instantiate(cellPrefab, content, false);
             cell.name = "Cell" + index;
             return cell;
         }
@@ -102,8 +101,7 @@ namespace UnityEngine.UI
             {
                 if (cell.activeSelf) cell.SetActive(false);
             }
-            int count = totalCount;
-            Fill(count);
+            Fill(totalCount);
         }
 
         /// <summary>Fills the shown cells again with their items (e.g. after the item list or a selection

@@ -50,15 +50,14 @@ namespace UnityEngine.EventSystems
             return true;
         }
 
-        private static PointerEventData NewData(GameObject target, Vector2 position)
+        private static PointerEventData NewData(Vector2 position)
         {
-            var data = new PointerEventData(EventSystem.current)
+            return new PointerEventData(EventSystem.current)
             {
                 button = PointerEventData.InputButton.Left,
                 position = position,
                 delta = Vector2.zero,
             };
-            return data;
         }
 
         private static void Enter(GameObject target, PointerEventData data)
@@ -95,7 +94,7 @@ namespace UnityEngine.EventSystems
         {
             if (!CanReceivePointer(target, out string reason)) { LastRefusal = reason; return false; }
             LastRefusal = "";
-            var data = NewData(target, screenPosition);
+            var data = NewData(screenPosition);
             Enter(target, data);
 
             try
