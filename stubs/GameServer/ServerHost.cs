@@ -26,10 +26,10 @@ namespace GameServer
             });
             app.UseRouting();   // after the slash fix, so routes see the fixed path
             app.UseWebSockets();
-            app.Map("/ws", (RequestDelegate)server.Socket);
-            app.MapPost("/push", (RequestDelegate)server.Push);
+            app.Map("/ws", server.Socket);
+            app.MapPost("/push", server.Push);
             app.MapGet("/download", () => "Stand-in for the game's server: no client builds are served here.");
-            app.MapPost("/{module}/{action}", (RequestDelegate)server.Http);
+            app.MapPost("/{module}/{action}", server.Http);
             app.StartAsync().GetAwaiter().GetResult();
             return app;
         }

@@ -61,7 +61,7 @@ namespace UnityEngine
             File.Move(tmp, s_Path, true);
         }
 
-        public static void SetInt(string key, int value) { lock (s_Lock) { Data[key] = new JValue((long)value); Write(); } }
+        public static void SetInt(string key, int value) { lock (s_Lock) { Data[key] = new JValue(value); Write(); } }
         public static void SetFloat(string key, float value) { lock (s_Lock) { Data[key] = new JValue((double)value); Write(); } }
         public static void SetString(string key, string value) { lock (s_Lock) { Data[key] = new JValue(value ?? ""); Write(); } }
 
