@@ -120,10 +120,10 @@ namespace UnityEngine.SceneManagement
                     try { activeSceneChanged?.Invoke(old, scene); }
                     catch (Exception e) { Lifecycle.Report(e); }
                 }
-                var h2 = sceneLoaded;
-                if (h2 != null)
+                var loaded = sceneLoaded;
+                if (loaded != null)
                 {
-                    foreach (UnityAction<Scene, LoadSceneMode> a in h2.GetInvocationList())
+                    foreach (UnityAction<Scene, LoadSceneMode> a in loaded.GetInvocationList())
                     {
                         try { a(scene, p.Mode); }
                         catch (Exception e) { Lifecycle.Report(e); }
