@@ -90,7 +90,7 @@ public class PersistentTests
             EngineLoop.RunFor(3);
             Assert.True(video.isPlaying);
             Assert.EndsWith("b.mp4", video.url);
-            // one handler for all the prepares (each tick used to add one more)
+            // one handler for all the prepares
             var handlers = (Delegate)typeof(VideoPlayer).GetField("prepareCompleted", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(video);
             Assert.Single(handlers.GetInvocationList());
             Settle();
