@@ -184,7 +184,7 @@ namespace UnityEngine
             go.m_Components.Add(c);
             if (c is Behaviour b) s_Behaviours.Add(b);
             if (fill) SceneFill.Fill(c);
-            if (lifecycle && c is Behaviour bb && !bb.m_Destroyed && go.IsActiveInHierarchy) AwakeAndEnable(bb);
+            if (lifecycle && c is Behaviour behaviour && !behaviour.m_Destroyed && go.IsActiveInHierarchy) AwakeAndEnable(behaviour);
             return c;
         }
 
