@@ -1,10 +1,10 @@
-// Stand-in-only: plays a pointer click or drag on a UI object through the EventSystems handlers, as Unity's input module would (no mouse or raycaster here).
+// Stand-in-only: plays a pointer click on a UI object through the EventSystems handlers, as Unity's input module would (no mouse or raycaster here).
 
 namespace UnityEngine.EventSystems
 {
     public static class PointerInput
     {
-        /// <summary>Why the last Click/Drag reached no handler ("" when it did).</summary>
+        /// <summary>Why the last Click reached no handler ("" when it did).</summary>
         public static string LastRefusal { get; private set; } = "";
 
         /// <summary>Screen position used for an object: its world position (a screen-space overlay canvas
@@ -50,15 +50,14 @@ namespace UnityEngine.EventSystems
             return true;
         }
 
-        private static PointerEventData NewData(GameObject target, Vector2 position)
+        private static PointerEventData NewData(Vector2 position)
         {
-            var data = new PointerEventData(EventSystem.current)
+            return new PointerEventData(EventSystem.current)
             {
                 button = PointerEventData.InputButton.Left,
                 position = position,
                 delta = Vector2.zero,
             };
-            return data;
         }
 
         private static void Enter(GameObject target, PointerEventData data)
@@ -95,7 +94,7 @@ namespace UnityEngine.EventSystems
         {
             if (!CanReceivePointer(target, out string reason)) { LastRefusal = reason; return false; }
             LastRefusal = "";
-            var data = NewData(target, screenPosition);
+            var data = NewData(screenPosition);
             Enter(target, data);
 
             try
