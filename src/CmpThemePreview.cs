@@ -71,13 +71,13 @@ public class CmpThemePreview : MonoBehaviour
             // step can read every slot back by child order.
             for (int i = 0; i < AllThemeConfig.EditableThemeMaxLen; i++)
             {
-                GameObject gameObject = UnityEngine.Object.Instantiate(CampPreviewPrefabEditable);
-                gameObject.transform.SetParent(CampParent.transform);
-                gameObject.transform.ResetAll();
+                GameObject go = UnityEngine.Object.Instantiate(CampPreviewPrefabEditable);
+                go.transform.SetParent(CampParent.transform);
+                go.transform.ResetAll();
                 // Rows stack downward 48 units apart from y = 450, so row 0 sits at 450 and row 3
                 // at 306.
-                gameObject.transform.localPosition = new Vector3(0f, 450 - i * 48, 0f);
-                gameObject.GetComponent<CampItemPreviewEditable>().Init(i, themeCfg.GetCampName(i));
+                go.transform.localPosition = new Vector3(0f, 450 - i * 48, 0f);
+                go.GetComponent<CampItemPreviewEditable>().Init(i, themeCfg.GetCampName(i));
             }
         }
         else
@@ -98,13 +98,13 @@ public class CmpThemePreview : MonoBehaviour
                 {
                     break;
                 }
-                GameObject gameObject = UnityEngine.Object.Instantiate(CampPreviewPrefab);
-                gameObject.transform.SetParent(CampParent.transform);
-                gameObject.transform.ResetAll();
-                gameObject.transform.localPosition = new Vector3(0f, 450 - i * 48, 0f);
+                GameObject go = UnityEngine.Object.Instantiate(CampPreviewPrefab);
+                go.transform.SetParent(CampParent.transform);
+                go.transform.ResetAll();
+                go.transform.localPosition = new Vector3(0f, 450 - i * 48, 0f);
                 // The third argument fades down the list: with 4 teams it gives 1, 0.75, 0.5 and
                 // 0.25, so the first entry is fully opaque and none reaches 0.
-                gameObject.GetComponent<CampItemPreview>().Init(i, themeCfg.GetCampName(i), 1f - i * (1f / num));
+                go.GetComponent<CampItemPreview>().Init(i, themeCfg.GetCampName(i), 1f - i * (1f / num));
             }
         }
         // The background picker button is hidden on every channel except TikTok.
@@ -180,7 +180,7 @@ public class CmpThemePreview : MonoBehaviour
         {
             return;
         }
-        ThemeCfg themeCfg2 = new ThemeCfg
+        ThemeCfg editedCfg = new ThemeCfg
         {
             Name = GameTitle.transform.Find("InputField").GetComponent<InputField>().text,
             GameDesc = GameDesc.transform.Find("InputField").GetComponent<InputField>().text,
@@ -197,11 +197,11 @@ public class CmpThemePreview : MonoBehaviour
             string nameStr = CampParent.transform.GetChild(i).gameObject.GetComponent<CampItemPreviewEditable>().GetNameStr();
             if (!string.IsNullOrWhiteSpace(nameStr))
             {
-                themeCfg2.OptList.Add(nameStr);
+                editedCfg.OptList.Add(nameStr);
             }
         }
-        AllThemeConfig.ThemeCfgList[GlobalConfig.ChoiceThemeIndex] = themeCfg2;
-        string contents = JsonUtility.ToJson(themeCfg2);
+        AllThemeConfig.ThemeCfgList[GlobalConfig.ChoiceThemeIndex] = editedCfg;
+        string contents = JsonUtility.ToJson(editedCfg);
         // The file number is one higher than the theme index, so index 0 is written to
         // Theme_1.json.
         File.WriteAllText(Application.persistentDataPath + $"/Theme_{GlobalConfig.ChoiceThemeIndex + 1}.json", contents);
@@ -212,8 +212,8 @@ public class CmpThemePreview : MonoBehaviour
         jsonData.SetJsonType(JsonType.Object);
         WebSocketService.SendCToSMsg("rs_room_create", jsonData, delegate(object data)
         {
-            JsonData jsonData2 = (JsonData)data;
-            Debug.Log("RoomCreate: " + jsonData2.ToJson());
+            JsonData reply = (JsonData)data;
+            Debug.Log("RoomCreate: " + reply.ToJson());
         }, null);
     }
 

@@ -49,11 +49,10 @@ public class CmpThemePreviewVertival : MonoBehaviour
 		GlobalConfig.ChoiceThemeIndex = index;
 		gameObject.SetActive(value: true);
 		ThemeCfg themeCfg = AllThemeConfig.ThemeCfgList[GlobalConfig.ChoiceThemeIndex];
-		Transform transform = CampParent.transform;
 		// Destroy takes effect only at the end of the frame, so the children are detached too,
 		// leaving childCount at 0 before the new rows are added and later read back by the save
 		// step.
-		foreach (Transform item in transform)
+		foreach (Transform item in CampParent.transform)
 		{
 			UnityEngine.Object.Destroy(item.gameObject);
 		}
@@ -94,14 +93,14 @@ public class CmpThemePreviewVertival : MonoBehaviour
 				{
 					break;
 				}
-				GameObject obj2 = UnityEngine.Object.Instantiate(CampPreviewPrefab);
-				obj2.transform.SetParent(CampParent.transform);
-				obj2.transform.ResetAll();
-				obj2.transform.localPosition = new Vector3(GetPosX(j), GetPosY(j), 0f);
+				GameObject obj = UnityEngine.Object.Instantiate(CampPreviewPrefab);
+				obj.transform.SetParent(CampParent.transform);
+				obj.transform.ResetAll();
+				obj.transform.localPosition = new Vector3(GetPosX(j), GetPosY(j), 0f);
 				// Unlike the landscape screen, the fade step here divides by the full OptList
 				// count, not the displayed count. With 12 teams, the ninth row gets 1 - 8/12 ≈
 				// 0.33.
-				obj2.GetComponent<CampItemPreviewVertival>().Init(j, themeCfg.GetCampName(j), 1f - j * (1f / (float)themeCfg.OptList.Count));
+				obj.GetComponent<CampItemPreviewVertival>().Init(j, themeCfg.GetCampName(j), 1f - j * (1f / (float)themeCfg.OptList.Count));
 			}
 		}
 	}
@@ -172,7 +171,7 @@ public class CmpThemePreviewVertival : MonoBehaviour
 		{
 			return;
 		}
-		ThemeCfg themeCfg2 = new ThemeCfg
+		ThemeCfg editedCfg = new ThemeCfg
 		{
 			Name = GameTitle.transform.Find("InputField").GetComponent<InputField>().text,
 			GameDesc = GameDesc.transform.Find("InputField").GetComponent<InputField>().text,
@@ -187,11 +186,11 @@ public class CmpThemePreviewVertival : MonoBehaviour
 			string nameStr = CampParent.transform.GetChild(i).gameObject.GetComponent<CampItemPreviewEditableVertival>().GetNameStr();
 			if (!string.IsNullOrWhiteSpace(nameStr))
 			{
-				themeCfg2.OptList.Add(nameStr);
+				editedCfg.OptList.Add(nameStr);
 			}
 		}
-		AllThemeConfig.ThemeCfgList[GlobalConfig.ChoiceThemeIndex] = themeCfg2;
-		string contents = JsonUtility.ToJson(themeCfg2);
+		AllThemeConfig.ThemeCfgList[GlobalConfig.ChoiceThemeIndex] = editedCfg;
+		string contents = JsonUtility.ToJson(editedCfg);
 		File.WriteAllText(Application.persistentDataPath + $"/Theme_{GlobalConfig.ChoiceThemeIndex + 1}.json", contents);
 	}
 	public void OnTestCreateRoom()
