@@ -25,8 +25,8 @@ public class CmpVideoAutoPlayer : MonoBehaviour
 		if (BuildData.Enum_Channel == Channel.TikTok)
 		{
 			// The gap is in seconds and defaults to 10. The first play happens immediately.
-			int num = PlayerPrefs.GetInt(SaveKeyEnum.SetGap, 10);
-			InvokeRepeating("PlayVideo", 0f, num);
+			int gap = PlayerPrefs.GetInt(SaveKeyEnum.SetGap, 10);
+			InvokeRepeating("PlayVideo", 0f, gap);
 		}
 		GlobalConfig.cmpVideoAutoPlayer = this;
 	}
@@ -46,10 +46,10 @@ public class CmpVideoAutoPlayer : MonoBehaviour
 		AutoVideoPlayer.gameObject.SetActive(value: true);
 		string url = AutoPaths[PathIndex];
 		PathIndex = (PathIndex + 1) % AutoPaths.Count;
-		float @float = PlayerPrefs.GetFloat(SaveKeyEnum.SetTrans, 0.5f);
+		float alpha = PlayerPrefs.GetFloat(SaveKeyEnum.SetTrans, 0.5f);
 		// Opacity is capped at 0.9 so the video never fully covers the game.
-		@float = Mathf.Min(0.9f, @float);
-		AutoVideoPlayer.GetComponent<RawImage>().color = new Color(1f, 1f, 1f, @float);
+		alpha = Mathf.Min(0.9f, alpha);
+		AutoVideoPlayer.GetComponent<RawImage>().color = new Color(1f, 1f, 1f, alpha);
 		AutoVideoPlayer.url = url;
 		AutoVideoPlayer.Prepare();
 	}

@@ -123,18 +123,18 @@ public class Setting : MonoBehaviour
     }
     void OnGapChange(string value)
     {
-        int i;
-        bool b = int.TryParse(value, out i);
+        int gap;
+        bool parsed = int.TryParse(value, out gap);
         // Only whole numbers from 1 to 99999998 are saved; other input is ignored without a
         // message.
-        if (b && i > 0 && i < 99999999)
+        if (parsed && gap > 0 && gap < 99999999)
         {
             int originalGap = PlayerPrefs.GetInt(SaveKeyEnum.SetGap, 10);
-            PlayerPrefs.SetInt(SaveKeyEnum.SetGap, i);
+            PlayerPrefs.SetInt(SaveKeyEnum.SetGap, gap);
             // The player is told only on a real change, not when the text is set to the same
             // value.
-            if(originalGap != i)
-            GlobalConfig.cmpVideoAutoPlayer.OnIntervalChange(i);
+            if(originalGap != gap)
+            GlobalConfig.cmpVideoAutoPlayer.OnIntervalChange(gap);
         }
     }
 
