@@ -45,10 +45,10 @@ public class BgSelect : MonoBehaviour
 
     void OnRefreshLoop(GameObject go, string path)
     {
-        BgSelectItem BgSelectItem = go.GetComponent<BgSelectItem>();
-        BgSelectItem.Init(path, this);
+        BgSelectItem item = go.GetComponent<BgSelectItem>();
+        item.Init(path, this);
         // Highlighting uses plain string equality with the pending choice.
-        BgSelectItem.RefreshSelect(TempPath == path);
+        item.RefreshSelect(TempPath == path);
     }
 
     public void SetSelectBg(string path)

@@ -92,7 +92,7 @@ public class CmpPKParpare : MonoBehaviour
     {
         for (int i = 0; i < AllThemeConfig.ThemeCfgList.Length; i++)
         {
-            var ThemeCfg = AllThemeConfig.ThemeCfgList[i];
+            var cfg = AllThemeConfig.ThemeCfgList[i];
 
             var go = UnityEngine.Object.Instantiate(ThemePrefab);
             go.transform.SetParent(ThemeBg.transform);
@@ -102,7 +102,7 @@ public class CmpPKParpare : MonoBehaviour
             int posX = -260 + 260 * (i % 3);
             int posY = 400 - 400 * (i / 3);
             go.transform.localPosition = new Vector3(posX, posY, 0);
-            go.GetComponent<ThemeItem>().Init(i, ThemeCfg, null, null, CmpPreview, CmpThemePreviewVertival);
+            go.GetComponent<ThemeItem>().Init(i, cfg, null, null, CmpPreview, CmpThemePreviewVertival);
         }
     }
 

@@ -33,11 +33,11 @@ public class CmpSettingAndRank : MonoBehaviour
                 Singleton<FightModel>.Instance.IsShowOffice = false;
                 // Expects the reply's first element to hold "List", which is passed to CmpRankWeek
                 // as is.
-                var cfg = ((JsonData)data)[0].GetObject("List");
+                var rankList = ((JsonData)data)[0].GetObject("List");
                 GameObject obj = Instantiate(WeekRankPrefab);
                 obj.transform.SetParent(transform);
                 obj.transform.ResetAll();
-                obj.GetComponent<CmpRankWeek>().Init(cfg);
+                obj.GetComponent<CmpRankWeek>().Init(rankList);
             }
         );
     }

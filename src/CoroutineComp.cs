@@ -56,14 +56,14 @@ public class CoroutineComp : MonoBehaviour
     /// <summary>
     /// 协程停止协程 唯一的入口
     /// </summary>
-    /// <param name="CoroutineId"></param>
-    public void DoStopCoroutine(int CoroutineId)
+    /// <param name="coroutineId"></param>
+    public void DoStopCoroutine(int coroutineId)
     {
         // An unknown or already stopped id does nothing.
-        if (CoroutinesDic.TryGetValue(CoroutineId, out IEnumerator routine))
+        if (CoroutinesDic.TryGetValue(coroutineId, out IEnumerator routine))
         {
             StopCoroutine(routine);
-            CoroutinesDic.Remove(CoroutineId);
+            CoroutinesDic.Remove(coroutineId);
         }
     }
 }

@@ -42,11 +42,11 @@ public class GameObjectPool : MonoBehaviour
         // Preloads the Inspector list on Awake. Entries with no prefab are skipped.
         if(prefabList != null)
         {
-            foreach(PoolObjectPrefab tmp in prefabList)
+            foreach(PoolObjectPrefab entry in prefabList)
             {
-                if(tmp.prefab != null)
+                if(entry.prefab != null)
                 {
-                    AddPrefab(tmp.type, tmp.initCount, tmp.prefab);
+                    AddPrefab(entry.type, entry.initCount, entry.prefab);
                 }
             }
         }
@@ -60,11 +60,11 @@ public class GameObjectPool : MonoBehaviour
 
         if (prefabList != null)
         {
-            foreach (PoolObjectPrefab tmp in prefabList)
+            foreach (PoolObjectPrefab entry in prefabList)
             {
-                if (tmp.prefab != null)
+                if (entry.prefab != null)
                 {
-                    list.Add(tmp.prefab);
+                    list.Add(entry.prefab);
                 }
             }
         }
