@@ -225,7 +225,7 @@ public class GameObjectPool : MonoBehaviour
 
     private GameObject CreateObject(int type, GameObject prefab)
     {
-        GameObject go = GameObject.Instantiate(prefab) as GameObject;
+        GameObject go = GameObject.Instantiate(prefab);
 
         // Reuses a PoolObject already on the prefab. DisallowMultipleComponent keeps it to one.
         PoolObject instance = go.GetComponent<PoolObject>();

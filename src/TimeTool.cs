@@ -81,10 +81,9 @@ public class TimeTool
     public static int GetZeroTime(int velue)
     {
         int nowTimt = GetTimeStamp();
-        int day = 24 * 3600;
         // Midnight is taken at fixed UTC+8, not the device zone. Example: now = 57600 gives (57600
         // + 28800) % 86400 = 0, so it returns 57600 (00:00 at UTC+8). velue then adds whole days.
-        return (nowTimt - ((nowTimt + (int)TIME_ZONE * 3600) % day)) + (velue * day);
+        return (nowTimt - ((nowTimt + TIME_ZONE * secondesPerHour) % secondesPerDay)) + (velue * secondesPerDay);
     }
     /// <summary>
     /// 设置为0点以来的精确到秒
@@ -208,7 +207,7 @@ public class TimeTool
 
         // second / 3600 is already integer division, so Floor changes nothing. Hours are not
         // capped: 100000 gives "27:46:40".
-        string h = Mathf.Floor(second / 3600).ToString();
+        string h = Mathf.Floor(second / secondesPerHour).ToString();
         string m = Mathf.Floor((second / 60) % 60).ToString();
         string s = Mathf.Floor(second % 60).ToString();
 
@@ -254,7 +253,7 @@ public class TimeTool
 
         // There is no guard for negatives here. The float input is floored per unit, so 3661.5
         // gives "01时01分01秒".
-        string h = Mathf.Floor((second / 3600)).ToString();
+        string h = Mathf.Floor((second / secondesPerHour)).ToString();
         string m = Mathf.Floor((second / 60) % 60).ToString();
         string s = Mathf.Floor(second % 60).ToString();
 
@@ -273,10 +272,10 @@ public class TimeTool
         string hms = "";
 
         // The day prefix appears from 1 full day (86400 s). 90000 s shows as "1天01:00:00".
-        if (second / 86400 >= 1) //超过一天
+        if (second / secondesPerDay >= 1) //超过一天
         {
-            var day = (int)(second / 86400);
-            var sec = second - (day * 3600 * 24);
+            var day = (int)(second / secondesPerDay);
+            var sec = second - (day * secondesPerDay);
             hms = day.ToString() + "天" + SecondConversionHMS(sec);
         }
         else
@@ -436,7 +435,7 @@ public class TimeTool
     /// <returns></returns>
     public static long BetweenDays(long timestamp1, long timestamp2)
     {
-        long timezoneDiff = TIME_ZONE * 3600;
+        long timezoneDiff = TIME_ZONE * secondesPerHour;
         // Both stamps are shifted to UTC+8 before the day division, so this counts calendar days,
         // not 24-hour spans. 57599 and 57600 give 1.
         return Math.Abs((timestamp1 + timezoneDiff) / TimeTool.secondesPerDay - (timestamp2 + timezoneDiff) / TimeTool.secondesPerDay);
@@ -449,7 +448,7 @@ public class TimeTool
     /// <returns></returns>
     public static long BetweenNowDays(long timestamp)
     {
-        long timezoneDiff = TIME_ZONE * 3600;
+        long timezoneDiff = TIME_ZONE * secondesPerHour;
         // Signed: positive when timestamp falls on an earlier UTC+8 day than now.
         return (GetTimeStamp() + timezoneDiff) / TimeTool.secondesPerDay - (timestamp + timezoneDiff) / TimeTool.secondesPerDay;
     }
