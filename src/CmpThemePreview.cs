@@ -91,10 +91,10 @@ public class CmpThemePreview : MonoBehaviour
             GameDesc.transform.Find("Text").GetComponent<Text>().text = themeCfg.GetGameDesc();
             // The preview never shows more than 20 teams, and the alpha fraction below is computed
             // against this capped count.
-            int num = Mathf.Min(themeCfg.OptList.Count, 20);
+            int num = Mathf.Min(themeCfg.OptList.Count, GlobalConfig.MaxShowCampNum);
             for (int i = 0; i < num; i++)
             {
-                if (i >= 20)
+                if (i >= GlobalConfig.MaxShowCampNum)
                 {
                     break;
                 }

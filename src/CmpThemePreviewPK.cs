@@ -94,10 +94,10 @@ public class CmpThemePreviewPK : MonoBehaviour
 
         // At most 20 options are listed, 48 units apart, fading out. For example, with 4 options
         // the alphas are 1, 0.75, 0.5 and 0.25.
-        var maxLen = Mathf.Min(themeCfg.OptList.Count, 20);
+        var maxLen = Mathf.Min(themeCfg.OptList.Count, GlobalConfig.MaxShowCampNum);
         for (int j = 0; j < maxLen; j++)
         {
-            if (j >= 20)
+            if (j >= GlobalConfig.MaxShowCampNum)
             {
                 break;
             }

@@ -89,7 +89,7 @@ public class CmpThemePreviewVertival : MonoBehaviour
 			// The portrait layout shows at most 9 teams.
 			for (int j = 0; j < themeCfg.OptList.Count; j++)
 			{
-				if (j >= 9)
+				if (j >= GlobalConfig.MaxShowCampNumVertival)
 				{
 					break;
 				}

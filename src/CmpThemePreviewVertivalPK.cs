@@ -92,7 +92,7 @@ public class CmpThemePreviewVertivalPK : MonoBehaviour
             for (int i = 0; i < cfg.OptList.Count; ++i)
             {
                 // At most nine fixed teams are shown; later entries in OptList are skipped.
-                if (i >= 9) break;
+                if (i >= GlobalConfig.MaxShowCampNumVertival) break;
                 var camp = GameObject.Instantiate(CampPreviewPrefab);
                 camp.transform.SetParent(CampParent.transform);
                 camp.transform.ResetAll();

@@ -48,7 +48,7 @@ public class CmpVideoAutoPlayer : MonoBehaviour
 		PathIndex = (PathIndex + 1) % AutoPaths.Count;
 		float alpha = PlayerPrefs.GetFloat(SaveKeyEnum.SetTrans, 0.5f);
 		// Opacity is capped at 0.9 so the video never fully covers the game.
-		alpha = Mathf.Min(0.9f, alpha);
+		alpha = Mathf.Min(GlobalConfig.VideoBgMaxTransparent, alpha);
 		AutoVideoPlayer.GetComponent<RawImage>().color = new Color(1f, 1f, 1f, alpha);
 		AutoVideoPlayer.url = url;
 		AutoVideoPlayer.Prepare();

@@ -116,7 +116,7 @@ public class Setting : MonoBehaviour
     void OnTransChange(float value)
     {
         // Transparency is limited to 0.9, so the video never fully disappears.
-        value = Mathf.Min(0.9f, value);
+        value = Mathf.Min(GlobalConfig.VideoBgMaxTransparent, value);
         Slider_Trans.value = value;
         PlayerPrefs.SetFloat(SaveKeyEnum.SetTrans, value);
         GlobalConfig.cmpVideoAutoPlayer.OnTransparentChange(value);
