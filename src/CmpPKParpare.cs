@@ -66,11 +66,11 @@ public class CmpPKParpare : MonoBehaviour
 
             // Layout 1 loads the horizontal battle scene and layout 2 the vertical one. Any other
             // value stays in the lobby.
-            int layout = PlayerPrefs.GetInt(SaveKeyEnum.SetLayoutType, 2);
-            if (layout == 1) {
+            int layout = PlayerPrefs.GetInt(SaveKeyEnum.SetLayoutType, (int)LayoutType.Vertivcal);
+            if (layout == (int)LayoutType.Horizontal) {
                 SceneManager.LoadScene("BattleScenePK");
             }
-            else if (layout == 2) {
+            else if (layout == (int)LayoutType.Vertivcal) {
                 SceneManager.LoadScene("BattleSceneVertivalPK");
             }
         }, ()=> {

@@ -284,13 +284,13 @@ public static class GlobalConfig
             int modeType = PlayerPrefs.GetInt(SaveKeyEnum.SetModeType);
 
             //标准版
-            if (layoutType == 1 && modeType == 1)
+            if (layoutType == (int)LayoutType.Horizontal && modeType == (int)ModeType.SingleMode)
                 return BattleType.Battle_H;
             //PK标准版
-            if (layoutType == 1 && modeType == 2)
+            if (layoutType == (int)LayoutType.Horizontal && modeType == (int)ModeType.MultMode)
                 return BattleType.Battle_H_PK;
             //盛典
-            if (layoutType == 2 && modeType == 1)
+            if (layoutType == (int)LayoutType.Vertivcal && modeType == (int)ModeType.SingleMode)
                 return BattleType.Battle_V;
             //盛典PK版
             return BattleType.Battle_V_PK;
