@@ -66,11 +66,11 @@ public class CmpPKParpare : MonoBehaviour
 
             // Layout 1 loads the horizontal battle scene and layout 2 the vertical one. Any other
             // value stays in the lobby.
-            int layout = PlayerPrefs.GetInt(SaveKeyEnum.SetLayoutType, 2);
-            if (layout == 1) {
+            int layout = PlayerPrefs.GetInt(SaveKeyEnum.SetLayoutType, (int)LayoutType.Vertivcal);
+            if (layout == (int)LayoutType.Horizontal) {
                 SceneManager.LoadScene("BattleScenePK");
             }
-            else if (layout == 2) {
+            else if (layout == (int)LayoutType.Vertivcal) {
                 SceneManager.LoadScene("BattleSceneVertivalPK");
             }
         }, ()=> {
@@ -92,7 +92,7 @@ public class CmpPKParpare : MonoBehaviour
     {
         for (int i = 0; i < AllThemeConfig.ThemeCfgList.Length; i++)
         {
-            var ThemeCfg = AllThemeConfig.ThemeCfgList[i];
+            var cfg = AllThemeConfig.ThemeCfgList[i];
 
             var go = UnityEngine.Object.Instantiate(ThemePrefab);
             go.transform.SetParent(ThemeBg.transform);
@@ -102,7 +102,7 @@ public class CmpPKParpare : MonoBehaviour
             int posX = -260 + 260 * (i % 3);
             int posY = 400 - 400 * (i / 3);
             go.transform.localPosition = new Vector3(posX, posY, 0);
-            go.GetComponent<ThemeItem>().Init(i, ThemeCfg, null, null, CmpPreview, CmpThemePreviewVertival);
+            go.GetComponent<ThemeItem>().Init(i, cfg, null, null, CmpPreview, CmpThemePreviewVertival);
         }
     }
 
