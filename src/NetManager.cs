@@ -124,11 +124,11 @@ public class NetManager : Singleton<NetManager>
         JsonData root = JsonMapper.ToObject((string)obj);
 
         JsonData authors = root.TryGetObject("Authors");
-        List<Author> changeMsgs = new List<Author>();
+        List<Author> authorList = new List<Author>();
         for (int i = 0; i < authors?.Count; i++)
         {
             var author = authors[i];
-            Author changeMsg = new Author
+            Author authorInfo = new Author
             {
                 AuthorId = author.GetString("AuthorId"),
                 RoomId = author.GetString("RoomId"),
@@ -137,16 +137,16 @@ public class NetManager : Singleton<NetManager>
                 Seat = author.GetInt("Seat"),
                 IsNew = author.GetBool("IsNew"),
             };
-            changeMsgs.Add(changeMsg);
+            authorList.Add(authorInfo);
         }
 
-        ChangeMsg changeMsg1 = new ChangeMsg
+        ChangeMsg changeMsg = new ChangeMsg
         {
             PkId = root.GetString("PkId"),
-            Authors = changeMsgs,
+            Authors = authorList,
         };
 
-        EventCenter.Send(EventIdType.OnChangeMsg, changeMsg1);
+        EventCenter.Send(EventIdType.OnChangeMsg, changeMsg);
     }
 
     private void OnLiveLike(object obj)
@@ -200,7 +200,7 @@ public class NetManager : Singleton<NetManager>
             var data = root[i];
             GiftMsg info = new GiftMsg
             {
-                baseData = data as JsonData,
+                baseData = data,
                 userInfo = new UserInfoBase()
                 {
                     userId = data.GetString("UserId"),
