@@ -451,34 +451,34 @@ public static class WebSocketService
 
             //如果是req，进行回调
             long reqId = reqData.TryGetLong("ReqId", 0);
-            Callback o;
+            Callback callback;
             // A reply is matched to its request through ReqId inside the payload. A non-zero Code
             // means failure, Final runs in both cases. The entry is removed first, so a callback
             // that throws does not leave its request to be resent on every reconnect.
-            if (reqId > 0 && callbackMap.TryGetValue(reqId, out o))
+            if (reqId > 0 && callbackMap.TryGetValue(reqId, out callback))
             {
                 callbackMap.Remove(reqId);
                 //失败回调处理
                 if (reqData.TryGetInt("Code", 0) != 0)
                 {
                     UnityEngine.Debug.Log("请求失败" + reqData.ToJson());
-                    if (o.Fail != null && o != null)
+                    if (callback.Fail != null && callback != null)
                     {
-                        o.Fail(reqData);
+                        callback.Fail(reqData);
                     }
                 }
                 else
                 {
                     var data = reqData.TryGetObject("Data", null);
-                    if (o.Succ != null && o != null)
+                    if (callback.Succ != null && callback != null)
                     {
-                        o.Succ(data);
+                        callback.Succ(data);
                     }
                 }
 
-                if (o.Final != null && o != null)
+                if (callback.Final != null && callback != null)
                 {
-                    o.Final(reqData);
+                    callback.Final(reqData);
                 }
             }
 
