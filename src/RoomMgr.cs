@@ -36,7 +36,7 @@ public class RoomMgr
         List<CampItem> items = new List<CampItem>();
         for (int i = 0; i < theme.OptList.Count; i++)
         {
-            var temp = new CampItem
+            var campItem = new CampItem
             {
                 Camp = i,
                 Words = new List<string>
@@ -45,19 +45,17 @@ public class RoomMgr
                         theme.GetCampName(i)
                 }
             };
-            items.Add(temp);
+            items.Add(campItem);
         }
 
-        var config = new Config()
+        return new Config()
         {
             Camps = items,
             LikeAutoJoin = PlayerPrefs.GetInt(SaveKeyEnum.SetDianZanJoin, 0) == 1,
-            Layout = PlayerPrefs.GetInt(SaveKeyEnum.SetLayoutType, 2),
+            Layout = PlayerPrefs.GetInt(SaveKeyEnum.SetLayoutType, (int)LayoutType.Vertivcal),
             Title = theme.GetName(),
             Desc = theme.GetGameDesc(),
         };
-
-        return config;
     }
 
     /// <summary>
@@ -248,14 +246,14 @@ public class RoomMgr
         var authors = new List<Author>();
         for (int i = 0; i < authorsNode.Count; i++)
         {
-            var tempNode = authorsNode[i];
+            var authorNode = authorsNode[i];
             authors.Add(new Author{ 
-                AuthorId = tempNode.TryGetString("AuthorId", ""),
-                RoomId = tempNode.TryGetString("RoomId", ""),
-                Nickname = tempNode.TryGetString("Nickname", ""),
-                Avatar = tempNode.TryGetString("Avatar", ""),
-                Seat = tempNode.TryGetInt("Seat", 0),
-                IsNew = tempNode.TryGetBool("IsNew", false),
+                AuthorId = authorNode.TryGetString("AuthorId", ""),
+                RoomId = authorNode.TryGetString("RoomId", ""),
+                Nickname = authorNode.TryGetString("Nickname", ""),
+                Avatar = authorNode.TryGetString("Avatar", ""),
+                Seat = authorNode.TryGetInt("Seat", 0),
+                IsNew = authorNode.TryGetBool("IsNew", false),
             });
         }
 
@@ -264,23 +262,23 @@ public class RoomMgr
         var dataConfig = roomData.GetObject("Config");
         var campsNode = dataConfig.GetObject("Camps");
        
-        List<CampItem> temps = new List<CampItem>();
+        List<CampItem> campItems = new List<CampItem>();
         for (int i = 0; i < campsNode.Count; i++)
         {
-            var tempNode = campsNode[i];
-            var temp = new CampItem
+            var campNode = campsNode[i];
+            var campItem = new CampItem
             {
-                Camp = tempNode.GetInt("Camp"),
-                Words = tempNode.GetListString("Words")
+                Camp = campNode.GetInt("Camp"),
+                Words = campNode.GetListString("Words")
             };
 
-            temps.Add(temp);
+            campItems.Add(campItem);
         }
 
         var config = new Config()
         {
-            Camps = temps,
-            Layout = dataConfig.TryGetInt("Layout", 2),
+            Camps = campItems,
+            Layout = dataConfig.TryGetInt("Layout", (int)LayoutType.Vertivcal),
             Title = dataConfig.TryGetString("Title", ""),
             Desc = dataConfig.TryGetString("Desc", ""),
             LikeAutoJoin = dataConfig.GetBool("LikeAutoJoin")
@@ -358,7 +356,7 @@ public class RoomMgr
 
 
 
-        var room = new Room
+        return new Room
         {
             Id = id,
             Authors = authors,
@@ -374,9 +372,6 @@ public class RoomMgr
             Camps = campList,
             Gifts = giftMsgs
         };
-
-        return room;
-
     }
 
 
