@@ -71,8 +71,7 @@ public class AvatarManager : MonoBehaviour
             avatarImage.rectTransform.sizeDelta = new Vector2(100, 100);
 
             // 设置默认材质
-            MaskableGraphic maskableGraphic = avatarImage;
-            maskableGraphic.material = new Material(Shader.Find("UI/Default"));
+            avatarImage.material = new Material(Shader.Find("UI/Default"));
 
             // 加载头像图像
             UnityWebRequest request = UnityWebRequestTexture.GetTexture(avatarUrl);

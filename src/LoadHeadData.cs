@@ -110,8 +110,8 @@ public class LoadHeadData
                         }
                         // Scales every head to the same size: a 400 px texture gives 0.5, and at
                         // the default 100 pixels per unit it ends up 2 units wide.
-                        float num = 200 / width;
-                        headSprRenderer.SetLocalScale(num);
+                        float scale = 200 / width;
+                        headSprRenderer.SetLocalScale(scale);
                     }
 
                 }
