@@ -38,8 +38,7 @@ public class DaLaoPlayer : MonoBehaviour
 	{
 		// DouYin always uses the current-rank presentation, whatever the caller passed.
 		isLast = ((BuildData.Enum_Channel == Channel.DouYin) ? false : isLast);
-		string text = (isLast ? Localization.LangMng.GetData(Localization.Lang.RankData_Key17) : Localization.LangMng.GetData(Localization.Lang.RankData_Key12));
-		RankText.text = text;
+		RankText.text = (isLast ? Localization.LangMng.GetData(Localization.Lang.RankData_Key17) : Localization.LangMng.GetData(Localization.Lang.RankData_Key12));
 		Tick.SetActive(value: false);
 		HeadMask.SetActive(value: false);
 		base.gameObject.SetActive(value: true);
@@ -54,8 +53,7 @@ public class DaLaoPlayer : MonoBehaviour
 		mediaPlayer.transform.SetLocalPosition(0f, 0f, 0f);
 		// Current-rank entrances load from VideoJiJia/ and last-rank entrances from Video/, both
 		// named after the rank band, such as "4-10".
-		string m_VideoPath = ((!isLast) ? ("VideoJiJia/" + cfg.pathName + ".mp4") : ("Video/" + cfg.pathName + ".mp4"));
-		mediaPlayer.m_VideoPath = m_VideoPath;
+		mediaPlayer.m_VideoPath = ((!isLast) ? ("VideoJiJia/" + cfg.pathName + ".mp4") : ("Video/" + cfg.pathName + ".mp4"));
 		mediaPlayer.Rewind(play: true);
 		mediaPlayer.Play();
 		string path = (isLast ? ("Audio/DaLao/" + cfg.pathName) : ("Audio/DaLaoCar/" + cfg.pathName));

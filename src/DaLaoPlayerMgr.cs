@@ -141,17 +141,16 @@ public class DaLaoPlayerMgr : MonoBehaviour
 			remainTime -= Time.deltaTime;
 			return;
 		}
-		if ((bool)VideoNode)
+		if (VideoNode)
 		{
 			UnityEngine.Object.Destroy(VideoNode);
 		}
 		if (DaLaoQueue.Count > 0)
 		{
 			DaLaoInfo daLaoInfo = DaLaoQueue.Dequeue();
-			DaLaoVideoCfg cfg = default(DaLaoVideoCfg);
 			// Both lookups cover ranks 1 to 100. A rank outside every band gives the default
 			// config, with a zero duration and a null path.
-			cfg = ((!daLaoInfo.IsLast) ? GetCfgByIndex(daLaoInfo.RankIndex) : GetCfgByIndexLast(daLaoInfo.RankIndex));
+			DaLaoVideoCfg cfg = ((!daLaoInfo.IsLast) ? GetCfgByIndex(daLaoInfo.RankIndex) : GetCfgByIndexLast(daLaoInfo.RankIndex));
 			remainTime = cfg.duration;
 			VideoNode = UnityEngine.Object.Instantiate(DaLaoPlayerPrefab);
 			VideoNode.transform.SetParent(base.transform);
@@ -211,34 +210,34 @@ public class DaLaoPlayerMgr : MonoBehaviour
 		// reply is logged and ignored.
 		WebSocketService.SendCToSMsg("rs_user_detail", jsonData, delegate(object data)
 		{
-			JsonData jsonData2 = (JsonData)data;
-			string @string = jsonData2.GetString("UserId");
-			if (@string != userInfoCache.userId)
+			JsonData detail = (JsonData)data;
+			string userId = detail.GetString("UserId");
+			if (userId != userInfoCache.userId)
 			{
-				Debug.LogError("error userId:" + @string + "," + userInfoCache.userId);
+				Debug.LogError("error userId:" + userId + "," + userInfoCache.userId);
 			}
 			else
 			{
-				int @int = jsonData2.GetInt("ScoreRank");
-				int int2 = jsonData2.GetInt("LastScoreRank");
-				int int3 = jsonData2.GetInt("EnterEffectId");
+				int scoreRank = detail.GetInt("ScoreRank");
+				int lastScoreRank = detail.GetInt("LastScoreRank");
+				int enterEffectId = detail.GetInt("EnterEffectId");
 				// Effect 1001 queues the current-rank clip and 1002 the last-rank clip; either way
 				// the rank must be between 1 and 100.
-				if (int3 == 1001 && @int > 0 && @int <= 100)
+				if (enterEffectId == 1001 && scoreRank > 0 && scoreRank <= 100)
 				{
 					DaLaoQueue.Enqueue(new DaLaoInfo
 					{
 						userInfo = userInfoCache,
-						RankIndex = @int,
+						RankIndex = scoreRank,
 						IsLast = false
 					});
 				}
-				else if (int3 == 1002 && int2 > 0 && int2 <= 100)
+				else if (enterEffectId == 1002 && lastScoreRank > 0 && lastScoreRank <= 100)
 				{
 					DaLaoQueue.Enqueue(new DaLaoInfo
 					{
 						userInfo = userInfoCache,
-						RankIndex = int2,
+						RankIndex = lastScoreRank,
 						IsLast = true
 					});
 				}
