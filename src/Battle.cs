@@ -349,15 +349,14 @@ public class Battle : MonoBehaviour
     }
 
 
-    private float autoStartRemain = 10;
+    private float autoStartRemain = GlobalConfig.AutoStartSecond;
 
 
 
     public void Init(bool autoStart = false)
     {
         IsAutoStart = autoStart;
-        // The auto-start countdown begins at ShakeStrength, that is 10 seconds.
-        autoStartRemain = ShakeStrength;
+        autoStartRemain = GlobalConfig.AutoStartSecond;
         BattleMaxScore = 0;
         PlayDouble = false;
         if (!autoStart)

@@ -188,15 +188,14 @@ public class BattleBase : MonoBehaviour
 
     private ThemeCfg ThemeCfg;
     private bool IsAutoStart = false;
-    private float autoStartRemain = ShakeStrength;
+    private float autoStartRemain = GlobalConfig.AutoStartSecond;
     /// <summary>
-    /// Resets a non-PK round. autoStartRemain reuses ShakeStrength, so an auto start counts down 10
-    /// seconds.
+    /// Resets a non-PK round. An auto start counts down AutoStartSecond, 10 seconds.
     /// </summary>
     public void Init(bool autoStart = false)
     {
         this.IsAutoStart = autoStart;
-        this.autoStartRemain = ShakeStrength;
+        this.autoStartRemain = GlobalConfig.AutoStartSecond;
         this.BattleMaxScore = 0;
 
         if (!autoStart)
@@ -254,7 +253,7 @@ public class BattleBase : MonoBehaviour
     public void Init_PK(bool autoStart = false)
     {
         this.IsAutoStart = autoStart;
-        this.autoStartRemain = ShakeStrength;
+        this.autoStartRemain = GlobalConfig.AutoStartSecond;
 
         if (!autoStart)
         {

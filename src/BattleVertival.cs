@@ -53,7 +53,7 @@ public class BattleVertival : MonoBehaviour
     long ScorePool;
 
     bool IsAutoStart;
-    float autoStartRemain = 10;
+    float autoStartRemain = GlobalConfig.AutoStartSecond;
 
     TweenMgr tweenMgr;
 
@@ -419,7 +419,7 @@ public class BattleVertival : MonoBehaviour
     public void Init(bool autoStart = false)
     {
         IsAutoStart = autoStart;
-        autoStartRemain = 10;
+        autoStartRemain = GlobalConfig.AutoStartSecond;
 
         PlayDouble = false;
 
