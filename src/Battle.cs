@@ -121,7 +121,7 @@ public class Battle : MonoBehaviour
         RemainFrame--;
         // The double-score window is counted in frames: the last 60 seconds at targetFrameRate, so
         // 60 * 30 = 1800 frames. The countdown follows rendered frames, not wall-clock time.
-        GlobalConfig.CountDownDouble = RemainFrame <= 60 * Application.targetFrameRate;
+        GlobalConfig.CountDownDouble = RemainFrame <= GlobalConfig.CountDownDoubleTime * Application.targetFrameRate;
         //双倍
         if (GlobalConfig.CountDownDouble && !PlayDouble)
         {
@@ -405,7 +405,7 @@ public class Battle : MonoBehaviour
             this.CampList.Add(cmp);
             this.CampMap.Add(i, cmp);
             // Only the first 20 rows show their points.
-            cmp.SetShowPoint(i < 20);
+            cmp.SetShowPoint(i < GlobalConfig.MaxShowCampNum);
         }
     }
 
@@ -445,7 +445,7 @@ public class Battle : MonoBehaviour
             // Each camp is moved to sibling 0 in rank order, so the leader ends up last and is
             // drawn on top.
             CampList[i].transform.SetSiblingIndex(0);
-            CampList[i].SetShowPoint(i < 20);
+            CampList[i].SetShowPoint(i < GlobalConfig.MaxShowCampNum);
         }
     }
 

@@ -317,7 +317,7 @@ public class BattleBase : MonoBehaviour
             CampList.Add(comp);
             CampMap.Add(i, comp);
             // Only the first 20 bars show their point marker.
-            comp.SetShowPoint(i < 20);
+            comp.SetShowPoint(i < GlobalConfig.MaxShowCampNum);
         }
     }
 
@@ -341,7 +341,7 @@ public class BattleBase : MonoBehaviour
             CampListV.Add(comp);
             CampMapV.Add(i, comp);
             // The vertical layout shows point markers for only the first 9 columns.
-            comp.SetShowPoint(i < 9);
+            comp.SetShowPoint(i < GlobalConfig.MaxShowCampNumVertival);
         }
     }
 
@@ -368,7 +368,7 @@ public class BattleBase : MonoBehaviour
             comp.Init(i, cfg.GetCampName(i), TweenMgr, this);
             CampList.Add(comp);
             CampMap.Add(i, comp);
-            comp.SetShowPoint(i < 20);
+            comp.SetShowPoint(i < GlobalConfig.MaxShowCampNum);
         }
     }
 
@@ -396,7 +396,7 @@ public class BattleBase : MonoBehaviour
             comp.Init(i, cfg.GetCampName(i), TweenMgr, this);
             CampListV.Add(comp);
             CampMapV.Add(i, comp);
-            comp.SetShowPoint(i < 9);
+            comp.SetShowPoint(i < GlobalConfig.MaxShowCampNumVertival);
         }
     }
 
@@ -738,7 +738,7 @@ public class BattleBase : MonoBehaviour
         }
         UpdateRemainTimeText();
         //倒计时
-        GlobalConfig.CountDownDouble = RemainFrame <= 60 * Application.targetFrameRate;
+        GlobalConfig.CountDownDouble = RemainFrame <= GlobalConfig.CountDownDoubleTime * Application.targetFrameRate;
         UpdateCountDownDouble();
     }
 
@@ -852,7 +852,7 @@ public class BattleBase : MonoBehaviour
             // drawn on top.
             CampListV[i].transform.SetSiblingIndex(0);
 
-            CampListV[i].SetShowPoint(i < 9);
+            CampListV[i].SetShowPoint(i < GlobalConfig.MaxShowCampNumVertival);
 
 
             // Only the leading column gets the weighted progress look.
@@ -875,7 +875,7 @@ public class BattleBase : MonoBehaviour
         {
             CampList[i].SetTargetY(GetYByRankIndex(i));
             CampList[i].transform.SetSiblingIndex(0);
-            CampList[i].SetShowPoint(i < 20);
+            CampList[i].SetShowPoint(i < GlobalConfig.MaxShowCampNum);
         }
     }
 

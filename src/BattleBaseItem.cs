@@ -185,8 +185,8 @@ public class BattleBaseItem : MonoBehaviour
     {
         // A full-width bar is 660; the minimum is 100, so an empty team still shows a bar.
         // Example: 0.5 gives 330, and 0.1 gives 100.
-        BarTargetWhdth = 660 * percent;
-        BarTargetWhdth = Mathf.Max(BarTargetWhdth, 100);
+        BarTargetWhdth = GlobalConfig.ProgressBarWidthMax * percent;
+        BarTargetWhdth = Mathf.Max(BarTargetWhdth, GlobalConfig.ProgressBarWidthMin);
     }
 
     public void SetTargetY(float y)
@@ -528,7 +528,7 @@ public class BattleBaseItem : MonoBehaviour
     {
         // The base speed is 0.33 per frame, plus skill bonuses, plus 0.01 per joined user.
         // Example: 20 users and no skills give 0.53.
-        return 0.33f + SkillMgr.GetSuDuAdd(FrameIndex, reduce) + 0.01f * JoinUserMap.Count;
+        return GlobalConfig.CampBaseSpeed + SkillMgr.GetSuDuAdd(FrameIndex, reduce) + GlobalConfig.AddSpeedPreUser * JoinUserMap.Count;
     }
 
     private void UpdateBarAndScore()

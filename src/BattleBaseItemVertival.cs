@@ -88,7 +88,7 @@ public class BattleBaseItemVertival : MonoBehaviour
     //技能图标朝向
     private Dictionary<int, float> SkillNumScale = new Dictionary<int, float>();
 
-    private float BarTargetHeight = 140;
+    private float BarTargetHeight = GlobalConfig.ProgressBarHeightMin;
 
     //弹幕发射池
     private ShootPool DaoDanPool;
@@ -189,10 +189,10 @@ public class BattleBaseItemVertival : MonoBehaviour
         var outputtext = Name.Length > 1 ? "\n" + Name : Name;
         TMPCampName.text = $"<color={color}>{index + 1}.{outputtext}</color>";
 
-        var spritePath = $"GameUI/ProgressBarV/img_car_progress{index % 13 + 1}";
+        var spritePath = $"GameUI/ProgressBarV/img_car_progress{index % GlobalConfig.CarNumVertival + 1}";
         var sprite = UnityEngine.Resources.Load<Sprite>(spritePath);
         ProgerssBar.transform.Find("Image").GetComponent<Image>().sprite = sprite;
-        string CarSprite = $"GameUI/CarV/img_colour_car{index % 13 + 1}";
+        string CarSprite = $"GameUI/CarV/img_colour_car{index % GlobalConfig.CarNumVertival + 1}";
         Car.sprite = UnityEngine.Resources.Load<Sprite>(CarSprite);
 
         TargetX = this.transform.localPosition.x;
@@ -221,8 +221,8 @@ public class BattleBaseItemVertival : MonoBehaviour
     {
         // 760 is the full bar height, and the bar never goes below 140. A percent of 0.1 gives 76,
         // which is raised to 140.
-        BarTargetHeight = 760 * percent;
-        BarTargetHeight = Mathf.Max(BarTargetHeight, 140);
+        BarTargetHeight = GlobalConfig.ProgressBarHeightMax * percent;
+        BarTargetHeight = Mathf.Max(BarTargetHeight, GlobalConfig.ProgressBarHeightMin);
     }
 
     public void SetTargetX(float x)
@@ -553,7 +553,7 @@ public class BattleBaseItemVertival : MonoBehaviour
     {
         // Per-frame speed is a base of 0.33, plus skill bonuses, plus 0.01 per joined user. With
         // 20 users and no skills this is 0.53 per frame, about 32 per second at 60 FPS.
-        return 0.33f + SkillMgr.GetSuDuAdd(FrameIndex, reduce) + 0.01f * JoinUserMap.Count; // 用户加分
+        return GlobalConfig.CampBaseSpeed + SkillMgr.GetSuDuAdd(FrameIndex, reduce) + GlobalConfig.AddSpeedPreUser * JoinUserMap.Count; // 用户加分
     }
 
     private static float CalYChangePreFrame(float now, float target)
@@ -593,7 +593,7 @@ public class BattleBaseItemVertival : MonoBehaviour
         var addHeight = CompareBarWidth(rect.rect.height, BarTargetHeight) * BarAddPreFrame;
         float Height = rect.rect.height + addHeight;
         // The trail scale follows bar height but never drops below 0.3. A height of 380 gives 0.5.
-        TuoWeiRate = Mathf.Max(0.3f, Height / 760);
+        TuoWeiRate = Mathf.Max(0.3f, Height / GlobalConfig.ProgressBarHeightMax);
         rect.SetSizeHeight(Height);
 
         // 设置头顶距离

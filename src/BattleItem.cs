@@ -173,8 +173,8 @@ public class BattleItem : MonoBehaviour
     {
         // The full bar is 660 wide, and the width never goes below 100. For example, a percent of
         // 0.1 gives 66, which is raised to 100.
-        BarTargetWhdth = 660 * percent;
-        BarTargetWhdth = Mathf.Max(BarTargetWhdth, 100);
+        BarTargetWhdth = GlobalConfig.ProgressBarWidthMax * percent;
+        BarTargetWhdth = Mathf.Max(BarTargetWhdth, GlobalConfig.ProgressBarWidthMin);
     }
 
     private static float CalYChangePreFrame(float now, float target)
@@ -527,8 +527,8 @@ public class BattleItem : MonoBehaviour
     {
         // Speed is a base of 0.33, plus the skill adjustment, plus 0.01 per joined user. With 10
         // users and no skills, score grows 0.43 per frame.
-        return 0.33f + SkillMgr.GetSuDuAdd(FrameIndex, reduce) +
-               0.01f * JoinUserMap.Count;
+        return GlobalConfig.CampBaseSpeed + SkillMgr.GetSuDuAdd(FrameIndex, reduce) +
+               GlobalConfig.AddSpeedPreUser * JoinUserMap.Count;
     }
 
     public float GetScore()

@@ -29,7 +29,7 @@ public class BattleItemVertival : MonoBehaviour
     public CarMove CmpCarMove;
 
     private float TotalScore;
-    private float BarTargetHeight = 140; //进度条的目标高度
+    private float BarTargetHeight = GlobalConfig.ProgressBarHeightMin; //进度条的目标高度
     private float TuoWeiRate = 1; //把进度条当成火箭，火焰强度与快慢
     public int Index; //第几队
     public string ItemName; //队名
@@ -132,9 +132,9 @@ public class BattleItemVertival : MonoBehaviour
         string campName = Name.Length > 1 ? ("\n" + Name) : Name;
         TMPCampName.text = $"<color={c}>{index + 1}.{campName}</color>";
         // Sprites cycle through 13 variants by team index; index 13 reuses the first.
-        Sprite progressSprite = Resources.Load<Sprite>($"GameUI/ProgressBarV/img_car_progress{index % 13 + 1}");
+        Sprite progressSprite = Resources.Load<Sprite>($"GameUI/ProgressBarV/img_car_progress{index % GlobalConfig.CarNumVertival + 1}");
         this.ProgerssBar.transform.Find("Image").GetComponent<Image>().sprite = progressSprite;
-        string headPath = $"GameUI/CarV/img_colour_car{index % 13 + 1}";
+        string headPath = $"GameUI/CarV/img_colour_car{index % GlobalConfig.CarNumVertival + 1}";
         Car.sprite = Resources.Load<Sprite>($"{headPath}");
         TargetX = transform.localPosition.x;
         TMPCampName.ForceMeshUpdate();
@@ -160,8 +160,8 @@ public class BattleItemVertival : MonoBehaviour
     public void SetTargetBarHeight(float percent)
     {
         // 760 is the full bar; heights are floored at 140 so a zero percent still shows a stub.
-        BarTargetHeight = 760 * percent;
-        BarTargetHeight = Mathf.Max(BarTargetHeight, 140);
+        BarTargetHeight = GlobalConfig.ProgressBarHeightMax * percent;
+        BarTargetHeight = Mathf.Max(BarTargetHeight, GlobalConfig.ProgressBarHeightMin);
     }
 
     public void SetTargetX(float x)
@@ -441,7 +441,7 @@ public class BattleItemVertival : MonoBehaviour
     public float GetSuDu(bool reduce = true)
     {
         // Base speed 0.33 plus skill effects plus 0.01 per joined user; ten users add 0.1.
-        return 0.33f + SkillMgr.GetSuDuAdd(FrameIndex, reduce) + 0.01f * JoinUserMap.Count;
+        return GlobalConfig.CampBaseSpeed + SkillMgr.GetSuDuAdd(FrameIndex, reduce) + GlobalConfig.AddSpeedPreUser * JoinUserMap.Count;
     }
 
     public float GetScore()
@@ -469,7 +469,7 @@ public class BattleItemVertival : MonoBehaviour
 
         var targetH = rect.height + addNum;
         // Flame strength follows bar height as a fraction of the 760 maximum, floored at 0.3.
-        TuoWeiRate = Mathf.Max(0.3f, targetH / 760);
+        TuoWeiRate = Mathf.Max(0.3f, targetH / GlobalConfig.ProgressBarHeightMax);
         this.ProgerssBar.GetComponent<RectTransform>().SetSizeHeight(targetH);
         HeadPos.transform.localPosition = new Vector3(HeadPos.transform.localPosition.x,
             this.ProgerssBar.transform.localPosition.y + targetH + 30);

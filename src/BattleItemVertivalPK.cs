@@ -38,13 +38,13 @@ public class BattleItemVertivalPK : MonoBehaviour
 
     public float TuoWeiRate = 1;
 
-    private float SuDu = 0.33f;
+    private float SuDu = GlobalConfig.CampBaseSpeed;
     private float ScoreSpeed;
     private float TotalScore;
     public int Index;
     public string ItemName;
 
-    private float BarTargetHeight = 140;
+    private float BarTargetHeight = GlobalConfig.ProgressBarHeightMin;
     private Dictionary<string, UserInfoGame> JoinUserMap = new Dictionary<string, UserInfoGame>();
     GameSkillMgr SkillMgr = new GameSkillMgr();
     private List<UserAvatar> userAvatarList = new List<UserAvatar>();
@@ -135,10 +135,10 @@ public class BattleItemVertivalPK : MonoBehaviour
         // A name longer than one character is moved to its own line under the index.
         var name = Name.Length > 1 ? "\n" + Name : Name;
         TMPCampName.text = $"<color={color}>{index + 1}.{name}</color>";
-        Sprite progressSprite = Resources.Load<Sprite>($"GameUI/ProgressBarV/img_car_progress{(index % 13) + 1}");
+        Sprite progressSprite = Resources.Load<Sprite>($"GameUI/ProgressBarV/img_car_progress{(index % GlobalConfig.CarNumVertival) + 1}");
         ProgerssBar.transform.Find("Image").GetComponent<Image>().sprite = progressSprite;
 
-        var num = (index % 13) + 1;
+        var num = (index % GlobalConfig.CarNumVertival) + 1;
         var path = $"GameUI/CarV/img_colour_car{num}";
         Car.sprite = Resources.Load<Sprite>(path);
         TargetX = transform.localPosition.x;
@@ -165,10 +165,10 @@ public class BattleItemVertivalPK : MonoBehaviour
     {
         // 760 is the full bar height and 140 the minimum. Example: 0.5 gives 380, and 0.1 gives
         // 76, which is raised to 140. NaN (every score 0) is raised too.
-        BarTargetHeight = 760 * percent;
-        if (!(BarTargetHeight >= 140))
+        BarTargetHeight = GlobalConfig.ProgressBarHeightMax * percent;
+        if (!(BarTargetHeight >= GlobalConfig.ProgressBarHeightMin))
         {
-            BarTargetHeight = 140;
+            BarTargetHeight = GlobalConfig.ProgressBarHeightMin;
         }
     }
 
@@ -464,7 +464,7 @@ public class BattleItemVertivalPK : MonoBehaviour
         var changeValue = CompareBarWidth(progressCmp.rect.height, BarTargetHeight) * BarAddPreFrame;
         var newValue = progressCmp.rect.height + changeValue;
         // The trail scale follows the bar's fill fraction, with a minimum of 0.3.
-        TuoWeiRate = Mathf.Max(0.3f, newValue / 760);
+        TuoWeiRate = Mathf.Max(0.3f, newValue / GlobalConfig.ProgressBarHeightMax);
 
         progressCmp.SetSizeHeight(newValue);
         // The head marker sits 30 units above the bar's current top.

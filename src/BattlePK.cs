@@ -318,7 +318,7 @@ public class BattlePK : MonoBehaviour
             CampList[i].transform.SetSiblingIndex(0);
             // Only the top 20 ranks show their points, matching the same limit used when the items
             // are created.
-            CampList[i].SetShowPoint(i < 20);
+            CampList[i].SetShowPoint(i < GlobalConfig.MaxShowCampNum);
         }
     }
     /// <summary>

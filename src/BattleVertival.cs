@@ -161,7 +161,7 @@ public class BattleVertival : MonoBehaviour
         RemainFrame--;
         // Frames are counted at the fixed 30 fps set in Awake, so the last 60 seconds are the
         // final 1800 frames, which count double.
-        GlobalConfig.CountDownDouble = RemainFrame <= 60 * Application.targetFrameRate;
+        GlobalConfig.CountDownDouble = RemainFrame <= GlobalConfig.CountDownDoubleTime * Application.targetFrameRate;
 
         // PlayDouble makes the double-score banner and its looping pulse start once per game, not
         // on every frame of the final minute.
@@ -481,7 +481,7 @@ public class BattleVertival : MonoBehaviour
             
             
             // The point marker is shown only for the first nine camps.
-            cmp.SetShowPoint(i < 9);
+            cmp.SetShowPoint(i < GlobalConfig.MaxShowCampNumVertival);
         }
     }
 
@@ -537,7 +537,7 @@ public class BattleVertival : MonoBehaviour
             CampList[i].SetTargetX(GetXByRankIndex(i));
             // Setting each item to sibling 0 in rank order draws the leader on top.
             CampList[i].transform.SetSiblingIndex(0);
-            CampList[i].SetShowPoint(i < 9);
+            CampList[i].SetShowPoint(i < GlobalConfig.MaxShowCampNumVertival);
             CampList[i].SetProgressWeight(i == 0);
         }
     }
