@@ -166,9 +166,9 @@ public class Battle : MonoBehaviour
     {
         // This is a copy of the round Id taken at settle time. The retry coroutine and the server
         // callbacks compare against it, so a reply for an old round is ignored.
-        int Id = this.Id;
+        int id = this.Id;
         SettleReq settleData = new SettleReq();
-        settleData.Id = Id;
+        settleData.Id = id;
         // Camps are sent 1-based; the local index is 0-based.
         settleData.WinCamp = this.GetCampCmpScoreMax().Index + 1;
         settleData.ScorePool = this.ScorePool;
@@ -187,19 +187,19 @@ public class Battle : MonoBehaviour
         JsonData jsonData = JsonMapper.ToObject(JsonMapper.ToJson(settleData));
         // The retry coroutine is started before the first send, so a missing reply is retried
         // after SettleWait.
-        m_Settle = CoroutineComp.Instance.StartCoroutine(ReconnectHandler(Id, jsonData));
-        DoSettle(Id, jsonData);
+        m_Settle = CoroutineComp.Instance.StartCoroutine(ReconnectHandler(id, jsonData));
+        DoSettle(id, jsonData);
     }
 
     private IEnumerator ReconnectHandler(int id, JsonData data)
     {
-        WaitForSeconds t = new WaitForSeconds(GlobalConfig.SettleWait);
+        WaitForSeconds wait = new WaitForSeconds(GlobalConfig.SettleWait);
         int retry = 0;
         while (true)
         {
             // Each pass waits SettleWait first, so the first retry comes one full wait after the
             // initial send.
-            yield return t;
+            yield return wait;
             //超过当前局已处理
             if (Id != id)
             {
@@ -232,12 +232,12 @@ public class Battle : MonoBehaviour
             "rs_settle_battle", 
             data, 
             //成功回调
-            (data1) => {
+            (reply) => {
                 Singleton<FightModel>.Instance.IsShowOffice = true;
-                JsonData jd_data = (JsonData)data1;
+                JsonData jd_data = (JsonData)reply;
                 // This is the round Id echoed by the server; AfterSettle acts only if it matches
                 // the current round.
-                int Id = jd_data.TryGetInt("Id", 0);
+                int replyId = jd_data.TryGetInt("Id", 0);
                 JsonData emptyList = new JsonData();
                 emptyList.SetJsonType(JsonType.Object);
                 JsonData dataList = jd_data.TryGetObject("List", emptyList);
@@ -266,10 +266,10 @@ public class Battle : MonoBehaviour
                     jd_one_user["ScoreSubRank"] = j_d_user.TryGetInt("ScoreSubRank", 0);
                     rankList.Add(jd_one_user);
                 }
-                AfterSettle(Id, rankList);
+                AfterSettle(replyId, rankList);
                 return;
             },
-            (data2) => {
+            (error) => {
                 MyDebug.LogWarning($"{id} 结算报错");
                 JsonData list = new JsonData();
                 list.SetJsonType(JsonType.Array);
@@ -796,7 +796,7 @@ public class Battle : MonoBehaviour
     //全员阵营随机导弹
     private BattleItem CampRandomGetDaoDan(int excludeCampIndex = -1)
     {
-        List<BattleItem> tmp = new List<BattleItem>();
+        List<BattleItem> candidates = new List<BattleItem>();
         for (int i = 0; i < CampList.Count; i++)
         {
             // Only the first 20 camps in the current list order are candidates.
@@ -806,11 +806,11 @@ public class Battle : MonoBehaviour
             }
             if (excludeCampIndex < 0 || CampList[i].Index != excludeCampIndex)
             {
-                tmp.Add(CampList[i]);
+                candidates.Add(CampList[i]);
             }
         }
 
-        return tmp[UnityEngine.Random.Range(0, tmp.Count)];
+        return candidates[UnityEngine.Random.Range(0, candidates.Count)];
     }
 
     //返回目前进度最大值
@@ -825,14 +825,14 @@ public class Battle : MonoBehaviour
         // If no user in the camp has a positive score, an empty UserInfoGame is returned. On ties,
         // the first one found is kept.
         UserInfoGame userInfoGame = new UserInfoGame();
-        int rank = 0;
+        int maxScore = 0;
         foreach (var entry in UserJoinMap)
         {
             int score = entry.Value.GetScore();
-            if (entry.Value.campIndex == campIndex && score > rank)
+            if (entry.Value.campIndex == campIndex && score > maxScore)
             {
                 userInfoGame = entry.Value;
-                rank = score;
+                maxScore = score;
             }
         }
         return userInfoGame;

@@ -464,9 +464,9 @@ public class BattleBase : MonoBehaviour
         data.SetJsonType(JsonType.Object);
         // The start state changes only inside the reply, so the round stays idle until the server
         // answers.
-        WebSocketService.SendCToSMsg("rs_start_battle", data, data =>
+        WebSocketService.SendCToSMsg("rs_start_battle", data, result =>
         {
-            JsonData jsonData = (JsonData)data;
+            JsonData jsonData = (JsonData)result;
             Id = jsonData.GetInt("Id");
 
             GameStartBtnH.SetActive(false);
@@ -912,11 +912,11 @@ public class BattleBase : MonoBehaviour
             {
                 NumProgressListH[i].SetActive(true);
                 int num = showList[i];
-                var vertical = NumProgressListH[i];
-                vertical.GetComponent<NumProgress>().SetNum(num);
+                var marker = NumProgressListH[i];
+                marker.GetComponent<NumProgress>().SetNum(num);
                 // Maps a marker onto the bar. Max 1000 and num 500 give x = -300 + 0.5 * 660 = 30.
                 float x = -300 + (num / maxScore) * 660;
-                vertical.transform.localPosition = new Vector3(x, vertical.transform.localPosition.y, 0);
+                marker.transform.localPosition = new Vector3(x, marker.transform.localPosition.y, 0);
             }
         }
     }
@@ -947,11 +947,11 @@ public class BattleBase : MonoBehaviour
             {
                 NumProgressListV[i].SetActive(true);
                 int num = showList[i];
-                var vertical = NumProgressListV[i];
-                vertical.GetComponent<NumProgress>().SetNum(num);
+                var marker = NumProgressListV[i];
+                marker.GetComponent<NumProgress>().SetNum(num);
                 // Same mapping vertically. Max 1000 and num 500 give y = -310 + 0.5 * 760 = 70.
                 float y = -310 + (num / maxScore) * 760;
-                vertical.transform.localPosition = new Vector3(vertical.transform.localPosition.x, y, 0);
+                marker.transform.localPosition = new Vector3(marker.transform.localPosition.x, y, 0);
             }
         }
     }
@@ -977,8 +977,8 @@ public class BattleBase : MonoBehaviour
 
         var main = CouldAndLine.main;
         main.simulationSpeed = speed;
-        var main1 = CouldAndLine.transform.Find("SpeedLine").GetComponent<ParticleSystem>().main;
-        main1.simulationSpeed = speed;
+        var speedLineMain = CouldAndLine.transform.Find("SpeedLine").GetComponent<ParticleSystem>().main;
+        speedLineMain.simulationSpeed = speed;
     }
 
     /// <summary>
@@ -1486,12 +1486,12 @@ public class BattleBase : MonoBehaviour
             JsonData data = new JsonData();
             data.SetJsonType(JsonType.Object);
             data["PkId"] = GlobalConfig.PKRoom.PkId;
-            WebSocketService.SendCToSMsg("rs_end_frame", data, obj =>
+            WebSocketService.SendCToSMsg("rs_end_frame", data, reply =>
             {
                 // Any reply stops polling. The result goes through OnEndMsg so both paths share
                 // one display.
                 CancelInvoke("CheckEndMsg");
-                var jsonData = (JsonData)obj;
+                var jsonData = (JsonData)reply;
 
                 var settle = jsonData.TryGetObject("List");
                 List<SettleUserReq> list = new List<SettleUserReq>();
@@ -1520,7 +1520,7 @@ public class BattleBase : MonoBehaviour
                     List = list
                 };
                 EventCenter.Send(EventIdType.OnEndMsg, settleReq);
-            }, obj2 =>
+            }, error =>
             {
                 // A failed request leaves the scene at once rather than retrying.
                 Debug.LogError("结算报错");
@@ -1571,23 +1571,23 @@ public class BattleBase : MonoBehaviour
     /// </summary>
     private IEnumerator ReconnectHandler(int id, JsonData data)
     {
-        WaitForSeconds t = new WaitForSeconds(GlobalConfig.SettleWait);
-        int leftTimes = 0;
+        WaitForSeconds wait = new WaitForSeconds(GlobalConfig.SettleWait);
+        int retry = 0;
         while (true)
         {
-            yield return t;
+            yield return wait;
             // Once AfterSettle clears or changes Id, the ticks stop sending.
             if (Id == id)
             {
-                if (leftTimes < GlobalConfig.SettleTimes)
+                if (retry < GlobalConfig.SettleTimes)
                 {
-                    leftTimes++;
+                    retry++;
                     DoSettle(id, data);
-                    Debug.Log($"重试 {leftTimes}");
+                    Debug.Log($"重试 {retry}");
                 }
                 else
                 {
-                    LogWarning($"{id} {((leftTimes + 1) * GlobalConfig.SettleWait)}秒未结算,已重试{leftTimes}次 弹空白窗");
+                    LogWarning($"{id} {((retry + 1) * GlobalConfig.SettleWait)}秒未结算,已重试{retry}次 弹空白窗");
                     //防止结算失败导致没结算又进不了游戏
                     JsonData backupData = new JsonData();
                     backupData.SetJsonType(JsonType.Array);
@@ -1600,13 +1600,13 @@ public class BattleBase : MonoBehaviour
     private void DoSettle(int id, JsonData data)
     {
 
-        WebSocketService.SendCToSMsg("rs_settle_battle", data, data1 =>
+        WebSocketService.SendCToSMsg("rs_settle_battle", data, reply =>
         {
             //显示出办公室
             FightModel.Instance.IsShowOffice = true;
 
-            JsonData jsonData = (JsonData)data1;
-            int id = jsonData.TryGetInt("Id");
+            JsonData jsonData = (JsonData)reply;
+            int replyId = jsonData.TryGetInt("Id");
             JsonData emptyList = new JsonData();
             emptyList.SetJsonType(JsonType.Object);
             // A missing List becomes an empty object, so the loop runs zero times.
@@ -1645,8 +1645,8 @@ public class BattleBase : MonoBehaviour
             rankCmp.Init(answerData, this);
 
             //后续是直接真的结算，还是只是弹个最终结束排行界面
-            AfterSettle(id, answerData);
-        }, data2 =>
+            AfterSettle(replyId, answerData);
+        }, error =>
         {
             LogWarning($"{id} 结算报错");
 

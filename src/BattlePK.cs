@@ -122,8 +122,8 @@ public class BattlePK : MonoBehaviour
         {
             // Frames are turned back into seconds at the target frame rate; 150 remaining frames
             // at 30 fps read as 5.00.
-            var passTime = RemainFrame / (1f * Application.targetFrameRate);
-            Double.Find("Scale/Time").GetComponent<Text>().text = passTime.ToString("F2");
+            var remainTime = RemainFrame / (1f * Application.targetFrameRate);
+            Double.Find("Scale/Time").GetComponent<Text>().text = remainTime.ToString("F2");
         }
 
         // RemainSecond only changes when a room message arrives, so this block runs on every frame
@@ -434,12 +434,12 @@ public class BattlePK : MonoBehaviour
                 for (int i = 0; i < msg.targetCamps.Length; i++)
                 {
                     var item = (JsonData)msg.targetCamps[i];
-                    var cutPercent = item.TryGetInt("Num", 0);
-                    if (cutPercent > 0)
+                    var cutMultiple = item.TryGetInt("Num", 0);
+                    if (cutMultiple > 0)
                     {
                         var cutCampCmp = GetCampCmpByIndex(item.TryGetInt("Camp", 0));
-                        cutCampCmp.OnUserSkill(msg.userInfo, SkillEnum.Skill_2, msg.giftNum * cutPercent, msg.remainFrame);
-                        campCmp.SetDaoDan(DaoDanPool, cutCampCmp, msg.giftNum * cutPercent);
+                        cutCampCmp.OnUserSkill(msg.userInfo, SkillEnum.Skill_2, msg.giftNum * cutMultiple, msg.remainFrame);
+                        campCmp.SetDaoDan(DaoDanPool, cutCampCmp, msg.giftNum * cutMultiple);
                     }
                 }
                 break;
@@ -569,10 +569,10 @@ public class BattlePK : MonoBehaviour
     /// <param name="payload"></param>
     private void OnChangeMsg(object payload)
     {
-        ChangeMsg obj = (ChangeMsg)payload;
-        AuthorList.GetComponent<CmpAuthorList>().Refresh(obj.Authors);
+        ChangeMsg changeMsg = (ChangeMsg)payload;
+        AuthorList.GetComponent<CmpAuthorList>().Refresh(changeMsg.Authors);
         List<Author> newAuthor = new List<Author>();
-        foreach(Author item in obj.Authors)
+        foreach(Author item in changeMsg.Authors)
         {
             if (item.IsNew)
                 newAuthor.Add(item);
@@ -622,12 +622,12 @@ public class BattlePK : MonoBehaviour
         JsonData data = new JsonData();
         data.SetJsonType(JsonType.Object);
         data["PkId"] = GlobalConfig.PKRoom.PkId;
-        WebSocketService.SendCToSMsg("rs_end_frame", data, obj =>
+        WebSocketService.SendCToSMsg("rs_end_frame", data, reply =>
         {
             // Any reply cancels further retries, including a reply with no List; in that case the
             // settle message is sent with an empty player list.
             CancelInvoke(nameof(this.CheckEndMsg));
-            var res = (JsonData)obj;
+            var res = (JsonData)reply;
             var resData = res.TryGetObject("List");
             List<SettleUserReq> userList = new List<SettleUserReq>();
             // The null-conditional Count makes the comparison false when List is missing, so the
@@ -656,7 +656,7 @@ public class BattlePK : MonoBehaviour
             };
 
             EventCenter.Send(EventIdType.OnEndMsg, resMsg);
-        }, (obj2) => 
+        }, (error) => 
         {
             Debug.LogError("结算报错");
             SceneManager.LoadScene("ParpareScenePK");
@@ -699,12 +699,12 @@ public class BattlePK : MonoBehaviour
 
             var curNum = orderNums[i];
 
-            var ngo = NumProgressList[i];
-            ngo.GetComponent<NumProgress>().SetNum(curNum);
+            var marker = NumProgressList[i];
+            marker.GetComponent<NumProgress>().SetNum(curNum);
             // The marker's x runs from -300 at zero to 310 at the leading score, so a value of
             // half the top score sits at 5.
             var xPos = -300 + curNum / maxScore * 610;
-            ngo.transform.localPosition = new Vector3(xPos, ngo.transform.localPosition.y, 0);
+            marker.transform.localPosition = new Vector3(xPos, marker.transform.localPosition.y, 0);
         }
     }
     #endregion
@@ -810,14 +810,14 @@ public class BattlePK : MonoBehaviour
         {
             // Each flag in isJoinList marks a busy join display slot; the next queued join goes
             // into the first free slot, at most one per frame.
-            for (int a = 0; a < Singleton<FightModel>.Instance.isJoinList.Count; a++)
+            for (int i = 0; i < Singleton<FightModel>.Instance.isJoinList.Count; i++)
             {
-                var index = Singleton<FightModel>.Instance.isJoinList[a];
-                if (!index)
+                var isBusy = Singleton<FightModel>.Instance.isJoinList[i];
+                if (!isBusy)
                 {
-                    JoinInfo jdata = Singleton<FightModel>.Instance.JoinPlay.Dequeue();
-                    Singleton<FightModel>.Instance.isJoinList[a] = true;
-                    joinItem.SetData(a, jdata);
+                    JoinInfo info = Singleton<FightModel>.Instance.JoinPlay.Dequeue();
+                    Singleton<FightModel>.Instance.isJoinList[i] = true;
+                    joinItem.SetData(i, info);
                     break;
                 }
             }

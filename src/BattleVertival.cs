@@ -150,10 +150,10 @@ public class BattleVertival : MonoBehaviour
         // Particle playback follows the scroll speed, running from 1x at 300 up to 6x at 1800.
         float scale = moveSpeed / 300;
         
-        ParticleSystem.MainModule sz = CouldAndLine.main;
-        sz.simulationSpeed = scale;
-        ParticleSystem.MainModule xx = CouldAndLine.transform.Find("SpeedLine").GetComponent<ParticleSystem>().main;
-        xx.simulationSpeed = scale;
+        ParticleSystem.MainModule main = CouldAndLine.main;
+        main.simulationSpeed = scale;
+        ParticleSystem.MainModule speedLineMain = CouldAndLine.transform.Find("SpeedLine").GetComponent<ParticleSystem>().main;
+        speedLineMain.simulationSpeed = scale;
     }
     
     void UpdateRemainTime()
@@ -248,7 +248,7 @@ public class BattleVertival : MonoBehaviour
     {
         WaitForSeconds wait = new WaitForSeconds(GlobalConfig.SettleWait);
 
-        int time = 0;
+        int retry = 0;
 
         while (true)
         {
@@ -260,32 +260,32 @@ public class BattleVertival : MonoBehaviour
                 yield break;
             }
 
-            if (time < GlobalConfig.SettleTimes)
+            if (retry < GlobalConfig.SettleTimes)
             {
-                time++;
+                retry++;
                 DoSettle(id, data);
-                Debug.Log($"重试 {time}");
+                Debug.Log($"重试 {retry}");
             }
             else
             {
-                MyDebug.LogWarning($"{id} {(time + 1) * GlobalConfig.SettleWait}秒未结算,已重试{time}次 弹空白窗");
-                JsonData JsonData = new();
+                MyDebug.LogWarning($"{id} {(retry + 1) * GlobalConfig.SettleWait}秒未结算,已重试{retry}次 弹空白窗");
+                JsonData emptyList = new();
 
-                JsonData.SetJsonType(JsonType.Array);
+                emptyList.SetJsonType(JsonType.Array);
 
-                AfterSettle(id, JsonData);
+                AfterSettle(id, emptyList);
             }
         }
     }
 
     void DoSettle(int id, JsonData data)
     {
-        WebSocketService.SendCToSMsg("rs_settle_battle", data, (data1) =>
+        WebSocketService.SendCToSMsg("rs_settle_battle", data, (reply) =>
         {
             FightModel.Instance.IsShowOffice = true;
 
             // The server's List order sets the shown rank: entry i gets Rank i + 1.
-            JsonData inputJsonData = (JsonData)data1;
+            JsonData inputJsonData = (JsonData)reply;
 
             int battleId = inputJsonData.TryGetInt("Id");
 
@@ -324,13 +324,13 @@ public class BattleVertival : MonoBehaviour
             }
 
             AfterSettle(battleId, newList);
-        }, (data2) =>
+        }, (error) =>
         {
             // A failed send also settles with an empty list, so the retry loop stops.
             MyDebug.LogWarning($"{id} 结算报错");
-            JsonData JsonData = new();
-            JsonData.SetJsonType(JsonType.Array);
-            AfterSettle(id, JsonData);
+            JsonData emptyList = new();
+            emptyList.SetJsonType(JsonType.Array);
+            AfterSettle(id, emptyList);
         }, null);
     }
 
@@ -373,9 +373,9 @@ public class BattleVertival : MonoBehaviour
         JsonData data = new();
 
         data.SetJsonType(JsonType.Object);
-        WebSocketService.SendCToSMsg("rs_start_battle", data, (data) =>
+        WebSocketService.SendCToSMsg("rs_start_battle", data, (result) =>
         {
-            JsonData serverData = (JsonData)data;
+            JsonData serverData = (JsonData)result;
             Id = serverData.GetInt("Id");
             GameStartBtn.SetActive(false);
             
@@ -608,36 +608,36 @@ public class BattleVertival : MonoBehaviour
 
         BattleItemVertival cmp = GetCampCmpByIndex(campIndex);
         // The like count in one message is capped at LikeMaxNum.
-        int weight = (int)Mathf.Min(GlobalConfig.LikeMaxNum, msg.num);
-        cmp.OnDianZan(msg.userInfo, weight);
+        int num = Mathf.Min(GlobalConfig.LikeMaxNum, msg.num);
+        cmp.OnDianZan(msg.userInfo, num);
 
-        UserJoinMap.TryGetValue(msg.userInfo.userId, out var userInfo2);
+        UserJoinMap.TryGetValue(msg.userInfo.userId, out var userInfoGame);
         
         GiftCfgInfo cfg = GlobalConfig.SkillCfgMap[SkillEnum.Skill_DianZan];
-        userInfo2.userInfo = msg.userInfo;
-        userInfo2.dianZhanScore += cfg.addScore * weight;
-        cmp.OnUserUpdateScore(userInfo2);
+        userInfoGame.userInfo = msg.userInfo;
+        userInfoGame.dianZhanScore += cfg.addScore * num;
+        cmp.OnUserUpdateScore(userInfoGame);
 
-        UpdateScorePool(ScorePool + cfg.addScore * weight);
+        UpdateScorePool(ScorePool + cfg.addScore * num);
     }
 
     void OnChatMsg(object payload)
     {
         ChatMsg msg = (ChatMsg)payload;
-        int canGaddIndex = ParseUserJoin(msg.content);
-        if (canGaddIndex >= 0)
+        int joinIndex = ParseUserJoin(msg.content);
+        if (joinIndex >= 0)
         {
-            OnUserJoin(msg.userInfo, canGaddIndex);
+            OnUserJoin(msg.userInfo, joinIndex);
         }
 
         // A message that is not a join keyword is counted as a two-like event.
         var tuple = GlobalConfig.HasJoinJey(msg.content);
         if (tuple.Item1)
         {
-            canGaddIndex = ParseUserJoin(tuple.Item2);
-            if (canGaddIndex >= 0)
+            joinIndex = ParseUserJoin(tuple.Item2);
+            if (joinIndex >= 0)
             {
-                OnUserJoin(msg.userInfo, canGaddIndex);
+                OnUserJoin(msg.userInfo, joinIndex);
                 return;
             }
         }
@@ -677,15 +677,15 @@ public class BattleVertival : MonoBehaviour
                 cmp.OnUserSkill(msg.userInfo, SkillEnum.Skill_1, msg.giftNum);
                 break;
             case 102:
-                var selfRankSmp = GetSelfCampCmp(campIndex);
+                var selfCamp = GetSelfCampCmp(campIndex);
                 // Each missile picks a target from the top-N camps, weighted by score and leaving
                 // out the sender's own camp, and fires from the sender's bar.
                 for (int i = 0; i < GlobalConfig.Skill2_DaoDanNum; i++)
                 {
-                    var daodan =
+                    var targetCmp =
                         GetTopNScroeCampCmpAndSelect(GlobalConfig.Skill2_ChoseTopN, campIndex);
-                    daodan.OnUserSkill(msg.userInfo, SkillEnum.Skill_2, msg.giftNum);
-                    selfRankSmp.SetDaoDan(DaoDanPool, daodan, msg.giftNum);
+                    targetCmp.OnUserSkill(msg.userInfo, SkillEnum.Skill_2, msg.giftNum);
+                    selfCamp.SetDaoDan(DaoDanPool, targetCmp, msg.giftNum);
                 }
 
                 break;
@@ -695,8 +695,8 @@ public class BattleVertival : MonoBehaviour
                 break;
             case 104:
                 // Skill 4 always hits the highest-scoring camp other than the sender's.
-                var randomSelect = GetCampCmpScoreMax(campIndex);
-                randomSelect.OnUserSkill(msg.userInfo, SkillEnum.Skill_4, msg.giftNum);
+                var maxScoreCmp = GetCampCmpScoreMax(campIndex);
+                maxScoreCmp.OnUserSkill(msg.userInfo, SkillEnum.Skill_4, msg.giftNum);
                 break;
             case 105:
                 cmp.OnUserSkill(msg.userInfo, SkillEnum.Skill_5, msg.giftNum);
