@@ -151,8 +151,8 @@ public class BattleBaseItem : MonoBehaviour
         TweenMgr = tweenMgr;
         TMPCampName.text = string.Format("{0}.{1}", index + 1, Name);
         // Bar colours cycle through 25 sprites, so index 25 reuses sprite 1.
-        var colorText = Resources.Load<Sprite>(string.Format("GameUI/ProgressBar/img_pmgressbar{0}", (index % 25) + 1));
-        ProgerssBar.transform.Find("Image").GetComponent<Image>().sprite = colorText;
+        var barSprite = Resources.Load<Sprite>(string.Format("GameUI/ProgressBar/img_pmgressbar{0}", (index % 25) + 1));
+        ProgerssBar.transform.Find("Image").GetComponent<Image>().sprite = barSprite;
         TargetY = transform.localPosition.y;
         
         // The mesh is forced to update first, so textBounds matches the new name before avatars
@@ -217,18 +217,18 @@ public class BattleBaseItem : MonoBehaviour
 
         });
 
-        var prefab = GameObject.Instantiate(AvararPrefab);
+        var avatarGo = GameObject.Instantiate(AvararPrefab);
         
-        prefab.transform.SetParent(AvararParent.transform);
-        prefab.transform.ResetAll();
+        avatarGo.transform.SetParent(AvararParent.transform);
+        avatarGo.transform.ResetAll();
 
-        RectTransform rectTransform = prefab.GetComponent<RectTransform>();
+        RectTransform rectTransform = avatarGo.GetComponent<RectTransform>();
         // Each new avatar goes 36% of its width further left than the last, and is placed first
         // among its siblings so it draws underneath.
-        prefab.transform.localPosition = new Vector3(-(JoinUserMap.Count * rectTransform.rect.width * 0.36f), 0, 0);
-        prefab.transform.SetSiblingIndex(0);
+        avatarGo.transform.localPosition = new Vector3(-(JoinUserMap.Count * rectTransform.rect.width * 0.36f), 0, 0);
+        avatarGo.transform.SetSiblingIndex(0);
 
-        var avatar = prefab.GetComponent<UserAvatar>();
+        var avatar = avatarGo.GetComponent<UserAvatar>();
         if (avatar)
         {
             avatar.Init(userId, nickname, avatarUrl);
@@ -285,8 +285,8 @@ public class BattleBaseItem : MonoBehaviour
                 MyDebug.LogWarning($"实际显示头像小于数据 {userAvatarList.Count}, {users.Count}");
                 return;
             }
-            var user1 = users[i].userInfo;
-            userAvatarList[i].Init(user1.userId, user1.nickname, user1.avatarUrl);
+            var user = users[i].userInfo;
+            userAvatarList[i].Init(user.userId, user.nickname, user.avatarUrl);
         }
     }
 
@@ -341,14 +341,14 @@ public class BattleBaseItem : MonoBehaviour
         // 开始点赞
         Skill_DianZan.SetActive(true);
         var spine = Skill_DianZan.GetComponent<SkeletonGraphic>();
-        var an = "idle";
-        spine.AnimationState.SetAnimation(0, an, false);
+        var animationName = "idle";
+        spine.AnimationState.SetAnimation(0, animationName, false);
 
         // Hides the like effect when "idle" completes; the handler then removes itself.
         Spine.AnimationState.TrackEntryDelegate complete = null;
         complete = trackEntry =>
         {
-            if (trackEntry.Animation.Name == an)
+            if (trackEntry.Animation.Name == animationName)
             {
                 Skill_DianZan.SetActive(false);
                 spine.AnimationState.Complete -= complete;
@@ -407,16 +407,16 @@ public class BattleBaseItem : MonoBehaviour
         
         List<BattleBaseItem> ShootedList = new List<BattleBaseItem>();
         System.Random random = new System.Random();
-        int Index = 0;
+        int count = 0;
         // Only the entry at position shootCount fires, so at most one missile leaves per firing
         // frame. With more than three targets, those after the third never get a missile until the
         // earlier ones run out.
         foreach (var item in RemainDaoDan)
         {
-            Index += 1;
-            if (Index == shootCount)
+            count += 1;
+            if (count == shootCount)
             {
-                GameObject gameObject = DaoDanPool.GetObjectFromPool(false);
+                GameObject shootGo = DaoDanPool.GetObjectFromPool(false);
                 Vector3 startPosition = new Vector3(TailPos.transform.localPosition.x, transform.localPosition.y - 90 , 0);
                 Vector3 endPosition = new Vector3(item.Key.HeadPos.transform.localPosition.x, item.Key.transform.localPosition.y - 100, 0);
 
@@ -438,7 +438,7 @@ public class BattleBaseItem : MonoBehaviour
                 startPosition = new Vector3(startPosition.x + random.Next(-10, 10), startPosition.y + random.Next(-10, 10));
                 endPosition = new Vector3(endPosition.x + random.Next(-10, 10), endPosition.y + random.Next(-10, 10));
                 controlPointPosition = new Vector3(controlPointPosition.x + random.Next(-50, 50), controlPointPosition.y + random.Next(-50, 50));
-                gameObject.GetComponent<Shoot>().DoActive(TweenMgr, startPosition, controlPointPosition, endPosition, DaoDanPool, 1f, () =>
+                shootGo.GetComponent<Shoot>().DoActive(TweenMgr, startPosition, controlPointPosition, endPosition, DaoDanPool, 1f, () =>
                 {
                     if (Battle != null)
                     {
@@ -543,8 +543,8 @@ public class BattleBaseItem : MonoBehaviour
         TextScore.transform.localPosition = new Vector3(ProgerssBar.transform.localPosition.x + targetWidth - 40, TextScore.transform.localPosition.y);
         HeadPos.transform.localPosition = new Vector3(ProgerssBar.transform.localPosition.x + targetWidth - 40, HeadPos.transform.localPosition.y);
 
-        float targetY = CalYChangePreFrame(transform.localPosition.y, TargetY);
-        transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + targetY);
+        float yChange = CalYChangePreFrame(transform.localPosition.y, TargetY);
+        transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + yChange);
     }
  
     private void UpdateSkillStatus()

@@ -456,11 +456,11 @@ public class BattleBaseItemVertival : MonoBehaviour
                 Vector3 startPos = new Vector3(this.transform.localPosition.x, this.TailPos.transform.localPosition.y - 90);
                 Vector3 endPos = new Vector3(item.Key.transform.localPosition.x, item.Key.HeadPos.transform.localPosition.y - 110);
                 // 发射时间 距离增加
-                float time = 600f + Mathf.Abs((startPos.x - endPos.x) / 1f);
-                time = Mathf.Min(time, 900f);
+                float height = 600f + Mathf.Abs((startPos.x - endPos.x) / 1f);
+                height = Mathf.Min(height, 900f);
                 // 抛射物
                 float Xoffset = endPos.x > startPos.x ? endPos.x - 200 : endPos.x + 200;
-                Vector3 centerPos = new Vector3(Xoffset, startPos.y + time);
+                Vector3 centerPos = new Vector3(Xoffset, startPos.y + height);
                 // 增加随机偏移
                 startPos = new Vector3(startPos.x + random.Next(-10, 10), startPos.y + random.Next(-10, 10));
                 endPos = new Vector3(endPos.x + random.Next(-10, 10), endPos.y + random.Next(-10, 10));

@@ -279,8 +279,7 @@ public class BattleItem : MonoBehaviour
         var list = new List<UserInfoGame>();
         foreach (var (id, userInfoGame) in JoinUserMap)
         {
-            var userInfo = userInfoGame;
-            list.Add(userInfo);
+            list.Add(userInfoGame);
         }
 
         // Sorts by score, highest first.
@@ -444,7 +443,7 @@ public class BattleItem : MonoBehaviour
         }
 
         var usedList = new List<BattleItem>();
-        System.Random ro = new System.Random();
+        System.Random random = new System.Random();
         int farme = 0;
         // Only the entry whose position in enumeration order equals farmeShoot fires, one missile
         // per call.
@@ -454,7 +453,7 @@ public class BattleItem : MonoBehaviour
             if (farme == farmeShoot)
             {
                 var go = DaoDanPool.GetObjectFromPool();
-                var p = new Vector3(TailPos.transform.localPosition.x, transform.localPosition.y - 90, 0);
+                var start = new Vector3(TailPos.transform.localPosition.x, transform.localPosition.y - 90, 0);
 
                 var target = new Vector3(item.HeadPos.transform.localPosition.x,
                     item.transform.localPosition.y - 100,
@@ -462,19 +461,19 @@ public class BattleItem : MonoBehaviour
                 // The curve's control point is pushed ahead by 800 plus the vertical distance,
                 // capped at 1200. For example, a height gap of 300 gives 1100. It is set 200 past
                 // the target on the side away from the shooter.
-                var ss = 800 + Mathf.Abs((p.y - target.y) / 1.0f);
-                ss = Mathf.Min(ss, 1200);
-                var yy = target.y > p.y ? target.y - 200 : target.y + 200;
-                var fan = new Vector3(p.x + ss, yy, 0);
+                var xOffset = 800 + Mathf.Abs((start.y - target.y) / 1.0f);
+                xOffset = Mathf.Min(xOffset, 1200);
+                var controlY = target.y > start.y ? target.y - 200 : target.y + 200;
+                var control = new Vector3(start.x + xOffset, controlY, 0);
 
                 // Next's upper bound is exclusive, so the jitter is -10 to 9 here and -50 to 49
                 // for the control point.
-                p = new Vector3(p.x + ro.Next(-10, 10), p.y + ro.Next(-10, 10));
-                target = new Vector3(target.x + ro.Next(-10, 10), target.y + ro.Next(-10, 10));
-                fan = new Vector3(fan.x + ro.Next(-50, 50), fan.y + ro.Next(-50, 50));
+                start = new Vector3(start.x + random.Next(-10, 10), start.y + random.Next(-10, 10));
+                target = new Vector3(target.x + random.Next(-10, 10), target.y + random.Next(-10, 10));
+                control = new Vector3(control.x + random.Next(-50, 50), control.y + random.Next(-50, 50));
 
                 go.GetComponent<Shoot>()
-                  .DoActive(TweenMgr, p, fan, target, DaoDanPool, 1
+                  .DoActive(TweenMgr, start, control, target, DaoDanPool, 1
                           , () => { Battle?.ShakeScreen(); });
                 usedList.Add(item);
             }
@@ -573,8 +572,8 @@ public class BattleItem : MonoBehaviour
         HeadPos.transform.localPosition = new Vector3(ProgerssBar.transform.localPosition.x + progerssBarWidth - 40,
                 HeadPos.transform.localPosition.y);
 
-        var yy     = CalYChangePreFrame(transform.localPosition.y, TargetY);
-        transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + yy);
+        var yChange = CalYChangePreFrame(transform.localPosition.y, TargetY);
+        transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + yChange);
 
         TextSuDu.text = $"{MyTools.MathFlotRound(GetSuDu(false))}";
     }

@@ -302,8 +302,8 @@ public class BattleItemPK : MonoBehaviour
         avatarGo.transform.localPosition = startLocalPos;
         // Despite the name, this value is the duration passed to DOLocalMove. It is the distance
         // divided by 200, so the move runs at 200 units per second.
-        var speed = (endLocalPos.x - startLocalPos.x) / 200;
-        avatarGo.transform.DOLocalMove(endLocalPos, speed)
+        var duration = (endLocalPos.x - startLocalPos.x) / 200;
+        avatarGo.transform.DOLocalMove(endLocalPos, duration)
             .OnComplete(() => { Destroy(avatarGo); });
     }
 
@@ -356,14 +356,14 @@ public class BattleItemPK : MonoBehaviour
                 // curves toward the target.
                 var y = endPos.y > startPos.y ? endPos.y - 200 : endPos.y + 200;
 
-                var tempPos = new Vector3(startPos.x + xlength, y);
+                var controlPos = new Vector3(startPos.x + xlength, y);
 
                 // Random.Next's upper bound is exclusive, so the jitter is -10..9 and -50..49.
                 startPos = new Vector3(startPos.x + random.Next(-10, 10), startPos.y + random.Next(-10, 10));
                 endPos = new Vector3(endPos.x + random.Next(-10, 10), endPos.y + random.Next(-10, 10));
-                tempPos = new Vector3(tempPos.x + random.Next(-50, 50), tempPos.y + random.Next(-50, 50));
+                controlPos = new Vector3(controlPos.x + random.Next(-50, 50), controlPos.y + random.Next(-50, 50));
 
-                obj.GetComponent<Shoot>().DoActive(TweenMgr, startPos, tempPos, endPos, DaoDanPool, 1,
+                obj.GetComponent<Shoot>().DoActive(TweenMgr, startPos, controlPos, endPos, DaoDanPool, 1,
                     () => { BattlePK?.ShakeScreen(); });
                 shootQueue.Add(item.Key);
             }

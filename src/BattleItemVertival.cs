@@ -127,15 +127,15 @@ public class BattleItemVertival : MonoBehaviour
         this.BattleVertival = battleVertival;
         TweenMgr = tweenMgr;
         ShakeTween = TweenMgr.NewSequence();
-        string c = ProgressColor.Colors[index % ProgressColor.Colors.Length];
+        string color = ProgressColor.Colors[index % ProgressColor.Colors.Length];
         // Names longer than one character move to their own line under the rank number.
         string campName = Name.Length > 1 ? ("\n" + Name) : Name;
-        TMPCampName.text = $"<color={c}>{index + 1}.{campName}</color>";
+        TMPCampName.text = $"<color={color}>{index + 1}.{campName}</color>";
         // Sprites cycle through 13 variants by team index; index 13 reuses the first.
         Sprite progressSprite = Resources.Load<Sprite>($"GameUI/ProgressBarV/img_car_progress{index % GlobalConfig.CarNumVertival + 1}");
         this.ProgerssBar.transform.Find("Image").GetComponent<Image>().sprite = progressSprite;
-        string headPath = $"GameUI/CarV/img_colour_car{index % GlobalConfig.CarNumVertival + 1}";
-        Car.sprite = Resources.Load<Sprite>($"{headPath}");
+        string carPath = $"GameUI/CarV/img_colour_car{index % GlobalConfig.CarNumVertival + 1}";
+        Car.sprite = Resources.Load<Sprite>(carPath);
         TargetX = transform.localPosition.x;
         TMPCampName.ForceMeshUpdate();
     }
@@ -219,8 +219,7 @@ public class BattleItemVertival : MonoBehaviour
         var userInfoGames = new List<UserInfoGame>();
         foreach (var (key, value) in JoinUserMap)
         {
-            var userInfoGame = value;
-            userInfoGames.Add(userInfoGame);
+            userInfoGames.Add(value);
         }
 
         // Sorts highest score first.
@@ -453,8 +452,8 @@ public class BattleItemVertival : MonoBehaviour
     {
         if (!IsGameStart) return;
         // Score doubles while the countdown double flag is set, and never drops below zero.
-        int a = GlobalConfig.CountDownDouble ? 2 : 1;
-        this.TotalScore += GetSuDu(reduce: true) * a;
+        int doubleScore = GlobalConfig.CountDownDouble ? 2 : 1;
+        this.TotalScore += GetSuDu(reduce: true) * doubleScore;
         this.TotalScore = Mathf.Max(0, this.TotalScore);
     }
 
@@ -515,16 +514,16 @@ public class BattleItemVertival : MonoBehaviour
 
         for (int i = 0; i < RemoveNum; i++)
         {
-            GameObject shootObj = Instantiate(Skill_5_Obj, Skill_5_Obj.transform.parent);
-            shootObj.transform.Find("Image").SetActive(false);
-            shootObj.transform.Find("tuowei").SetActive(false);
-            shootObj.SetActive(true);
+            GameObject obj = Instantiate(Skill_5_Obj, Skill_5_Obj.transform.parent);
+            obj.transform.Find("Image").SetActive(false);
+            obj.transform.Find("tuowei").SetActive(false);
+            obj.SetActive(true);
             Sequence s = TweenMgr.NewSequence();
-            s.Append(shootObj.transform.DOLocalRotate(new Vector3(0, 0, 360), 0.3f, RotateMode.Fast)
+            s.Append(obj.transform.DOLocalRotate(new Vector3(0, 0, 360), 0.3f, RotateMode.Fast)
                 .SetRelative().SetLoops(6));
-            s.Join(shootObj.transform.DOLocalMoveY(-1200, 2).OnComplete(() =>
+            s.Join(obj.transform.DOLocalMoveY(-1200, 2).OnComplete(() =>
             {
-                Destroy(shootObj);
+                Destroy(obj);
             }));
         }
 
@@ -556,9 +555,7 @@ public class BattleItemVertival : MonoBehaviour
             return 0;
         }
 
-        var speed = chaZhi / YChangeFrame;
-
-        return speed;
+        return chaZhi / YChangeFrame;
     }
 
     /**

@@ -133,8 +133,8 @@ public class BattleItemVertivalPK : MonoBehaviour
         // a car.
         var color = ProgressColor.Colors[index % 10];
         // A name longer than one character is moved to its own line under the index.
-        var name = Name.Length > 1 ? "\n" + Name : Name;
-        TMPCampName.text = $"<color={color}>{index + 1}.{name}</color>";
+        var campName = Name.Length > 1 ? "\n" + Name : Name;
+        TMPCampName.text = $"<color={color}>{index + 1}.{campName}</color>";
         Sprite progressSprite = Resources.Load<Sprite>($"GameUI/ProgressBarV/img_car_progress{(index % GlobalConfig.CarNumVertival) + 1}");
         ProgerssBar.transform.Find("Image").GetComponent<Image>().sprite = progressSprite;
 
@@ -331,8 +331,8 @@ public class BattleItemVertivalPK : MonoBehaviour
         avatarGo.transform.localPosition = startPos;
         // The duration is the travel distance divided by 200, so the avatar rises at 200 units per
         // second whatever the bar height.
-        var speed = (targetPos.y - startPos.y) / 200.0f;
-        this.TweenMgr.NewSequence().Append(avatarGo.transform.DOLocalMove(targetPos, speed).OnComplete(() =>
+        var duration = (targetPos.y - startPos.y) / 200.0f;
+        this.TweenMgr.NewSequence().Append(avatarGo.transform.DOLocalMove(targetPos, duration).OnComplete(() =>
         {
             GameObject.Destroy(avatarGo);
         }));
@@ -621,15 +621,15 @@ public class BattleItemVertivalPK : MonoBehaviour
         int id = tran.GetInstanceID();
         // The first scale seen for a transform is stored, so a pulse that starts during an earlier
         // pulse returns to the true base size and not to an inflated one.
-        var srceleNum = tran.localScale.x;
-        if (!SkillNumScale.TryGetValue(id, out srceleNum))
+        var scale = tran.localScale.x;
+        if (!SkillNumScale.TryGetValue(id, out scale))
         {
-            srceleNum = tran.localScale.x;
+            scale = tran.localScale.x;
             SkillNumScale.Add(id, tran.localScale.x);
         }
         var sequence = this.TweenMgr.NewSequence();
-        sequence.Append(tran.DOScale(srceleNum * 2, 0.2f));
-        sequence.Append(tran.DOScale(srceleNum, 0.2f));
+        sequence.Append(tran.DOScale(scale * 2, 0.2f));
+        sequence.Append(tran.DOScale(scale, 0.2f));
         // Each pulse grows to double size and back, twice, for 0.8 seconds in total.
         sequence.SetLoops(2);
     }
