@@ -17,7 +17,7 @@ public class CmpLineDraw : MonoBehaviour
 
     float x = -400;
     float y = -600;
-    float p = 1;
+    float direction = 1;
     int index = 0;
 
     void Start()
@@ -45,8 +45,8 @@ public class CmpLineDraw : MonoBehaviour
             return;
         }
 
-        // p is 1 or -1; the right bracket key flips whether the line climbs or falls.
-        y += 1 * p;
+        // direction is 1 or -1; the right bracket key flips whether the line climbs or falls.
+        y += 1 * direction;
         PRectTran.SetLocalPosition(x, y);
         // Points are converted to world space because the LineRenderer is drawn with world
         // positions.
@@ -81,7 +81,7 @@ public class CmpLineDraw : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.RightBracket))
         {
-            p *= -1;
+            direction *= -1;
         }
     }
 }

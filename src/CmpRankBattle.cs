@@ -76,8 +76,8 @@ public class CmpRankBattle : MonoBehaviour
             RankItemPrefab,
             (Transform trans, int index) =>
             {
-                var cs = trans.GetComponent<CmpRankBattleItem>();
-                cs.Init(dataList[index]);
+                var item = trans.GetComponent<CmpRankBattleItem>();
+                item.Init(dataList[index]);
             }
         );
         RankScroll.SetData(dataList.Count);
@@ -106,8 +106,8 @@ public class CmpRankBattle : MonoBehaviour
             RankItemPrefab,
             (Transform trans, int index) =>
             {
-                var cs = trans.GetComponent<CmpRankBattleItem>();
-                cs.Init(dataList[index]);
+                var item = trans.GetComponent<CmpRankBattleItem>();
+                item.Init(dataList[index]);
             }
         );
         RankScroll.SetData(dataList.Count);
@@ -120,8 +120,8 @@ public class CmpRankBattle : MonoBehaviour
         {
             autoStartRemain -= Time.deltaTime;
             // The label is rounded down: with 9.4 seconds left it shows 9.
-            int i1 = Mathf.FloorToInt(autoStartRemain);
-            TextContinueBtn.text = string.Format("{0} {1}", i1, LangMng.GetData(Lang.Battle_Key03));
+            int seconds = Mathf.FloorToInt(autoStartRemain);
+            TextContinueBtn.text = string.Format("{0} {1}", seconds, LangMng.GetData(Lang.Battle_Key03));
             if (autoStartRemain <= 0f)
             {
                 int mode_type = PlayerPrefs.GetInt(SaveKeyEnum.SetModeType, 2);

@@ -4,13 +4,10 @@ using RenderHeads.Media.AVProVideo;
 using RaldeNix.Extensions;
 using DragonBones;
 using DG.Tweening;
-using RaldeNix.Extensions;
 using UnityEngine.EventSystems;
 using UnityEngine.Video;
 using Newtonsoft.Json;
 using Spine.Unity;
-using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Shows the top scorer's end-of-game panel for a fixed number of frames, then hides itself and

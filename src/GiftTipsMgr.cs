@@ -55,14 +55,14 @@ public class GiftTipsMgr : MonoBehaviour
         {
             // With more than two gifts waiting, play at double speed: 3 s becomes 1.5 s per
             // banner, and the same factor speeds up the banner's tweens, audio and video.
-            var temp = GiftQueue.Count > 2 ? 2 : 1;
-            remainTime = GiftPlaySecond / temp;
+            var speed = GiftQueue.Count > 2 ? 2 : 1;
+            remainTime = GiftPlaySecond / speed;
             var item = GiftQueue.Dequeue();
 
             TipsGameObject = GameObject.Instantiate(GiftEnterPrefab);
             TipsGameObject.transform.SetParent(transform);
             TipsGameObject.transform.ResetAll();
-            TipsGameObject.GetComponent<GiftTips>().Play(item.userInfo, item.giftId, item.giftNum, item.campIndex, item.campName, temp);
+            TipsGameObject.GetComponent<GiftTips>().Play(item.userInfo, item.giftId, item.giftNum, item.campIndex, item.campName, speed);
         }
     }
 
