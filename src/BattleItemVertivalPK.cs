@@ -38,13 +38,13 @@ public class BattleItemVertivalPK : MonoBehaviour
 
     public float TuoWeiRate = 1;
 
-    private float SuDu = 0.33f;
+    private float SuDu = GlobalConfig.CampBaseSpeed;
     private float ScoreSpeed;
     private float TotalScore;
     public int Index;
     public string ItemName;
 
-    private float BarTargetHeight = 140;
+    private float BarTargetHeight = GlobalConfig.ProgressBarHeightMin;
     private Dictionary<string, UserInfoGame> JoinUserMap = new Dictionary<string, UserInfoGame>();
     GameSkillMgr SkillMgr = new GameSkillMgr();
     private List<UserAvatar> userAvatarList = new List<UserAvatar>();
@@ -133,12 +133,12 @@ public class BattleItemVertivalPK : MonoBehaviour
         // a car.
         var color = ProgressColor.Colors[index % 10];
         // A name longer than one character is moved to its own line under the index.
-        var name = Name.Length > 1 ? "\n" + Name : Name;
-        TMPCampName.text = $"<color={color}>{index + 1}.{name}</color>";
-        Sprite progressSprite = Resources.Load<Sprite>($"GameUI/ProgressBarV/img_car_progress{(index % 13) + 1}");
+        var campName = Name.Length > 1 ? "\n" + Name : Name;
+        TMPCampName.text = $"<color={color}>{index + 1}.{campName}</color>";
+        Sprite progressSprite = Resources.Load<Sprite>($"GameUI/ProgressBarV/img_car_progress{(index % GlobalConfig.CarNumVertival) + 1}");
         ProgerssBar.transform.Find("Image").GetComponent<Image>().sprite = progressSprite;
 
-        var num = (index % 13) + 1;
+        var num = (index % GlobalConfig.CarNumVertival) + 1;
         var path = $"GameUI/CarV/img_colour_car{num}";
         Car.sprite = Resources.Load<Sprite>(path);
         TargetX = transform.localPosition.x;
@@ -165,10 +165,10 @@ public class BattleItemVertivalPK : MonoBehaviour
     {
         // 760 is the full bar height and 140 the minimum. Example: 0.5 gives 380, and 0.1 gives
         // 76, which is raised to 140. NaN (every score 0) is raised too.
-        BarTargetHeight = 760 * percent;
-        if (!(BarTargetHeight >= 140))
+        BarTargetHeight = GlobalConfig.ProgressBarHeightMax * percent;
+        if (!(BarTargetHeight >= GlobalConfig.ProgressBarHeightMin))
         {
-            BarTargetHeight = 140;
+            BarTargetHeight = GlobalConfig.ProgressBarHeightMin;
         }
     }
 
@@ -331,8 +331,8 @@ public class BattleItemVertivalPK : MonoBehaviour
         avatarGo.transform.localPosition = startPos;
         // The duration is the travel distance divided by 200, so the avatar rises at 200 units per
         // second whatever the bar height.
-        var speed = (targetPos.y - startPos.y) / 200.0f;
-        this.TweenMgr.NewSequence().Append(avatarGo.transform.DOLocalMove(targetPos, speed).OnComplete(() =>
+        var duration = (targetPos.y - startPos.y) / 200.0f;
+        this.TweenMgr.NewSequence().Append(avatarGo.transform.DOLocalMove(targetPos, duration).OnComplete(() =>
         {
             GameObject.Destroy(avatarGo);
         }));
@@ -464,7 +464,7 @@ public class BattleItemVertivalPK : MonoBehaviour
         var changeValue = CompareBarWidth(progressCmp.rect.height, BarTargetHeight) * BarAddPreFrame;
         var newValue = progressCmp.rect.height + changeValue;
         // The trail scale follows the bar's fill fraction, with a minimum of 0.3.
-        TuoWeiRate = Mathf.Max(0.3f, newValue / 760);
+        TuoWeiRate = Mathf.Max(0.3f, newValue / GlobalConfig.ProgressBarHeightMax);
 
         progressCmp.SetSizeHeight(newValue);
         // The head marker sits 30 units above the bar's current top.
@@ -621,15 +621,15 @@ public class BattleItemVertivalPK : MonoBehaviour
         int id = tran.GetInstanceID();
         // The first scale seen for a transform is stored, so a pulse that starts during an earlier
         // pulse returns to the true base size and not to an inflated one.
-        var srceleNum = tran.localScale.x;
-        if (!SkillNumScale.TryGetValue(id, out srceleNum))
+        var scale = tran.localScale.x;
+        if (!SkillNumScale.TryGetValue(id, out scale))
         {
-            srceleNum = tran.localScale.x;
+            scale = tran.localScale.x;
             SkillNumScale.Add(id, tran.localScale.x);
         }
         var sequence = this.TweenMgr.NewSequence();
-        sequence.Append(tran.DOScale(srceleNum * 2, 0.2f));
-        sequence.Append(tran.DOScale(srceleNum, 0.2f));
+        sequence.Append(tran.DOScale(scale * 2, 0.2f));
+        sequence.Append(tran.DOScale(scale, 0.2f));
         // Each pulse grows to double size and back, twice, for 0.8 seconds in total.
         sequence.SetLoops(2);
     }
