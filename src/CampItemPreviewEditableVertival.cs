@@ -16,7 +16,7 @@ public class CampItemPreviewEditableVertival : MonoBehaviour
         NameText.text = MyTools.StrToColor($"{index + 1}.",colorStr);
         inputField.text = name;
         // Progress sprites cycle through 1 to 13: index 13 loads img_car_progress1.
-        var spriteProgress = Resources.Load<Sprite>($"GameUI/ProgressBarV/img_car_progress{index % 13 + 1}");
+        var spriteProgress = Resources.Load<Sprite>($"GameUI/ProgressBarV/img_car_progress{index % GlobalConfig.CarNumVertival + 1}");
         ImageBar.GetComponent<Image>().sprite = spriteProgress;
         var spriteCarPath = $"GameUI/CarV/img_colour_car{index + 1}";
         Car.sprite = Resources.Load<Sprite>(spriteCarPath);

@@ -17,7 +17,7 @@ public class CampItemPreviewVertival : MonoBehaviour
 
         // Progress sprites cycle through 1 to 13 (index 14 gives 2). Car sprites follow index + 1
         // without wrapping.
-        var spriteProgressPath = $"GameUI/ProgressBarV/img_car_progress{index % 13 + 1}";
+        var spriteProgressPath = $"GameUI/ProgressBarV/img_car_progress{index % GlobalConfig.CarNumVertival + 1}";
         var spriteCarPath = $"GameUI/CarV/img_colour_car{index + 1}";
         var spriteProgress = Resources.Load<Sprite>(spriteProgressPath);
         ImageBar.GetComponent<Image>().sprite = spriteProgress;
